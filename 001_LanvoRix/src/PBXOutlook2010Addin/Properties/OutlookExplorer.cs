@@ -1,0 +1,102 @@
+using System;
+using Outlook = Microsoft.Office.Interop.Outlook;
+using LanvoRix;
+using WOrd = Microsoft.Office.Interop.Word;
+
+namespace LanvoRix
+{
+    #region OutlookExplorer class
+    /// <summary>
+    /// Represents an instance of Outlook Explorer window wrapper.
+    /// </summary>
+    internal class OutlookExplorer
+    {
+        private Outlook.Explorer m_Window;
+
+        public event EventHandler Close;
+
+
+        public event EventHandler<InvalidateEventArgs> InvalidateControl;
+        public class InvalidateEventArgs : EventArgs
+        {
+            private string m_ControlID;
+            public InvalidateEventArgs(string controlID)
+            {
+                m_ControlID = controlID;
+            }
+
+            public string ControlID
+            {
+                get { return m_ControlID; }
+            }
+        };
+
+
+        
+
+
+
+
+        private void wordApp_WindowSelectionChange(WOrd.Selection Sel)
+        {
+            try
+            {
+                if (Settings.Instance.popupCall)
+                {
+                    String strSel = "";
+                    if (Sel != null)
+                    {
+                        strSel = Sel.Text;
+                        strSel = strSel.Trim();
+                        // verifico se il numero inizia con "+39"
+                        strSel = ThisAddIn.mainClassref.ParseString(strSel);
+                        // carico le configurazione di prefisso e andamento intl/naz
+                        strSel = ThisAddIn.mainClassref.ParsePrefix(strSel);
+                        if (VSUtilityDll.Check.Regexpr.IsNumber(strSel))
+                        {
+                            if (strSel.Length > 2)
+                            {
+                                if (ThisAddIn.mainClassref.callForm == null)
+                                {
+                                    ThisAddIn.mainClassref.callForm = new CallForm();
+                                }
+
+                                //aggiorno il numero
+                                ThisAddIn.mainClassref.callForm.SetNumber(strSel);
+
+                                //visualizzo la form in non modale
+                                ThisAddIn.mainClassref.callForm.Visible = true;
+                                ThisAddIn.mainClassref.callForm.Show();
+                            }
+                        }
+
+
+                    }
+                }
+
+
+            }
+            catch (System.Exception ex)
+            {
+                ThisAddIn.mainClassref.log.WriteToLog("wordApp_WindowSelectionChange: " + ex.Message);
+            }
+
+        }
+
+
+
+        private void RaiseInvalidateControl(string controlID)
+        {
+            if (InvalidateControl != null)
+                InvalidateControl(this, new InvalidateEventArgs(controlID));
+        }
+
+        #region  Wrapper for Outlook.Explorer
+        internal Outlook.Explorer Window
+        {
+            get { return m_Window; }
+        }
+        #endregion
+    }
+    #endregion
+}
