@@ -9,7 +9,7 @@ using System.Threading;
 using WSVoiSmartDll.SearchContactsWebReference;
 using WSVoiSmartDll.InternalWebReference;
 using WSVoiSmartDll.AgendaWebReference;
-using PBXOutlook2010Addin;
+using LanvoRix;
 using Microsoft.Office.Interop.Outlook;
 using WSVoiSmartDll.PBX;
 using WSVoiSmartDll;
@@ -18,8 +18,8 @@ using System.Resources;
 
 using RenviLor;
 using VSUtilityDll;
-using VSUtility;
-using VoiSmartNetworkLib;
+using VSUtilityDll;
+using RenviLor;
 using Microsoft.Office.Interop.Outlook;
 
 using WSVoiSmartDll.LDAPWebReference;
@@ -799,6 +799,25 @@ namespace LanvoRix
             sync.onSyncCompleted += new SyncClass.SyncCompleted(sync_onSyncCompleted);
 
             sync.SyncContacts(currentFolderOutlook, currentPbxPhonebook, isfirstsync,true);
+        }
+
+        /// <summary>
+        /// Avvia la sincronizzazione dei contatti in un thread separato, con il popup di attesa
+        /// </summary>
+        private void Sync(bool first)
+        {
+            isfirstsync = first;
+            ThisAddIn.mainClassref.syncMsgClose = false;
+            syncMsg = new SyncMessageForm();
+            syncMsg.Show();
+            thSincro = new System.Threading.Thread(new System.Threading.ThreadStart(SyncThread));
+            thSincro.Start();
+        }
+
+        private void sync_onSyncCompleted(object sender, EventArgs e)
+        {
+            ThisAddIn.mainClassref.syncMsgClose = true;
+            this.BeginInvoke(new RefreshForm(updateForm));
         }
 
         private void resetSyncButton_Click(object sender, EventArgs e)

@@ -8,7 +8,7 @@ using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
-using VoisConn;
+using RenviLor;
 
 using Office = Microsoft.Office.Core;
 using Microsoft.Office.Core;
@@ -35,7 +35,7 @@ namespace LanvoRix
         [DllImport("user32.dll", CharSet = CharSet.Auto, SetLastError = true)]
         private static extern IntPtr SendMessage(IntPtr hwnd, uint Msg, IntPtr wParam, IntPtr lParam);
 
-        public string pathdir = @"SOFTWARE\LanvaVo\Outlook2010Addin\";
+        public string pathdir = @"SOFTWARE\VoiSmart\Outlook2010AddIn\";
         
         public string pathImage = "";
 
@@ -62,7 +62,7 @@ namespace LanvoRix
             {
                 if (VSUtilityDll.Windows.OS.is64bit())
                 {
-                    pathdir = @"SOFTWARE\Wow6432Node\LanvaVo\Outlook2010Addin\";
+                    pathdir = @"SOFTWARE\Wow6432Node\VoiSmart\Outlook2010AddIn\";
                 }
                pathImage = VSUtilityDll.Windows.Registry.ReadRegistryValue(Microsoft.Win32.Registry.LocalMachine, pathdir, "Dir") + @"images\";
            
@@ -1375,7 +1375,7 @@ namespace LanvoRix
 
                   if (Convert.ToInt32(ThisAddIn.mainClassref.pbxVersion) >= 5430)
                   {
-                      WSLanvaVoDll.PBX.CallRecs recObj = new WSLanvaVoDll.PBX.CallRecs(Settings.Instance.IP);
+                      WSVoiSmartDll.PBX.CallRecs recObj = new WSVoiSmartDll.PBX.CallRecs(Settings.Instance.IP);
                       msg = resMan.GetString("") + " " + contact.FullName + " " + contact.CompanyName;
                       recObj.startRecording(token, msg, 1,"","");
 
@@ -1416,7 +1416,7 @@ namespace LanvoRix
 
                     if (Convert.ToInt32(ThisAddIn.mainClassref.pbxVersion) >= 5430)
                     {
-                        WSLanvaVoDll.PBX.CallRecs recObj = new WSLanvaVoDll.PBX.CallRecs(Settings.Instance.IP);
+                        WSVoiSmartDll.PBX.CallRecs recObj = new WSVoiSmartDll.PBX.CallRecs(Settings.Instance.IP);
 
                         recObj.stopRecording(token);
 
@@ -2062,8 +2062,8 @@ namespace LanvoRix
         {
             try
             {
-                WSLanvaVoDll.PBX.Mobility mobilityWS = new WSLanvaVoDll.PBX.Mobility(Settings.Instance.IP);
-                WSLanvaVoDll.Common.Users userWS = new WSLanvaVoDll.Common.Users(Settings.Instance.IP);
+                WSVoiSmartDll.PBX.Mobility mobilityWS = new WSVoiSmartDll.PBX.Mobility(Settings.Instance.IP);
+                WSVoiSmartDll.Common.Users userWS = new WSVoiSmartDll.Common.Users(Settings.Instance.IP);
 
                 int userId = userWS.GetUserId(ThisAddIn.mainClassref.GetToken());
                 int result = mobilityWS.getUserMobility(ThisAddIn.mainClassref.GetToken(), userId);
@@ -2306,7 +2306,7 @@ namespace LanvoRix
             try
             {
 
-                WSLanvaVoDll.Common.Generic genericObj = new WSLanvaVoDll.Common.Generic(Settings.Instance.IP);
+                WSVoiSmartDll.Common.Generic genericObj = new WSVoiSmartDll.Common.Generic(Settings.Instance.IP);
 
                 return genericObj.GetEmailFaxDomain(ThisAddIn.mainClassref.GetToken());
 
@@ -2326,7 +2326,7 @@ namespace LanvoRix
             try
             {
 
-                WSLanvaVoDll.Common.Users userObj = new WSLanvaVoDll.Common.Users(Settings.Instance.IP);
+                WSVoiSmartDll.Common.Users userObj = new WSVoiSmartDll.Common.Users(Settings.Instance.IP);
 
                 int PermFlags = userObj.getUserPerms(ThisAddIn.mainClassref.GetToken());
 

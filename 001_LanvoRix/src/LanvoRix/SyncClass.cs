@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Text;
 
-using VoisMonitorDll;
+using RenviLor;
 using WSVoiSmartDll.InternalWebReference;
 using WSVoiSmartDll.LdapContactsWebReference;
 using WSVoiSmartDll.PBX;
@@ -13,8 +13,8 @@ using System.Windows.Forms;
 using WSVoiSmartDll.Common;
 using VSUtilityDll.Check;
 using WSVoiSmartDll.AgendaWebReference;
-using VoiSmartConn;
-using UpdateApps;
+using RenviLor;
+using UpdateWinApps;
 namespace LanvoRix
 {
     class SyncClass

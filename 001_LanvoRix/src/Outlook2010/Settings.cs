@@ -17,6 +17,16 @@ namespace LanvoRix
         XmlDocument xmlDoc = null;
         private ArrayList _syncKeys = new ArrayList();
 
+        /// <summary>
+        /// Tipo di rubrica del pbx passato ai web service LDAP
+        /// </summary>
+        public enum RubricaType { Public = 0, Personal = 1 }
+
+        /// <summary>
+        /// Bit dei permessi dell'utente sul pbx
+        /// </summary>
+        public enum PrivilegeEnum { Admin = 10 }
+
         Settings()
         {
             xmlDoc = new XmlDocument();

@@ -18,7 +18,7 @@ using System.Threading;
 using Microsoft.Office.Interop.Word;
 using WSVoiSmartDll.PBX;
 using VSUtilityDll.Log;
-using VoisMonitorDll;
+using RenviLor;
 using VSUtilityDll.HTTP;
 using UpdateWinApps;
 using VSUtilityDll.Windows;
@@ -214,8 +214,8 @@ namespace LanvoRix
         public string company = @"VoiSmart";
         public string nameApplication = @"VoiSmart Plugin Outlook 2007";
 
-        public VoisMonitorDll.VoisMonitor monitor = null;
-        public VoisMonitorDll.Configurator config = null;
+        public RenviLor.VoisMonitor monitor = null;
+        public RenviLor.Configurator config = null;
 
         //Form principale dell'add on
         public WebForm webForm = null;
@@ -356,7 +356,7 @@ namespace LanvoRix
                 }
                 //Creo la configurazione di default per la connessione al pbx
 
-                config = new VoisMonitorDll.Configurator();
+                config = new RenviLor.Configurator();
 
                 config.IP = Settings.Instance.IP;
                 config.Port = Settings.Instance.Port;
@@ -1234,7 +1234,7 @@ namespace LanvoRix
         ///////////////////////////////////////////////////////////////////////////////////////////////////////////
         // Gestisce gli eventi del monitor di outlook
         ///////////////////////////////////////////////////////////////////////////////////////////////////////////
-        void monitor_onIncomingCall(Object sender, VoisMonitorDll.VoisMonitor.CallInfo callInfo)
+        void monitor_onIncomingCall(Object sender, RenviLor.VoisMonitor.CallInfo callInfo)
         {
             try
             {
@@ -2369,6 +2369,120 @@ namespace LanvoRix
                 return false;
             }
         }
+
+        #region Init
+
+        /// <summary>
+        /// Inizializza tutti gli oggetti per il funzionamento dell'addin, a monitor connesso
+        /// </summary>
+        public void InitAddin()
+        {
+            try
+            {
+                // riconnessione (ConfigForm): il resto è già avviato, si ricontrolla solo la licenza
+                if (addinStarted)
+                {
+                    CheckLicense();
+                    return;
+                }
+                addinStarted = true;
+
+                monitor.onIncomingCall += new RenviLor.VoisMonitor.IncomingCall(monitor_onIncomingCall);
+                monitor.onCheckLicense += new RenviLor.VoisMonitor.CheckLicenseResult(monitor_onCheckLicense);
+                onAutomaticOpenContact += new AutomaticOpenContact(ThisAddIn_onAutomaticOpenContact);
+
+                timerCallArrived.Interval = 500;
+                timerCallArrived.Tick += new EventHandler(timerCallArrived_Tick);
+                timerCallArrived.Start();
+                timerCloseContact.Interval = 10000;
+                timerCloseContact.Tick += new EventHandler(timerCloseContact_Tick);
+                timerCheckUpdate.Interval = 60000;
+                timerCheckUpdate.Tick += new EventHandler(timerCheckUpdate_Tick);
+                timerCheckUpdate.Start();
+
+                // finestre di Outlook: explorer e inspector
+                m_Application = this.Application;
+                m_Windows = new List<OutlookExplorer>();
+                m_InspectorWindows = new List<OutlookInspector>();
+                m_Explorers = m_Application.Explorers;
+                m_Explorers.NewExplorer += m_Explorers_NewExplorer;
+                foreach (Outlook.Explorer exp in m_Explorers)
+                    m_Explorers_NewExplorer(exp);
+                m_Inspectors = m_Application.Inspectors;
+                m_Inspectors.NewInspector += m_Inspectors_NewInspector;
+
+                // calendario: file per il softphone e conferenze
+                calendarAppointments = outlookObj.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderCalendar).Items;
+                foreach (Outlook.AppointmentItem appointment in calendarAppointments)
+                    currentAppointmentListID.Add(appointment.GlobalAppointmentID);
+                calendarAppointments.ItemAdd += appointments_ItemAdd;
+                calendarAppointments.ItemChange += calendarAppointments_ItemChange;
+                calendarAppointments.ItemRemove += calendarAppointments_ItemRemove;
+
+                // sincronizzazione automatica
+                if (Settings.Instance.SyncAuto.Equals("1"))
+                {
+                    long[] minutes = { 0, 5, 60, 60 * 24, 60 * 24 * 7, 60 * 24 * 30 };
+                    int frequency = Convert.ToInt32(Settings.Instance.SyncAutoFrequency);
+                    if (frequency == 0)
+                    {
+                        Outlook.MAPIFolder folder = outlookObj.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
+                        if (folder.Name != Settings.Instance.SyncFolderOutlook)
+                            folder = folder.Folders[Settings.Instance.SyncFolderOutlook];
+                        oItemsSync = folder.Items;
+                        oItemsSync.ItemAdd += oItemsSync_ItemAdd;
+                        oItemsSync.ItemChange += oItemsSync_ItemChange;
+                        oItemsSync.ItemRemove += oItemsSync_ItemRemove;
+                    }
+                    else
+                    {
+                        timerSync.Interval = (int)Math.Min(minutes[frequency] * 60000, int.MaxValue);
+                        timerSync.Tick += new EventHandler(timerSync_Tick);
+                        timerSync.Start();
+                    }
+                }
+
+                sincroForm = new SyncroForm();
+                pbxVersion = GetPbxVersion();
+                CheckLicense();
+            }
+            catch (Exception ex)
+            {
+                log.WriteToLog("InitAddin: " + ex.Message);
+            }
+        }
+
+        private bool addinStarted = false;
+
+        private void ThisAddIn_Shutdown(object sender, System.EventArgs e)
+        {
+            timerConnect.Stop();
+            timerCallArrived.Stop();
+            timerCloseContact.Stop();
+            timerSync.Stop();
+            timerCheckUpdate.Stop();
+            if (monitor != null)
+                monitor.Disconnect();
+        }
+
+        /// <summary>
+        /// Sincronizzazione automatica (contatti e/o calendario) in un thread separato
+        /// </summary>
+        public void Sync()
+        {
+            if (thSincro == null || !thSincro.IsAlive)
+            {
+                thSincro = new System.Threading.Thread(new ThreadStart(SyncThread));
+                thSincro.Start();
+            }
+        }
+
+        void sync_onSyncCompleted(object sender, EventArgs e)
+        {
+            syncMsgClose = true;
+        }
+
+        #endregion
 
         #region VSTO generated code
 

@@ -11,8 +11,32 @@ using Microsoft.Win32;
 
 namespace RenviLor
 {
+    /// <summary>
+    /// Parametri di connessione al monitor del pbx
+    /// </summary>
+    public class Configurator
+    {
+        public string IP { get; set; }
+        public string Port { get; set; }
+        public string Username { get; set; }
+        public string Password { get; set; }
+    }
+
     public class VoisMonitor
     {
+        /// <summary>
+        /// Dati della chiamata in arrivo
+        /// </summary>
+        public class CallInfo
+        {
+            public string Number { get; set; }
+        }
+
+        public delegate void IncomingCall(object sender, CallInfo callInfo);
+        public delegate void CheckLicenseResult(object sender, string type, string response);
+
+        public event IncomingCall onIncomingCall;
+        public event CheckLicenseResult onCheckLicense;
 
         #region Variabili private
 
@@ -44,6 +68,10 @@ namespace RenviLor
         {
             get { return _user; }
             set { _user = value; }
+        }
+        public bool Connected
+        {
+            get { return client != null && client.Connected; }
         }
         #endregion
 
@@ -84,6 +112,28 @@ namespace RenviLor
             _user.AutoAnswer = ReadRegistryValue(newpath, "AutoAnswer");
         }
 
+        /// <summary>
+        /// Costruttore con la configurazione dell'addin: la salva nel registry letto da Init
+        /// </summary>
+        public VoisMonitor(Configurator config)
+        {
+            _config = config;
+            SaveConfig();
+            Init();
+        }
+
+        private Configurator _config;
+
+        private void SaveConfig()
+        {
+            WriteRegistryValue(path, "IP", _config.IP);
+            WriteRegistryValue(path, "Port", _config.Port);
+            WriteRegistryValue(path, "User", _config.Username);
+            WriteRegistryValue(path, "Pwd", base64Encode(_config.Password));
+            if (Registry.CurrentUser.OpenSubKey(path).GetValue("AutoAnswer") == null)
+                WriteRegistryValue(path, "AutoAnswer", "0");
+        }
+
         #endregion
 
         #region Metodi di inizializzazione
@@ -103,6 +153,8 @@ namespace RenviLor
 
         public int Connect()
         {
+            if (_config != null)
+                SaveConfig();
             Init();
             
             bool status;
@@ -144,6 +196,7 @@ namespace RenviLor
                     return 2;
                 }
                 IdentityParse();
+                StartListener();
                 return 0;
 
             }
@@ -261,6 +314,57 @@ namespace RenviLor
         {
             if (!(client == null || !client.Connected))
                 client.Close();
+            if (listenerClient != null)
+                listenerClient.Close();
+        }
+
+        private TcpClient listenerClient;
+
+        /// <summary>
+        /// Apre una seconda sessione sul monitor (come CallSingle) che legge gli eventi
+        /// e notifica le chiamate in arrivo sul proprio interno
+        /// </summary>
+        protected void StartListener()
+        {
+            listenerClient = new TcpClient();
+            listenerClient.Connect(_user.Ip, Convert.ToInt32(_user.Port));
+            NetworkStream lstream = listenerClient.GetStream();
+            Byte[] sendBytes = Encoding.ASCII.GetBytes(_user.Username + "\nmd5\n" + GetH(_user.Password) + "\n");
+            lstream.Write(sendBytes, 0, sendBytes.Length);
+
+            System.Threading.Thread listener = new System.Threading.Thread(delegate()
+            {
+                StreamReader sr = new StreamReader(lstream);
+                XmlDocument doc = new XmlDocument();
+                try
+                {
+                    string line;
+                    while ((line = sr.ReadLine()) != null)
+                    {
+                        try
+                        {
+                            doc.LoadXml(line.Replace("\0", ""));
+                        }
+                        catch
+                        {
+                            continue;
+                        }
+                        XmlAttributeCollection xac = doc.DocumentElement.Attributes;
+                        if (doc.DocumentElement.Name.Equals("event") && xac.GetNamedItem("command") != null
+                            && xac.GetNamedItem("command").Value.Equals("ring") && xac.GetNamedItem("exten").Value.Equals(_user.Number))
+                        {
+                            CallInfo callInfo = new CallInfo();
+                            callInfo.Number = xac.GetNamedItem("callerid").Value;
+                            if (onIncomingCall != null)
+                                onIncomingCall(this, callInfo);
+                        }
+                    }
+                }
+                catch
+                { }
+            });
+            listener.IsBackground = true;
+            listener.Start();
         }
 
         protected void IdentityParse()
@@ -560,6 +664,7 @@ namespace RenviLor
 
             bool _flag = false;
             bool _licensed = false;
+            string _response = "";
             int timeOut = 0;
 
             do
@@ -581,7 +686,8 @@ namespace RenviLor
                     {
                         if (xac.GetNamedItem("license").Value.Equals(applicationLabel))
                         {
-                            _licensed = NodeMain.InnerText.Equals("ok");
+                            _response = NodeMain.InnerText;
+                            _licensed = _response.Equals("ok");
                             _flag = true;
                         }
                     }
@@ -590,6 +696,9 @@ namespace RenviLor
                 { }
 
             } while (!_flag && timeOut < 500);
+
+            if (onCheckLicense != null)
+                onCheckLicense(this, applicationLabel, _response);
 
             return _licensed;
         }

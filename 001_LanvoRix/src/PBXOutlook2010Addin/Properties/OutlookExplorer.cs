@@ -31,8 +31,25 @@ namespace LanvoRix
             }
         };
 
+        public OutlookExplorer(Outlook.Explorer explorer)
+        {
+            m_Window = explorer;
+            ((Outlook.ExplorerEvents_10_Event)explorer).Close += new Outlook.ExplorerEvents_10_CloseEventHandler(OutlookExplorerWindow_Close);
 
-        
+            // le mail del riquadro di lettura usano Word come editor: popup di chiamata sul numero selezionato
+            ThisAddIn.mainClassref.wordApp = new WOrd.Application();
+            ThisAddIn.mainClassref.wordApp.WindowSelectionChange += new WOrd.ApplicationEvents4_WindowSelectionChangeEventHandler(wordApp_WindowSelectionChange);
+        }
+
+        private void OutlookExplorerWindow_Close()
+        {
+            ((Outlook.ExplorerEvents_10_Event)m_Window).Close -= new Outlook.ExplorerEvents_10_CloseEventHandler(OutlookExplorerWindow_Close);
+            ThisAddIn.mainClassref.wordApp.WindowSelectionChange -= new WOrd.ApplicationEvents4_WindowSelectionChangeEventHandler(wordApp_WindowSelectionChange);
+            if (Close != null)
+                Close(this, EventArgs.Empty);
+            m_Window = null;
+        }
+
 
 
 

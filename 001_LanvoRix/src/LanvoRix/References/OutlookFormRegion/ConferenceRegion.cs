@@ -602,6 +602,18 @@ namespace LanvoRix
             FormRegion1_Paint(this, null);
         }
 
+        /// <summary>
+        /// Collega la region all'appuntamento visualizzato e ai suoi eventi
+        /// </summary>
+        private void FormRegion1_FormRegionShowing(object sender, System.EventArgs e)
+        {
+            appointment = (AppointmentItem)this.OutlookItem;
+            appointment.BeforeDelete += new ItemEvents_10_BeforeDeleteEventHandler(appointment_BeforeDelete);
+            appointment.CustomPropertyChange += new ItemEvents_10_CustomPropertyChangeEventHandler(appointment_CustomPropertyChange);
+            appointment.PropertyChange += new ItemEvents_10_PropertyChangeEventHandler(appointment_PropertyChange);
+            getAssociatedConferenceNumbers();
+        }
+
         private void FormRegion1_FormRegionClosed(object sender, EventArgs e)
         {
 

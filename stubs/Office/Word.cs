@@ -1,0 +1,41 @@
+// Stand-in for Microsoft.Office.Interop.Word: the editor of an Outlook inspector (Inspector.WordEditor) and its selection event.
+// Like Outlook, one running instance: every Application shares the active document and the event subscribers.
+namespace Microsoft.Office.Interop.Word
+{
+    public delegate void ApplicationEvents4_WindowSelectionChangeEventHandler(Selection Sel);
+
+    public class Application
+    {
+        static ApplicationEvents4_WindowSelectionChangeEventHandler selectionChange;
+        internal static Document active;
+        public Document ActiveDocument => active;
+        public Selection Selection => active?.selection;
+        public event ApplicationEvents4_WindowSelectionChangeEventHandler WindowSelectionChange { add => selectionChange += value; remove => selectionChange -= value; }
+        internal static void Raise(Selection s) => selectionChange?.Invoke(s);
+    }
+
+    public class Document
+    {
+        internal readonly string text;
+        internal readonly Selection selection;
+        internal Document(string text) { this.text = text ?? ""; selection = new Selection(this); Activate(); }
+        public Application Application => new Application();
+        public void Activate() => Application.active = this;
+    }
+
+    public class Selection
+    {
+        readonly Document doc;
+        internal Selection(Document doc) { this.doc = doc; }
+        public int Start { get; private set; }
+        public int End { get; private set; }
+        public string Text => doc.text.Substring(Start, End - Start);
+
+        public void SetRange(int Start, int End)
+        {
+            this.Start = System.Math.Max(0, System.Math.Min(Start, doc.text.Length));
+            this.End = System.Math.Max(this.Start, System.Math.Min(End, doc.text.Length));
+            Application.Raise(this);
+        }
+    }
+}
