@@ -2,6 +2,9 @@
 # Builds the solution and runs the xunit tests under Mono (the forms need a display: xvfb).
 set -eo pipefail
 cd "$(dirname "$0")/.."
+# one run at a time on this machine: the tests' PBX stand-in takes ports 80 and 5042 of 127.0.0.1
+exec 9>/tmp/lanvorix-tests.lock
+flock 9
 dotnet build LanvoRix.slnx -nologo -v q
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 # settings, registry and Outlook store of the tests go to a home of their own

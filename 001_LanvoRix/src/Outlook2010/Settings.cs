@@ -30,7 +30,7 @@ namespace LanvoRix
         Settings()
         {
             xmlDoc = new XmlDocument();
-            xmlDoc.Load(ThisAddIn.mainClassref.pathFileSettings);
+            xmlDoc.LoadXml(System.IO.File.ReadAllText(ThisAddIn.mainClassref.pathFileSettings));
         }
 
         public static Settings Instance
@@ -191,8 +191,9 @@ namespace LanvoRix
 
         public string SyncKey
         {
-            get { return getParameter(xmlDoc, "syncKey"); }
-            set { setParameter(xmlDoc, "syncKey", value); }
+            // figlio diretto di params: gli elementi di syncKeys hanno lo stesso nome
+            get { return xmlDoc.DocumentElement["syncKey"].InnerText; }
+            set { xmlDoc.DocumentElement["syncKey"].InnerText = value; }
         }
 
         public ArrayList SyncKeys
@@ -334,7 +335,7 @@ namespace LanvoRix
 
         public void Reload()
         {
-            xmlDoc.Load(ThisAddIn.mainClassref.pathFileSettings);
+            xmlDoc.LoadXml(System.IO.File.ReadAllText(ThisAddIn.mainClassref.pathFileSettings));
         }
 
         public void addSyncKey(string syncKey)

@@ -489,12 +489,15 @@ namespace LanvoRix
         {
             Outlook.AppointmentItem appointment = (Outlook.AppointmentItem)Item;
             updateCalendarFile(appointment, false);
+            subscribeConference(appointment);
         }
 
         private void appointments_ItemAdd(object Item)
         {
             Outlook.AppointmentItem appointment = (Outlook.AppointmentItem)Item;
+            currentAppointmentListID.Add(appointment.GlobalAppointmentID);
             updateCalendarFile(appointment, false);
+            subscribeConference(appointment);
         }
 
 
@@ -517,7 +520,7 @@ namespace LanvoRix
 
                 try
                 {
-                    doc.Load(calendarFile);
+                    doc.LoadXml(System.IO.File.ReadAllText(calendarFile));
 
                     XmlNodeList nodelist = doc.SelectNodes("events/event");
                     foreach (XmlNode node in nodelist)
@@ -576,7 +579,7 @@ namespace LanvoRix
 
                 try
                 {
-                    doc.Load(calendarFile);
+                    doc.LoadXml(System.IO.File.ReadAllText(calendarFile));
 
                     XmlNodeList nodelist = doc.SelectNodes("events/event");
                     foreach (XmlNode node in nodelist)
@@ -599,14 +602,14 @@ namespace LanvoRix
                             {
                                 //remove
                                 newNode = false;
-                                node.RemoveAll();
+                                node.ParentNode.RemoveChild(node);
                                 doc.Save(calendarFile);
                                 break;
                             }
                         }
                     }
 
-                    if (newNode)
+                    if (newNode && !remove)
                     {
                         XmlNode source = doc.SelectNodes("/events/event")[0];
                         XmlNode cloned = source.CloneNode(true);
@@ -639,7 +642,7 @@ namespace LanvoRix
 
                 try
                 {
-                    doc.Load(calendarFile);
+                    doc.LoadXml(System.IO.File.ReadAllText(calendarFile));
 
                     XmlNodeList nodelist = doc.SelectNodes("events/event");
                     foreach (XmlNode node in nodelist)
@@ -875,6 +878,7 @@ namespace LanvoRix
                 writer.WriteEndElement();
 
                 writer.WriteStartElement("notifyCallInDiary", "true");
+                writer.WriteString("true");
                 writer.WriteEndElement();
 
                 writer.WriteStartElement("automaticOpenContact");
@@ -960,7 +964,7 @@ namespace LanvoRix
             {
                 XmlDocument doc = new XmlDocument();
                 doc.XmlResolver = null;
-                doc.Load(pathFileSettings);
+                doc.LoadXml(System.IO.File.ReadAllText(pathFileSettings));
 
 
                 XmlNode node;
@@ -1460,6 +1464,16 @@ namespace LanvoRix
                 log.WriteToLog("app_BeforeDelete: " + ex.Message);
             }
 
+        }
+
+        /// <summary>
+        /// Gli appuntamenti del calendario legati a una conferenza chiedono se cancellarla anche dal PBX
+        /// </summary>
+        private void subscribeConference(Outlook.AppointmentItem appointment)
+        {
+            appointment.BeforeDelete -= app_BeforeDeleteConference;
+            if (appointment.UserProperties["IdConference"] != null)
+                appointment.BeforeDelete += app_BeforeDeleteConference;
         }
 
         #endregion
@@ -2234,7 +2248,7 @@ namespace LanvoRix
                     throw new Exception("ExceptionRetrievePbxVersion");
                 }
             }
-            catch (Exception ex)
+            catch (Exception ex) when (ex.Message != "ExceptionRetrievePbxVersion")
             {
                 log.WriteToLog("getCompatiblePbxVersion: " + ex.Message);
                 return "";
@@ -2414,7 +2428,10 @@ namespace LanvoRix
                 // calendario: file per il softphone e conferenze
                 calendarAppointments = outlookObj.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderCalendar).Items;
                 foreach (Outlook.AppointmentItem appointment in calendarAppointments)
+                {
                     currentAppointmentListID.Add(appointment.GlobalAppointmentID);
+                    subscribeConference(appointment);
+                }
                 calendarAppointments.ItemAdd += appointments_ItemAdd;
                 calendarAppointments.ItemChange += calendarAppointments_ItemChange;
                 calendarAppointments.ItemRemove += calendarAppointments_ItemRemove;
@@ -2598,7 +2615,7 @@ namespace LanvoRix
                 bool find = false;
                 try
                 {
-                    doc.Load(presenceFile);
+                    doc.LoadXml(System.IO.File.ReadAllText(presenceFile));
 
                     XmlNodeList nodelist = doc.SelectNodes("users/user");
                     foreach (XmlNode user in nodelist)
@@ -2697,7 +2714,7 @@ namespace LanvoRix
 
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
-            doc.Load(presenceFile);
+            doc.LoadXml(System.IO.File.ReadAllText(presenceFile));
             XmlNodeList nodelist1 = doc.SelectNodes("users/user");
 
             foreach (XmlNode user in nodelist1)
