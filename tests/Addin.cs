@@ -8,7 +8,10 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using LanvoRix;
+using Microsoft.Office.Core;
 using Microsoft.VisualStudio.Tools.Applications.Runtime;
+using Microsoft.VisualStudio.Tools.Office;
+using Outlook = Microsoft.Office.Interop.Outlook;
 using PbxStandIn;
 using Xunit;
 
@@ -23,6 +26,9 @@ namespace LanvoRix.Tests
     {
         public readonly PbxServer Pbx = new PbxServer();
         public ThisAddIn AddIn;
+        public RibbonXAddin Ribbon;
+        public Outlook.Explorer Explorer;
+        public Outlook.Application OutlookApp;
         public readonly string Home = Path.Combine(Path.GetTempPath(), "lanvorix-tests-" + Guid.NewGuid().ToString("N"));
         public readonly List<string> Messages = new List<string>();
         public readonly Queue<DialogResult> Answers = new Queue<DialogResult>();
@@ -33,6 +39,7 @@ namespace LanvoRix.Tests
             Directory.CreateDirectory(Home);
             OutlookHost.Installer.Install(Path.Combine(Home, "install"));
             Environment.SetEnvironmentVariable("LANVORIX_OUTLOOK_STORE", Path.Combine(Home, "outlook.xml"));
+            OutlookApp = new Outlook.Application();
             string data = Path.Combine(Home, "pbxdata.xml");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "pbxdata.xml"), data);
             Pbx.Start(data, 80, 5042);
@@ -62,6 +69,9 @@ namespace LanvoRix.Tests
                 entry.Initialize(null);
                 entry.InitializeDataBindings();
                 entry.FinishInitialization();
+                Ribbon = (RibbonXAddin)((IOfficeEntryPoint)AddIn).RequestService(typeof(IRibbonExtensibility).GUID);
+                Ribbon.GetCustomUI("Microsoft.Outlook.Explorer");
+                Ribbon.Ribbon_Load(new RibbonUI());
             });
             ConfigForm config = WaitForForm<ConfigForm>();
             Ui(() =>
@@ -72,7 +82,10 @@ namespace LanvoRix.Tests
                 ((Button)Control(config, "Savebutton")).PerformClick();
             });
             WaitFor(() => Said("LicenseNotSufficient"));
+            Explorer = Ui(() => OutlookApp.Explorers.Add(Contacts));
         }
+
+        public Outlook.MAPIFolder Contacts { get { return OutlookApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts); } }
 
         /// <summary>True when a message box showed the vocabulary's text for key.</summary>
         public bool Said(string key)

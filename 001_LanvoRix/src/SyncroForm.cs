@@ -40,6 +40,7 @@ namespace LanvoRix
 
         private int appointmentDelete = 0;
         private int appointmentNew = 0;
+        private List<string> handled = new List<string>(); // EntryID degli appuntamenti già creati o sostituiti in questa copia
         private _Application outlookObj = new Microsoft.Office.Interop.Outlook.ApplicationClass();
         private bool StopCopy = false;
 
@@ -212,6 +213,7 @@ namespace LanvoRix
             {
                 this.appointmentDelete = 0;
                 this.appointmentNew = 0;
+                this.handled.Clear();
                 agendaSearchParams apptosearchInfo = new agendaSearchParams();
                 // Chiamata web service PBX
 
@@ -292,7 +294,7 @@ namespace LanvoRix
 
                                 DateTime dateAppointment = DateTime.Parse(((agendaAppointments)appointments[i]).agDateStart + " " + ((agendaAppointments)appointments[i]).agTime);
 
-                                if (!(DateTime.Compare(dateAppointment, dateSearchFrom) < 0))
+                                if (!(DateTime.Compare(dateAppointment, dateSearchFrom) < 0) && !(DateTime.Compare(dateAppointment, dateSearchTo) > 0))
                                 {
                                     AddSingleAppointment((agendaAppointments)appointments[i]);
                                 }
@@ -383,11 +385,13 @@ namespace LanvoRix
 
             Microsoft.Office.Interop.Outlook.AppointmentItem appOutlook = (Microsoft.Office.Interop.Outlook.AppointmentItem)mApp.Items.Add(Microsoft.Office.Interop.Outlook.OlItemType.olAppointmentItem);
 
-            Microsoft.Office.Interop.Outlook.AppointmentItem appOutlookFind = FindAppointment(appointmentPbx);
-            if (appOutlookFind != null)
+            Microsoft.Office.Interop.Outlook.AppointmentItem appOutlookFind;
+            while ((appOutlookFind = FindAppointment(appointmentPbx)) != null)
             {
+                this.handled.Add(appOutlookFind.EntryID);
                 ThisAddIn.mainClassref.deleteAppointment = true;                
                 appOutlookFind.Delete();
+                ThisAddIn.mainClassref.deleteAppointment = false;
                 this.appointmentDelete++;
             }
 
@@ -433,6 +437,7 @@ namespace LanvoRix
             appOutlook.Body = body;
              
             appOutlook.Save();
+            this.handled.Add(appOutlook.EntryID);
             this.appointmentNew++;
         }
 
@@ -440,6 +445,8 @@ namespace LanvoRix
         {
 
             DateTime dateFirst = DateTime.Parse(appointmentPbx.agDateStart);
+            DateTime dateFirstConst = dateFirst;
+            int months = 0;
             bool exit = true;
 
 
@@ -458,7 +465,7 @@ namespace LanvoRix
                         dateFirst = dateFirst.AddDays(1);
                         break;
                     case "monthly":
-                        dateFirst = dateFirst.AddMonths(1);
+                        dateFirst = dateFirstConst.AddMonths(++months);
                         break;
                 }
 
@@ -552,7 +559,7 @@ namespace LanvoRix
             {
                 if (appOutlook.UserProperties["IdConference"] != null && appOutlook.UserProperties["IdConference"].Value != null)
                 {
-                    if (appOutlook.UserProperties["IdConference"].Value.Equals(appPbx.agId))
+                    if (appOutlook.UserProperties["IdConference"].Value.Equals(appPbx.agId) && !handled.Contains(appOutlook.EntryID))
                     {
                         return appOutlook;
                     }
@@ -716,7 +723,7 @@ namespace LanvoRix
 
                 if (!FoldercomboBox.Items.Contains(folderOutlook))
                 {
-                    MessageBox.Show("La cartella " + folderOutlook + "utilizzata per la sincronizzazione non esiste più. Impostare una nuova sincronizzazione");
+                    MessageBox.Show("La cartella " + folderOutlook + " utilizzata per la sincronizzazione non esiste più. Impostare una nuova sincronizzazione");
 
                     Settings.Instance.SyncTimestamp = "";
                     Settings.Instance.SyncFolderPbx = "";
@@ -991,12 +998,12 @@ namespace LanvoRix
                     Settings.Instance.SyncUser = Settings.Instance.Username;
 
                     Settings.Instance.Save();
-                }
 
-                if (Settings.Instance.SyncAuto.Equals("1"))
-                    MessageBox.Show(resMan.GetString("SynchroAutoEn"), ThisAddIn.mainClassref.company + " Outlook Addin", MessageBoxButtons.OK, MessageBoxIcon.Information);
-                else
-                    MessageBox.Show(resMan.GetString("SynchroAutoDis"), ThisAddIn.mainClassref.company + " Outlook Addin", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    if (Settings.Instance.SyncAuto.Equals("1"))
+                        MessageBox.Show(resMan.GetString("SynchroAutoEn"), ThisAddIn.mainClassref.company + " Outlook Addin", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    else
+                        MessageBox.Show(resMan.GetString("SynchroAutoDis"), ThisAddIn.mainClassref.company + " Outlook Addin", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                }
             }
         }
 

@@ -1373,7 +1373,7 @@ namespace LanvoRix
                     string token = ThisAddIn.mainClassref.GetToken();
                     string msg = "";
 
-                  if (Convert.ToInt32(ThisAddIn.mainClassref.pbxVersion) >= 5430)
+                  if (Convert.ToInt32(ThisAddIn.mainClassref.GetPbxVersion(true)) >= 5430)
                   {
                       WSVoiSmartDll.PBX.CallRecs recObj = new WSVoiSmartDll.PBX.CallRecs(Settings.Instance.IP);
                       msg = resMan.GetString("") + " " + contact.FullName + " " + contact.CompanyName;
@@ -1414,7 +1414,7 @@ namespace LanvoRix
                     string token = ThisAddIn.mainClassref.GetToken();
                     string msg = "";
 
-                    if (Convert.ToInt32(ThisAddIn.mainClassref.pbxVersion) >= 5430)
+                    if (Convert.ToInt32(ThisAddIn.mainClassref.GetPbxVersion(true)) >= 5430)
                     {
                         WSVoiSmartDll.PBX.CallRecs recObj = new WSVoiSmartDll.PBX.CallRecs(Settings.Instance.IP);
 
@@ -1796,14 +1796,14 @@ namespace LanvoRix
                 {
                     Microsoft.Office.Interop.Outlook.ContactItem contactItem = ins.CurrentItem;
                     if ((object)contactItem != null)
-                        ThisAddIn.mainClassref.Call(control.Tag, contactItem.FullName);
+                        ThisAddIn.mainClassref.VideoCall(control.Tag, contactItem.FullName);
                     else
                         ThisAddIn.mainClassref.VideoCall(control.Tag, control.Tag);
                 }
             }
             else
             {
-                ThisAddIn.mainClassref.Call(control.Tag, control.Tag);
+                ThisAddIn.mainClassref.VideoCall(control.Tag, control.Tag);
             }
 
         }
@@ -1918,7 +1918,7 @@ namespace LanvoRix
         {
             if (PermissionValid(19))
             {
-                CreateMailFax("123");
+                CreateMailFax("");
             }
             else
             {

@@ -26,7 +26,8 @@ namespace LanvoRix
         private ldapSearchContactsLiteReturn listReturnInterni;
         private int appointmentDelete = 0;
         private int appointmentNew = 0;
-        
+        private ArrayList handled = new ArrayList(); // EntryID degli appuntamenti già creati o sostituiti in questa copia
+
 
 
 
@@ -542,8 +543,11 @@ namespace LanvoRix
 
                 foreach (ldapSyncContactDetails ldapcontact in ldapSyncContacts)
                 {
-
-                    addContactToOutlook(ldapcontact, mFolder);
+                    // il contatto modificato sul pbx sostituisce la copia in outlook
+                    if (listCustomerIDOutlook.Contains(ldapcontact.dn))
+                        modifyContactOutlook(ldapcontact, mFolder);
+                    else
+                        addContactToOutlook(ldapcontact, mFolder);
                     UpdateTimeStamp(token, outlookFolder, PbxPhonebook);
 
                }
@@ -588,7 +592,6 @@ namespace LanvoRix
 
 
                 Settings.Instance.Save();
-                MessageBox.Show(ThisAddIn.mainClassref.resMan.GetString("SyncCompleted"), ThisAddIn.mainClassref.company + " Outlook Addin", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);
 
             }
             catch (System.Exception e)
@@ -1284,11 +1287,13 @@ namespace LanvoRix
                 string tk = ThisAddIn.mainClassref.GetToken();
                 Internals iPbx = new Internals(Settings.Instance.IP);
                 AppointmentItem appnew = (AppointmentItem)MyItems.Add(OlItemType.olAppointmentItem);
-                AppointmentItem appItem = FindAppointment(appointmentPbx);
-                if (appItem != null)
+                AppointmentItem appItem;
+                while ((appItem = FindAppointment(appointmentPbx)) != null)
                 {
+                    handled.Add(appItem.EntryID);
                     ThisAddIn.mainClassref.deleteAppointment = true;
                     appItem.Delete();
+                    ThisAddIn.mainClassref.deleteAppointment = false;
                     appointmentDelete++;
                 }
                 appnew.Subject = appointmentPbx.agDescription;
@@ -1326,6 +1331,7 @@ namespace LanvoRix
                 appnew.UserProperties["IdConference"].Value = appointmentPbx.agId;
                 appnew.Body = description;
                 appnew.Save();
+                handled.Add(appnew.EntryID);
                 appointmentNew++; 
             }
             catch (System.Exception ex)
@@ -1407,7 +1413,7 @@ namespace LanvoRix
                     {
                         if (app.UserProperties["IdConference"].Value != null)
                         {
-                            if (app.UserProperties["IdConference"].Value.Equals(appPbx.agId))
+                            if (app.UserProperties["IdConference"].Value.Equals(appPbx.agId) && !handled.Contains(app.EntryID))
                             {
                                 return app;
 

@@ -608,7 +608,6 @@ namespace LanvoRix
         private void FormRegion1_FormRegionShowing(object sender, System.EventArgs e)
         {
             appointment = (AppointmentItem)this.OutlookItem;
-            appointment.BeforeDelete += new ItemEvents_10_BeforeDeleteEventHandler(appointment_BeforeDelete);
             appointment.CustomPropertyChange += new ItemEvents_10_CustomPropertyChangeEventHandler(appointment_CustomPropertyChange);
             appointment.PropertyChange += new ItemEvents_10_PropertyChangeEventHandler(appointment_PropertyChange);
             getAssociatedConferenceNumbers();
@@ -651,6 +650,7 @@ namespace LanvoRix
                     }
                     else
                     {
+                        noEndDate = false;
                         FrequencytextBox.Text = recurrence.PatternEndDate.ToShortDateString();
                         dateStopFrequency = recurrence.PatternEndDate;
                     }

@@ -1,0 +1,343 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Microsoft.Office.Core;
+using Microsoft.Office.Interop.Outlook;
+using Microsoft.VisualStudio.Tools.Office;
+using WSVoiSmartDll.AgendaWebReference;
+using WSVoiSmartDll.LdapContactsWebReference;
+using WSVoiSmartDll.PBX;
+using Xunit;
+
+namespace LanvoRix.Tests
+{
+    // the sync window of the ribbon's Sync button: contacts with the PBX phonebooks both ways, the PBX agenda into the calendar
+    [Collection("addin")]
+    public class SyncTests
+    {
+        const string Ip = "127.0.0.1";
+        readonly Addin addin;
+        readonly LDAP ldap = new LDAP(Ip, 0);
+        public SyncTests(Addin addin) { this.addin = addin; }
+
+        static MAPIFolder Root(OlDefaultFolders kind) => new Microsoft.Office.Interop.Outlook.Application().Session.GetDefaultFolder(kind);
+
+        static MAPIFolder Folder(string name) => Root(OlDefaultFolders.olFolderContacts).Folders[name] ?? Root(OlDefaultFolders.olFolderContacts).Folders.Add(name);
+
+        static List<ContactItem> Contacts(string folder) => Folder(folder).Items.OfType<ContactItem>().ToList();
+
+        static ContactItem Contact(string folder, string first, string last, string number)
+        {
+            ContactItem c = (ContactItem)Folder(folder).Items.Add(OlItemType.olContactItem);
+            c.FirstName = first; c.LastName = last; c.BusinessTelephoneNumber = number;
+            c.Save();
+            return c;
+        }
+
+        static string Token(string user = "mrossi", string password = "secret1") => new WSVoiSmartDll.Common.Auth(Ip).GetToken(user, password);
+
+        string AddEntry(int type, string last, string number) =>
+            ldap.ldapAddContact(Token(), new inputDatiContatto { sn = last, givenname = "Test" }, new[] { new inputVoismartNumber { vsnumber = number, vsnumtype = "TelUfficio" } }, type, 1);
+
+        // the PBX phonebook's entries by dn (type 1: mrossi's own)
+        Dictionary<string, XElement> Book(int type)
+        {
+            lock (addin.Pbx)
+                return addin.Pbx.Data.Root.Elements("phonebook").Where(b => (int)b.Attribute("type") == type && (type == 0 || (string)b.Attribute("owner") == "mrossi"))
+                    .Elements("entry").ToDictionary(e => (string)e.Attribute("dn"), e => new XElement(e));
+        }
+
+        static string Number(XElement entry) => (string)entry.Element("number");
+
+        // the contacts page with no active sync, on a contacts sub-folder of the test
+        SyncroForm Open(string folder, string phonebook)
+        {
+            Folder(folder);
+            SyncroForm form = Show(0);
+            Click(form, "resetSyncButton");
+            Choose(form, folder, phonebook);
+            return form;
+        }
+
+        // the window as the ribbon's Sync button shows it, on its contacts (0) or agenda (1) page
+        SyncroForm Show(int page)
+        {
+            addin.BeforeLicenceAnswer();
+            var ribbon = (RibbonXAddin)((IOfficeEntryPoint)addin.AddIn).RequestService(typeof(IRibbonExtensibility).GUID);
+            return addin.Ui(() =>
+            {
+                if (addin.AddIn.sincroForm.Visible) addin.AddIn.sincroForm.Close();
+                ribbon.SyncButtonClick(new RibbonControl("SyncButton", null, null));
+                ((TabControl)Addin.Control(addin.AddIn.sincroForm, "tabControl1")).SelectedIndex = page;
+                return addin.AddIn.sincroForm;
+            });
+        }
+
+        void Choose(SyncroForm form, string folder, string phonebook) => addin.Ui(() =>
+        {
+            Addin.Control(form, "FoldercomboBox").Text = folder;
+            Addin.Control(form, "RubcomboBox").Text = addin.Text(phonebook);
+        });
+
+        // clicks a button of the window and waits for the sync it may start (a thread of its own, with the popup)
+        void Click(SyncroForm form, string button, params DialogResult[] answers)
+        {
+            foreach (DialogResult a in answers) addin.Answers.Enqueue(a);
+            addin.Ui(() => ((Button)Addin.Control(form, button)).PerformClick());
+            Join(form);
+            int unasked = addin.Answers.Count;
+            addin.Answers.Clear();
+            Assert.Equal(0, unasked);
+        }
+
+        static void Join(object owner)
+        {
+            Thread sync = (Thread)owner.GetType().GetField("thSincro", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+            Assert.True(sync == null || sync.Join(60000));
+        }
+
+        int Said(string key) { lock (addin.Messages) return addin.Messages.Count(m => m.Contains(addin.Text(key))); }
+
+        [Fact]
+        public void FirstSyncCopiesEachSideToTheOther()
+        {
+            SyncroForm form = Open("SyncFirst", "Personal");
+            Contact("SyncFirst", "Luca", "Marrone", "021111111");
+            int said = Said("SyncCompleted");
+
+            Click(form, "CopyButton");
+
+            Assert.Contains("SyncFirst", addin.Ui(() => ((ComboBox)Addin.Control(form, "FoldercomboBox")).Items.Cast<string>().ToList()));
+            Dictionary<string, XElement> book = Book(1);
+            List<ContactItem> contacts = Contacts("SyncFirst");
+            Assert.Equal(book.Keys.OrderBy(k => k), contacts.Select(c => c.CustomerID).OrderBy(k => k));
+            Assert.Equal("021111111", Number(book[contacts.Single(c => c.LastName == "Marrone").CustomerID]));
+            ContactItem anna = contacts.Single(c => c.CustomerID == "uid=p1,ou=mrossi,dc=pbx");
+            Assert.Equal(new[] { "Anna", "Neri", "0212345678", "3331234567", "anna.neri@example.com" },
+                new[] { anna.FirstName, anna.LastName, anna.BusinessTelephoneNumber, anna.MobileTelephoneNumber, anna.Email1Address });
+            Assert.Equal(said + 1, Said("SyncCompleted"));
+
+            Settings.Instance.Reload();
+            Assert.Equal("127.0.0.1-mrossi-SyncFirst-Personal", Settings.Instance.SyncKey);
+            Assert.Contains(Settings.Instance.SyncKey, Settings.Instance.SyncKeys.Cast<string>());
+            Assert.Equal("SyncFirst", Settings.Instance.SyncFolderOutlook);
+            Assert.Contains(Settings.Instance.SyncTimestamp, addin.Ui(() => Addin.Control(form, "synclabel").Text));
+            ldap.ldapRemoveContacts(Token(), new[] { contacts.Single(c => c.LastName == "Marrone").CustomerID }, 1);
+        }
+
+        [Fact]
+        public void IncrementalSyncCarriesChangesAndDeletionsBothWays()
+        {
+            SyncroForm form = Open("SyncTwoWay", "Personal");
+            Contact("SyncTwoWay", "Bruno", "Ferri", "022222222");
+            string carla = AddEntry(1, "Sassi", "023333333"), dario = AddEntry(1, "Dario", "024444444"), fabio = AddEntry(1, "Fabio", "025555555");
+            Thread.Sleep(1100);
+            Click(form, "CopyButton");
+
+            // an Outlook change, deletion and addition; a PBX change and deletion
+            Thread.Sleep(2100); // Outlook changes count from a second after the last sync
+            ContactItem bruno = Contacts("SyncTwoWay").Single(c => c.LastName == "Ferri");
+            bruno.BusinessTelephoneNumber = "026666666";
+            bruno.Save();
+            Contacts("SyncTwoWay").Single(c => c.CustomerID == dario).Delete();
+            ContactItem elio = Contact("SyncTwoWay", "Elio", "Nuovo", "027777777");
+            ldap.ldapModifySyncContact(Token(), carla, new inputDatiContatto { sn = "Sassi", givenname = "Carla" }, new[] { new inputVoismartNumber { vsnumber = "028888888", vsnumtype = "Cellulare" } }, 1, 1);
+            ldap.ldapRemoveContacts(Token(), new[] { fabio }, 1);
+            int said = Said("SyncCompleted");
+
+            Click(form, "CopyButton");
+
+            Dictionary<string, XElement> book = Book(1);
+            List<ContactItem> contacts = Contacts("SyncTwoWay");
+            Assert.Equal(book.Keys.OrderBy(k => k), contacts.Select(c => c.CustomerID).OrderBy(k => k));
+            Assert.DoesNotContain(dario, book.Keys);
+            Assert.DoesNotContain(fabio, book.Keys);
+            Assert.Equal("026666666", Number(book[bruno.CustomerID]));
+            Assert.Equal("027777777", Number(book[elio.CustomerID]));
+            Assert.Equal("028888888", contacts.Single(c => c.CustomerID == carla).MobileTelephoneNumber);
+            Assert.Equal(said + 1, Said("SyncCompleted"));
+            ldap.ldapRemoveContacts(Token(), new[] { bruno.CustomerID, carla, elio.CustomerID }, 1);
+        }
+
+        [Fact]
+        public void WithoutTheAdminBitThePublicPhonebookIsOnlyCopied()
+        {
+            string kept = AddEntry(0, "Pubblico", "031111111"), dropped = AddEntry(0, "Tolto", "032222222");
+            Settings.Instance.Username = "lbianchi";
+            Settings.Instance.Password = "secret2";
+            try
+            {
+                SyncroForm form = Open("SyncPublic", "Public");
+                Assert.Equal(addin.Text("InfoSync"), addin.Ui(() => Addin.Control(form, "infoSynclabel").Text));
+                Contact("SyncPublic", "Solo", "Locale", "033333333");
+                Click(form, "CopyButton");
+                Dictionary<string, XElement> book = Book(0);
+                Assert.Equal(book.Keys.OrderBy(k => k), Contacts("SyncPublic").Select(c => c.CustomerID).OrderBy(k => k));
+
+                Thread.Sleep(2100);
+                ContactItem local = Contacts("SyncPublic").First(c => c.CustomerID == kept);
+                local.BusinessTelephoneNumber = "034444444";
+                local.Save();
+                ldap.ldapModifySyncContact(Token(), kept, new inputDatiContatto { sn = "Pubblico", givenname = "Test" }, new[] { new inputVoismartNumber { vsnumber = "035555555", vsnumtype = "TelUfficio" } }, 0, 1);
+                ldap.ldapRemoveContacts(Token(), new[] { dropped }, 1);
+                int said = Said("SyncCompleted");
+
+                Click(form, "CopyButton");
+
+                book = Book(0);
+                Assert.Equal(book.Keys.OrderBy(k => k), Contacts("SyncPublic").Select(c => c.CustomerID).OrderBy(k => k));
+                Assert.Equal("035555555", Contacts("SyncPublic").Single(c => c.CustomerID == kept).BusinessTelephoneNumber);
+                Assert.Equal("035555555", Number(book[kept]));
+                Assert.Equal(said + 1, Said("SyncCompleted"));
+            }
+            finally
+            {
+                Settings.Instance.Username = "mrossi";
+                Settings.Instance.Password = "secret1";
+                Settings.Instance.Save();
+                ldap.ldapRemoveContacts(Token(), new[] { kept }, 1);
+            }
+        }
+        [Fact]
+        public void CopyAsksBeforeLeavingTheActiveSyncAndResumesAnEarlierOne()
+        {
+            Folder("SyncKeysB");
+            SyncroForm form = Open("SyncKeysA", "Personal");
+            ContactItem gino = Contact("SyncKeysA", "Gino", "Alfa", "041111111");
+            Click(form, "CopyButton");
+            string keyA = Settings.Instance.SyncKey, keyB = "127.0.0.1-mrossi-SyncKeysB-Personal";
+
+            // another folder: No keeps the active sync, Yes starts a first sync there
+            Choose(form, "SyncKeysB", "Personal");
+            Click(form, "CopyButton", DialogResult.No);
+            Assert.Equal("SyncKeysA", addin.Ui(() => Addin.Control(form, "FoldercomboBox").Text));
+            Assert.Equal(keyA, Settings.Instance.SyncKey);
+            Choose(form, "SyncKeysB", "Personal");
+            Click(form, "CopyButton", DialogResult.Yes);
+            Assert.Equal(keyB, Settings.Instance.SyncKey);
+            Assert.Contains(keyA, Settings.Instance.SyncKeys.Cast<string>());
+            Assert.Contains(keyB, Settings.Instance.SyncKeys.Cast<string>());
+
+            // back to the first folder: its earlier sync resumes, and again after a reset
+            Choose(form, "SyncKeysA", "Personal");
+            int resumed = Said("SyncOldExist");
+            Click(form, "CopyButton", DialogResult.Yes, DialogResult.Yes);
+            Assert.Equal(resumed + 1, Said("SyncOldExist"));
+            Assert.Equal(keyA, Settings.Instance.SyncKey);
+            Click(form, "resetSyncButton");
+            Assert.Equal("", Settings.Instance.SyncTimestamp);
+            Assert.Equal(addin.Text("NothingSync"), addin.Ui(() => Addin.Control(form, "synclabel").Text));
+            Choose(form, "SyncKeysA", "Personal");
+            Click(form, "CopyButton", DialogResult.Yes);
+            Assert.Equal(1, Said("OldSyncExist"));
+            Assert.Equal("SyncKeysA", Settings.Instance.SyncFolderOutlook);
+            Assert.Single(Contacts("SyncKeysA"), c => c.LastName == "Alfa");
+            Assert.Single(Book(1).Values, e => (string)e.Attribute("sn") == "Alfa");
+
+            // the synced folder is gone: the sync is dropped
+            Settings.Instance.SyncFolderOutlook = "SyncGone";
+            Click(form, "CopyButton");
+            lock (addin.Messages) Assert.StartsWith("La cartella SyncGone utilizzata", addin.Messages.Last());
+            Assert.Equal("", Settings.Instance.SyncTimestamp);
+            ldap.ldapRemoveContacts(Token(), new[] { gino.CustomerID }, 1);
+        }
+
+        [Fact]
+        public void AutoSyncRunsTheChosenSyncsInTheBackground()
+        {
+            SyncroForm form = Open("SyncAuto", "Personal");
+            ContactItem ugo = Contact("SyncAuto", "Ugo", "Auto", "051111111");
+            Func<string, CheckBox> box = name => (CheckBox)Addin.Control(form, name);
+            addin.Ui(() => { box("SincroAutocomboBox").Checked = box("ContactscheckBox").Checked = true; box("CalendarcheckBox").Checked = false; });
+            Click(form, "Okbutton");
+            Assert.Equal(1, Said("SyncAutoAlert")); // contacts only after a sync of the chosen folder
+            Click(form, "CopyButton");
+            addin.Ui(() => box("ContactscheckBox").Checked = false);
+            Click(form, "Okbutton");
+            Assert.Equal(1, Said("SyncObjectError"));
+            Assert.Equal("0", Settings.Instance.SyncAuto);
+
+            addin.Ui(() => box("ContactscheckBox").Checked = box("CalendarcheckBox").Checked = true);
+            ComboBox frequency = (ComboBox)Addin.Control(form, "FrequencySynccomboBox");
+            for (int i = 5; i >= 0; i--)
+            {
+                addin.Ui(() => frequency.Text = (string)frequency.Items[i]);
+                Click(form, "Okbutton");
+                Assert.Equal(i.ToString(), Settings.Instance.SyncAutoFrequency);
+            }
+            Assert.Equal(new[] { "1", "1", "1" }, new[] { Settings.Instance.SyncAuto, Settings.Instance.SyncAutoContacts, Settings.Instance.SyncAutoCalendar });
+
+            // "on change": a change in the synced folder runs the contacts' and the calendar's sync
+            Thread.Sleep(2100);
+            ugo.BusinessTelephoneNumber = "052222222";
+            ugo.Save();
+            addin.Ui(() => addin.AddIn.oItemsSync_ItemChange(ugo));
+            Join(addin.AddIn);
+            Assert.Equal("052222222", Number(Book(1)[ugo.CustomerID]));
+            Assert.Equal(8, Starts(2).Count);
+            Settings.Instance.SyncAuto = "0";
+            Settings.Instance.Save();
+            ldap.ldapRemoveContacts(Token(), new[] { ugo.CustomerID }, 1);
+        }
+
+        // start times of the calendar's copies of a PBX conference
+        static List<DateTime> Starts(int conference) => Root(OlDefaultFolders.olFolderCalendar).Items.OfType<AppointmentItem>()
+            .Where(a => conference.Equals(a.UserProperties["IdConference"]?.Value)).Select(a => a.Start).OrderBy(d => d).ToList();
+
+        static int Unix(DateTime t) => (int)(t.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+
+        [Fact]
+        public void AgendaCopyAddsEveryOccurrenceAndReplacesTheEarlierCopy()
+        {
+            Agenda agenda = new Agenda(Ip);
+            int closing = agenda.addConference(Token(), new agendaConference { dateTime = Unix(new DateTime(2030, 1, 31, 12, 0, 0)),
+                dateStop = Unix(new DateTime(2030, 4, 30, 12, 0, 0)), frequency = "monthly", description = "Chiusura", numbers = new[] { "300" } });
+            foreach (AppointmentItem a in Root(OlDefaultFolders.olFolderCalendar).Items.OfType<AppointmentItem>().Where(a => a.UserProperties["IdConference"] != null).ToList())
+                a.Delete();
+            ContactItem anna = Contact("SyncAgenda", "Anna", "Neri", "0212345678");
+            anna.Email1Address = "anna.neri@example.com";
+            anna.Save();
+            SyncroForm form = Show(1);
+            Func<string, Control> control = name => Addin.Control(form, name);
+            Func<int, int, DateTime> at = (month, day) => new DateTime(2030, month, day);
+
+            addin.Ui(() =>
+            {
+                control("AppointmentTypecomboBox").Text = addin.Text("ForDate");
+                ((DateTimePicker)control("DaydateTimePickerFrom")).Value = at(1, 1);
+                control("TimeFromcomboBox").Text = "00:00";
+                ((CheckBox)control("DatcheckBox")).Checked = true;
+                control("TimeTocomboBox").Text = "23:00";
+                ((DateTimePicker)control("DayateTimePickerTo")).Value = at(1, 31);
+            });
+            Click(form, "copyAppointmentButton");
+            Assert.Empty(Starts(1));
+            Assert.Equal(new[] { 7, 14, 21, 28 }.Select(d => at(1, d).AddHours(9)), Starts(2));
+            Assert.Equal(new[] { at(1, 10).AddHours(15) }, Starts(3));
+            Assert.Equal(new[] { at(1, 31).AddHours(12) }, Starts(closing));
+            lock (addin.Messages) Assert.Equal("6 " + addin.Text("AppointmentsCopied"), addin.Messages.Last());
+
+            foreach (string type in new[] { "All", "NotExpired" })
+            {
+                Show(1);
+                addin.Ui(() => control("AppointmentTypecomboBox").Text = addin.Text(type));
+                Click(form, "copyAppointmentButton");
+                Assert.Equal(new[] { at(3, 15).AddHours(10.5) }, Starts(1));
+                Assert.Equal(Enumerable.Range(0, 8).Select(w => at(1, 7).AddDays(7 * w).AddHours(9)), Starts(2));
+                Assert.Equal(Enumerable.Range(1, 4).Select(m => at(m, 10).AddHours(15)), Starts(3));
+                Assert.Equal(new[] { at(1, 31), at(2, 28), at(3, 31), at(4, 30) }.Select(d => d.AddHours(12)), Starts(closing));
+            }
+            AppointmentItem first = Root(OlDefaultFolders.olFolderCalendar).Items.OfType<AppointmentItem>().Single(a => 1.Equals(a.UserProperties["IdConference"]?.Value));
+            Assert.Equal("Conference call fornitori", first.Subject);
+            Assert.Equal(new[] { "mario.rossi@example.com", "laura.bianchi@example.com", "anna.neri@example.com" }, first.Recipients.Cast<Recipient>().Select(r => r.Name));
+            Assert.Contains("Anna Neri", first.Body);
+            Assert.Contains("Rossi  Mario", first.Body);
+            Assert.False(addin.AddIn.deleteAppointment); // a user's later delete still asks about the conference
+            agenda.deleteConference(Token(), new[] { closing });
+        }
+    }
+}
