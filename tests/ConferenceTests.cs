@@ -83,13 +83,13 @@ namespace LanvoRix.Tests
         [Fact]
         public void TheConferenceButtonsAppointmentBecomesAPbxConferenceUntilDeleted()
         {
-            Contact("Anna Conti", "anna.conti@example.com", "02 1234-5678");
-            Contact("Bruno Conti", "bruno.conti@example.com", "+39 333 1112223");
+            Contact("Anna Conti", "anna.conti@example.com", "02 5550-1001");
+            Contact("Bruno Conti", "bruno.conti@example.com", "+39 345 5550102");
             FormRegionControl region = Open(out AppointmentItem item, "Budget", "anna.conti@example.com", "bruno.conti@example.com");
 
             Assert.Contains(addin.Text("AddConference"), Create(region));
             int id = (int)item.UserProperties["IdConference"].Value;
-            Assert.Equal(new[] { "0212345678", "00393331112223" }, Conference(id).Elements("p").Select(p => p.Value));
+            Assert.Equal(new[] { "0255501001", "00393455550102" }, Conference(id).Elements("p").Select(p => p.Value));
 
             addin.Ui(() => item.Subject = "Budget 2027");
             Assert.Contains(addin.Text("UpdateConferenceMsg"), Create(region));
@@ -97,7 +97,7 @@ namespace LanvoRix.Tests
             Assert.Equal(id, (int)item.UserProperties["IdConference"].Value);
 
             addin.Answers.Enqueue(DialogResult.Yes);
-            Assert.Contains(addin.Text("DeleteConferenceQst"), Shown(() => item.Delete()));
+            Assert.Equal(addin.Text("DeleteConferenceQst"), Shown(() => item.Delete()));
             Assert.Null(Conference(id));
             Close(region);
         }
@@ -105,8 +105,8 @@ namespace LanvoRix.Tests
         [Fact]
         public void ARecurringConferenceNeedsAnEndDateAndKeepsItsFrequency()
         {
-            Contact("Carla Ricci", "carla.ricci@example.com", "0298765432");
-            Contact("Dario Ricci", "dario.ricci@example.com", "203");
+            Contact("Carla Ricci", "carla.ricci@example.com", "0255501003");
+            Contact("Dario Ricci", "dario.ricci@example.com", "0255501004");
             FormRegionControl region = Open(out AppointmentItem item, "Riunione", "carla.ricci@example.com", "dario.ricci@example.com");
             RecurrencePattern pattern = addin.Ui(() => item.GetRecurrencePattern());
             addin.Ui(() => pattern.RecurrenceType = OlRecurrenceType.olRecursWeekly);

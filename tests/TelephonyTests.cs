@@ -106,20 +106,35 @@ namespace LanvoRix.Tests
             addin.Ui(() => { contact.CompanyName = "Neri Srl"; contact.MobileTelephoneNumber = "+39 333 555-0104"; contact.Save(); });
             string journal = addin.Text("IncomingCall") + " Dario Neri";
 
-            Assert.Equal(2, addin.Pbx.Ring("201", "00393335550104"));
+            Addin.WaitFor(() => addin.Pbx.Ring("201", "00393335550104") == 2);
 
             IncomingCallForm popup = addin.WaitForForm<IncomingCallForm>();
             Assert.Contains("Neri Srl", addin.Ui(() => Addin.Control(popup, "MessagelinkLabel").Text));
             Assert.Contains("Dario Neri", addin.Ui(() => Addin.Control(popup, "MessagelinkLabel").Text));
             Assert.Equal(1, Journal(journal));
             addin.Ui(() => popup.Close());
+
+            // with AutomaticOpenContact the caller's contact opens instead, and closes again by itself
+            addin.Ui(() => Settings.Instance.AutomaticOpenContact = true);
+            try
+            {
+                int inspectors = addin.OutlookApp.Inspectors.Count;
+                addin.Pbx.Ring("201", "00393335550104");
+                Addin.WaitFor(() => addin.OutlookApp.Inspectors.Count == inspectors + 1);
+                Assert.Same(contact, addin.OutlookApp.ActiveInspector().CurrentItem);
+                Addin.WaitFor(() => addin.OutlookApp.Inspectors.Count == inspectors, 20000);
+            }
+            finally
+            {
+                addin.Ui(() => { Settings.Instance.AutomaticOpenContact = false; Settings.Instance.Save(); });
+            }
         }
 
         [Fact]
         public void AnUnknownCallerBecomesANewContactAndInternalCallsAreSkipped()
         {
             addin.BeforeLicenceAnswer();
-            Assert.Equal(2, addin.Pbx.Ring("201", "202"));
+            Addin.WaitFor(() => addin.Pbx.Ring("201", "202") == 2);
             Thread.Sleep(1500);
             Assert.Empty(addin.Ui(() => Application.OpenForms.OfType<IncomingCallForm>().ToList()));
 

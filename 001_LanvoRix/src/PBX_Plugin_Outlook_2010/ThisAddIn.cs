@@ -2403,7 +2403,12 @@ namespace LanvoRix
 
                 monitor.onIncomingCall += new RenviLor.VoisMonitor.IncomingCall(monitor_onIncomingCall);
                 monitor.onCheckLicense += new RenviLor.VoisMonitor.CheckLicenseResult(monitor_onCheckLicense);
-                onAutomaticOpenContact += new AutomaticOpenContact(ThisAddIn_onAutomaticOpenContact);
+                // la chiamata arriva sul thread del monitor: il contatto si apre (e il timer che lo chiude parte) sul thread principale
+                SynchronizationContext mainThread = SynchronizationContext.Current;
+                onAutomaticOpenContact += delegate(object sender, EventArgs e)
+                {
+                    mainThread.Post(delegate { ThisAddIn_onAutomaticOpenContact(sender, e); }, null);
+                };
 
                 timerCallArrived.Interval = 500;
                 timerCallArrived.Tick += new EventHandler(timerCallArrived_Tick);
