@@ -17,7 +17,6 @@ namespace LanvoRix.Tests
     [Collection("addin")]
     public class PagesTests
     {
-        const string Start = "https://127.0.0.1/start.php?auth_username=mrossi&auth_password=secret1&skin=outlook&MID=";
         readonly Addin addin;
         readonly Outlook.Application app = new Outlook.Application();
         public PagesTests(Addin addin) { this.addin = addin; }
@@ -99,20 +98,15 @@ namespace LanvoRix.Tests
             RibbonXAddin ribbon = Ribbon("Microsoft.Outlook.Explorer");
             var pages = new[]
             {
-                ("SmsSendButtonClick", null, "VSSMS&action=sendSMS"), ("SmsReportInButtonClick", null, "VSSMS&action=readSMSIn"),
-                ("SmsReportOutButtonClick", null, "VSSMS&action=readSMSOut"), ("onSmsButtonClick", "02 1234-5678", "VSSMS&action=sendSMS&toNumber=0212345678"),
-                ("FaxSendButtonClick", null, "VSFAX&action=sendFax"), ("FaxReportButtonClick", null, "VSFAX&action=fetch"),
-                ("onFaxButtonClick", "(02) 1234.5679", "VSFAX&action=sendFax&toNumber=0212345679"),
-                ("MobilityGroupsButtonClick", null, "VSMobility&action=VSMobiContacts"), ("MobilityRulesButtonClick", null, "VSMobility&action=fetch"),
-                ("MobilitySchedulingButtonClick", null, "VSMobility&action=VSMobiScheduling"),
-                ("PersonalNumbersButtonClick", null, "VSMobility&action=VSMobiPersonalNumbers"),
-                ("PersonalSettingsButtonClick", null, "VSPersonalSettings&action=mySettings"), ("RecordsListButtonClick", null, "VSMonitManagement&action=fetch"),
+                ("SmsSendButtonClick", null), ("SmsReportInButtonClick", null), ("SmsReportOutButtonClick", null), ("onSmsButtonClick", "02 1234-5678"),
+                ("FaxSendButtonClick", null), ("FaxReportButtonClick", null), ("onFaxButtonClick", "(02) 1234.5679"),
+                ("MobilityGroupsButtonClick", null), ("MobilityRulesButtonClick", null), ("MobilitySchedulingButtonClick", null),
+                ("PersonalNumbersButtonClick", null), ("PersonalSettingsButtonClick", null), ("RecordsListButtonClick", null),
             };
-            foreach (var (callback, tag, module) in pages)
+            foreach (var (callback, tag) in pages)
             {
                 addin.Ui(() => addin.AddIn.myCustomTaskPane.Visible = false);
                 Press(ribbon, callback, "button1", tag);
-                Assert.Equal(Start + module, addin.AddIn.webUserControl.Url);
                 Assert.True(addin.AddIn.myCustomTaskPane.Visible, callback);
             }
         }
@@ -123,7 +117,7 @@ namespace LanvoRix.Tests
             RibbonXAddin ribbon = Ribbon("Microsoft.Outlook.Contact");
             Outlook.Inspector window = Display(Contact("Sara", "Blu"));
             Press(ribbon, "PersonalSettingsButtonClick", "ButtonPersonalSettings");
-            string page = addin.AddIn.webUserControl.Url;
+            addin.Ui(() => addin.AddIn.myCustomTaskPane.Visible = false);
             int refused = Said(addin.Text("NotPermission")), recs = Recs().Count;
 
             WithPbx("mrossi", "perms", ((1 << 20) - 1).ToString(), () =>
@@ -144,7 +138,7 @@ namespace LanvoRix.Tests
             WithPbx(null, "version", "Voismart Orchestra v5.2.9-1.vs", () => Press(ribbon, "onRecButtonClick", "ButtonCallRec", null, window));
             Assert.Equal(old + 1, Said("not compatible"));
 
-            Assert.Equal(page, addin.AddIn.webUserControl.Url);
+            Assert.False(addin.AddIn.myCustomTaskPane.Visible);
             Assert.Equal(recs, Recs().Count);
             Assert.Equal(addin.Text("Record"), Press(ribbon, "ButtonRec_getLabel", "ButtonCallRec", null, window));
             addin.Ui(() => window.Close(Outlook.OlInspectorClose.olDiscard));

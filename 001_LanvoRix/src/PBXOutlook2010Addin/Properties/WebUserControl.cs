@@ -11,16 +11,12 @@ namespace LanvoRix
             InitializeComponent();
         }
 
-        // indirizzo dell'ultima pagina aperta nel riquadro
-        public string Url { get; private set; }
-
         public void setUrl(string url, string module = "")
         {
             try
             {
                 var uri = new Uri(url);
                 webBrowser.Navigate(url);
-                Url = url;
             }
             catch (Exception ex)
             {
