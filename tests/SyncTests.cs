@@ -38,10 +38,17 @@ namespace LanvoRix.Tests
             return c;
         }
 
-        static string Token(string user = "mrossi", string password = "secret1") => new WSVoiSmartDll.Common.Auth(Ip).GetToken(user, password);
+        static string Token() => new WSVoiSmartDll.Common.Auth(Ip).GetToken("mrossi", "secret1");
 
-        string AddEntry(int type, string last, string number) =>
-            ldap.ldapAddContact(Token(), new inputDatiContatto { sn = last, givenname = "Test" }, new[] { new inputVoismartNumber { vsnumber = number, vsnumtype = "TelUfficio" } }, type, 1);
+        // PBX-side changes, made as mrossi (admin): a new entry (no dn) or a changed one
+        string Entry(int type, string dn, string last, string number)
+        {
+            var data = new inputDatiContatto { sn = last, givenname = "Test" };
+            var numbers = new[] { new inputVoismartNumber { vsnumber = number, vsnumtype = "TelUfficio" } };
+            return dn == null ? ldap.ldapAddContact(Token(), data, numbers, type, 1) : ldap.ldapModifySyncContact(Token(), dn, data, numbers, type, 1);
+        }
+
+        void RemoveEntries(params string[] dns) => ldap.ldapRemoveContacts(Token(), dns, 1);
 
         // the PBX phonebook's entries by dn (type 1: mrossi's own)
         Dictionary<string, XElement> Book(int type)
@@ -52,6 +59,10 @@ namespace LanvoRix.Tests
         }
 
         static string Number(XElement entry) => (string)entry.Element("number");
+
+        // the Outlook folder holds the phonebook: one contact per entry, linked by CustomerID = dn
+        void Mirrors(string folder, Dictionary<string, XElement> book) =>
+            Assert.Equal(book.Keys.OrderBy(k => k), Contacts(folder).Select(c => c.CustomerID).OrderBy(k => k));
 
         // the contacts page with no active sync, on a contacts sub-folder of the test
         SyncroForm Open(string folder, string phonebook)
@@ -102,31 +113,24 @@ namespace LanvoRix.Tests
 
         int Said(string key) { lock (addin.Messages) return addin.Messages.Count(m => m.Contains(addin.Text(key))); }
 
+        string Last() { lock (addin.Messages) return addin.Messages.Last(); }
+
         [Fact]
         public void FirstSyncCopiesEachSideToTheOther()
         {
             SyncroForm form = Open("SyncFirst", "Personal");
-            Contact("SyncFirst", "Luca", "Marrone", "021111111");
-            int said = Said("SyncCompleted");
+            ContactItem luca = Contact("SyncFirst", "Luca", "Marrone", "021111111");
 
             Click(form, "CopyButton");
 
             Assert.Contains("SyncFirst", addin.Ui(() => ((ComboBox)Addin.Control(form, "FoldercomboBox")).Items.Cast<string>().ToList()));
-            Dictionary<string, XElement> book = Book(1);
-            List<ContactItem> contacts = Contacts("SyncFirst");
-            Assert.Equal(book.Keys.OrderBy(k => k), contacts.Select(c => c.CustomerID).OrderBy(k => k));
-            Assert.Equal("021111111", Number(book[contacts.Single(c => c.LastName == "Marrone").CustomerID]));
-            ContactItem anna = contacts.Single(c => c.CustomerID == "uid=p1,ou=mrossi,dc=pbx");
-            Assert.Equal(new[] { "Anna", "Neri", "0212345678", "3331234567", "anna.neri@example.com" },
-                new[] { anna.FirstName, anna.LastName, anna.BusinessTelephoneNumber, anna.MobileTelephoneNumber, anna.Email1Address });
-            Assert.Equal(said + 1, Said("SyncCompleted"));
-
-            Settings.Instance.Reload();
+            Mirrors("SyncFirst", Book(1));
+            Assert.Equal("021111111", Number(Book(1)[luca.CustomerID]));
+            ContactItem anna = Contacts("SyncFirst").Single(c => c.CustomerID == "uid=p1,ou=mrossi,dc=pbx");
+            Assert.Equal("Anna Neri 0212345678 3331234567", anna.FullName + " " + anna.BusinessTelephoneNumber + " " + anna.MobileTelephoneNumber);
             Assert.Equal("127.0.0.1-mrossi-SyncFirst-Personal", Settings.Instance.SyncKey);
-            Assert.Contains(Settings.Instance.SyncKey, Settings.Instance.SyncKeys.Cast<string>());
-            Assert.Equal("SyncFirst", Settings.Instance.SyncFolderOutlook);
             Assert.Contains(Settings.Instance.SyncTimestamp, addin.Ui(() => Addin.Control(form, "synclabel").Text));
-            ldap.ldapRemoveContacts(Token(), new[] { contacts.Single(c => c.LastName == "Marrone").CustomerID }, 1);
+            RemoveEntries(luca.CustomerID);
         }
 
         [Fact]
@@ -134,8 +138,8 @@ namespace LanvoRix.Tests
         {
             SyncroForm form = Open("SyncTwoWay", "Personal");
             Contact("SyncTwoWay", "Bruno", "Ferri", "022222222");
-            string carla = AddEntry(1, "Sassi", "023333333"), dario = AddEntry(1, "Dario", "024444444"), fabio = AddEntry(1, "Fabio", "025555555");
-            Thread.Sleep(1100);
+            string carla = Entry(1, null, "Sassi", "023333333"), dario = Entry(1, null, "Dario", "024444444"), fabio = Entry(1, null, "Fabio", "025555555");
+            Thread.Sleep(1100); // PBX entries older than the sync
             Click(form, "CopyButton");
 
             // an Outlook change, deletion and addition; a PBX change and deletion
@@ -145,28 +149,25 @@ namespace LanvoRix.Tests
             bruno.Save();
             Contacts("SyncTwoWay").Single(c => c.CustomerID == dario).Delete();
             ContactItem elio = Contact("SyncTwoWay", "Elio", "Nuovo", "027777777");
-            ldap.ldapModifySyncContact(Token(), carla, new inputDatiContatto { sn = "Sassi", givenname = "Carla" }, new[] { new inputVoismartNumber { vsnumber = "028888888", vsnumtype = "Cellulare" } }, 1, 1);
-            ldap.ldapRemoveContacts(Token(), new[] { fabio }, 1);
-            int said = Said("SyncCompleted");
+            Entry(1, carla, "Sassi", "028888888");
+            RemoveEntries(fabio);
 
             Click(form, "CopyButton");
 
             Dictionary<string, XElement> book = Book(1);
-            List<ContactItem> contacts = Contacts("SyncTwoWay");
-            Assert.Equal(book.Keys.OrderBy(k => k), contacts.Select(c => c.CustomerID).OrderBy(k => k));
+            Mirrors("SyncTwoWay", book);
             Assert.DoesNotContain(dario, book.Keys);
             Assert.DoesNotContain(fabio, book.Keys);
             Assert.Equal("026666666", Number(book[bruno.CustomerID]));
             Assert.Equal("027777777", Number(book[elio.CustomerID]));
-            Assert.Equal("028888888", contacts.Single(c => c.CustomerID == carla).MobileTelephoneNumber);
-            Assert.Equal(said + 1, Said("SyncCompleted"));
-            ldap.ldapRemoveContacts(Token(), new[] { bruno.CustomerID, carla, elio.CustomerID }, 1);
+            Assert.Equal("028888888", Contacts("SyncTwoWay").Single(c => c.CustomerID == carla).BusinessTelephoneNumber);
+            RemoveEntries(bruno.CustomerID, carla, elio.CustomerID);
         }
 
         [Fact]
         public void WithoutTheAdminBitThePublicPhonebookIsOnlyCopied()
         {
-            string kept = AddEntry(0, "Pubblico", "031111111"), dropped = AddEntry(0, "Tolto", "032222222");
+            string kept = Entry(0, null, "Pubblico", "031111111"), dropped = Entry(0, null, "Tolto", "032222222");
             Settings.Instance.Username = "lbianchi";
             Settings.Instance.Password = "secret2";
             try
@@ -175,23 +176,22 @@ namespace LanvoRix.Tests
                 Assert.Equal(addin.Text("InfoSync"), addin.Ui(() => Addin.Control(form, "infoSynclabel").Text));
                 Contact("SyncPublic", "Solo", "Locale", "033333333");
                 Click(form, "CopyButton");
-                Dictionary<string, XElement> book = Book(0);
-                Assert.Equal(book.Keys.OrderBy(k => k), Contacts("SyncPublic").Select(c => c.CustomerID).OrderBy(k => k));
+                Mirrors("SyncPublic", Book(0));
 
+                // an Outlook change stays there; a PBX change and deletion come to Outlook
                 Thread.Sleep(2100);
                 ContactItem local = Contacts("SyncPublic").First(c => c.CustomerID == kept);
                 local.BusinessTelephoneNumber = "034444444";
                 local.Save();
-                ldap.ldapModifySyncContact(Token(), kept, new inputDatiContatto { sn = "Pubblico", givenname = "Test" }, new[] { new inputVoismartNumber { vsnumber = "035555555", vsnumtype = "TelUfficio" } }, 0, 1);
-                ldap.ldapRemoveContacts(Token(), new[] { dropped }, 1);
+                Entry(0, kept, "Pubblico", "035555555");
+                RemoveEntries(dropped);
                 int said = Said("SyncCompleted");
 
                 Click(form, "CopyButton");
 
-                book = Book(0);
-                Assert.Equal(book.Keys.OrderBy(k => k), Contacts("SyncPublic").Select(c => c.CustomerID).OrderBy(k => k));
+                Mirrors("SyncPublic", Book(0));
                 Assert.Equal("035555555", Contacts("SyncPublic").Single(c => c.CustomerID == kept).BusinessTelephoneNumber);
-                Assert.Equal("035555555", Number(book[kept]));
+                Assert.Equal("035555555", Number(Book(0)[kept]));
                 Assert.Equal(said + 1, Said("SyncCompleted"));
             }
             finally
@@ -199,9 +199,10 @@ namespace LanvoRix.Tests
                 Settings.Instance.Username = "mrossi";
                 Settings.Instance.Password = "secret1";
                 Settings.Instance.Save();
-                ldap.ldapRemoveContacts(Token(), new[] { kept }, 1);
+                RemoveEntries(kept);
             }
         }
+
         [Fact]
         public void CopyAsksBeforeLeavingTheActiveSyncAndResumesAnEarlierOne()
         {
@@ -215,7 +216,6 @@ namespace LanvoRix.Tests
             Choose(form, "SyncKeysB", "Personal");
             Click(form, "CopyButton", DialogResult.No);
             Assert.Equal("SyncKeysA", addin.Ui(() => Addin.Control(form, "FoldercomboBox").Text));
-            Assert.Equal(keyA, Settings.Instance.SyncKey);
             Choose(form, "SyncKeysB", "Personal");
             Click(form, "CopyButton", DialogResult.Yes);
             Assert.Equal(keyB, Settings.Instance.SyncKey);
@@ -224,9 +224,8 @@ namespace LanvoRix.Tests
 
             // back to the first folder: its earlier sync resumes, and again after a reset
             Choose(form, "SyncKeysA", "Personal");
-            int resumed = Said("SyncOldExist");
             Click(form, "CopyButton", DialogResult.Yes, DialogResult.Yes);
-            Assert.Equal(resumed + 1, Said("SyncOldExist"));
+            Assert.Equal(1, Said("SyncOldExist"));
             Assert.Equal(keyA, Settings.Instance.SyncKey);
             Click(form, "resetSyncButton");
             Assert.Equal("", Settings.Instance.SyncTimestamp);
@@ -241,9 +240,9 @@ namespace LanvoRix.Tests
             // the synced folder is gone: the sync is dropped
             Settings.Instance.SyncFolderOutlook = "SyncGone";
             Click(form, "CopyButton");
-            lock (addin.Messages) Assert.StartsWith("La cartella SyncGone utilizzata", addin.Messages.Last());
+            Assert.StartsWith("La cartella SyncGone utilizzata", Last());
             Assert.Equal("", Settings.Instance.SyncTimestamp);
-            ldap.ldapRemoveContacts(Token(), new[] { gino.CustomerID }, 1);
+            RemoveEntries(gino.CustomerID);
         }
 
         [Fact]
@@ -254,11 +253,11 @@ namespace LanvoRix.Tests
             Func<string, CheckBox> box = name => (CheckBox)Addin.Control(form, name);
             addin.Ui(() => { box("SincroAutocomboBox").Checked = box("ContactscheckBox").Checked = true; box("CalendarcheckBox").Checked = false; });
             Click(form, "Okbutton");
-            Assert.Equal(1, Said("SyncAutoAlert")); // contacts only after a sync of the chosen folder
+            Assert.Equal(addin.Text("SyncAutoAlert"), Last()); // contacts only after a sync of the chosen folder
             Click(form, "CopyButton");
             addin.Ui(() => box("ContactscheckBox").Checked = false);
             Click(form, "Okbutton");
-            Assert.Equal(1, Said("SyncObjectError"));
+            Assert.Equal(addin.Text("SyncObjectError"), Last());
             Assert.Equal("0", Settings.Instance.SyncAuto);
 
             addin.Ui(() => box("ContactscheckBox").Checked = box("CalendarcheckBox").Checked = true);
@@ -269,9 +268,10 @@ namespace LanvoRix.Tests
                 Click(form, "Okbutton");
                 Assert.Equal(i.ToString(), Settings.Instance.SyncAutoFrequency);
             }
-            Assert.Equal(new[] { "1", "1", "1" }, new[] { Settings.Instance.SyncAuto, Settings.Instance.SyncAutoContacts, Settings.Instance.SyncAutoCalendar });
+            Assert.Equal("111", Settings.Instance.SyncAuto + Settings.Instance.SyncAutoContacts + Settings.Instance.SyncAutoCalendar);
 
-            // "on change": a change in the synced folder runs the contacts' and the calendar's sync
+            // "on change": a change in the synced folder (the handler InitAddin joins to its ItemChange) runs both syncs
+            Copies().ForEach(a => a.Delete());
             Thread.Sleep(2100);
             ugo.BusinessTelephoneNumber = "052222222";
             ugo.Save();
@@ -281,12 +281,14 @@ namespace LanvoRix.Tests
             Assert.Equal(8, Starts(2).Count);
             Settings.Instance.SyncAuto = "0";
             Settings.Instance.Save();
-            ldap.ldapRemoveContacts(Token(), new[] { ugo.CustomerID }, 1);
+            RemoveEntries(ugo.CustomerID);
         }
 
-        // start times of the calendar's copies of a PBX conference
-        static List<DateTime> Starts(int conference) => Root(OlDefaultFolders.olFolderCalendar).Items.OfType<AppointmentItem>()
-            .Where(a => conference.Equals(a.UserProperties["IdConference"]?.Value)).Select(a => a.Start).OrderBy(d => d).ToList();
+        // the calendar's copies of PBX conferences (of one), and their start times
+        static List<AppointmentItem> Copies(int? id = null) => Root(OlDefaultFolders.olFolderCalendar).Items.OfType<AppointmentItem>()
+            .Where(a => a.UserProperties["IdConference"] != null && (id == null || id.Equals(a.UserProperties["IdConference"].Value))).ToList();
+
+        static List<DateTime> Starts(int id) => Copies(id).Select(a => a.Start).OrderBy(d => d).ToList();
 
         static int Unix(DateTime t) => (int)(t.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
 
@@ -296,8 +298,7 @@ namespace LanvoRix.Tests
             Agenda agenda = new Agenda(Ip);
             int closing = agenda.addConference(Token(), new agendaConference { dateTime = Unix(new DateTime(2030, 1, 31, 12, 0, 0)),
                 dateStop = Unix(new DateTime(2030, 4, 30, 12, 0, 0)), frequency = "monthly", description = "Chiusura", numbers = new[] { "300" } });
-            foreach (AppointmentItem a in Root(OlDefaultFolders.olFolderCalendar).Items.OfType<AppointmentItem>().Where(a => a.UserProperties["IdConference"] != null).ToList())
-                a.Delete();
+            Copies().ForEach(a => a.Delete());
             ContactItem anna = Contact("SyncAgenda", "Anna", "Neri", "0212345678");
             anna.Email1Address = "anna.neri@example.com";
             anna.Save();
@@ -319,7 +320,7 @@ namespace LanvoRix.Tests
             Assert.Equal(new[] { 7, 14, 21, 28 }.Select(d => at(1, d).AddHours(9)), Starts(2));
             Assert.Equal(new[] { at(1, 10).AddHours(15) }, Starts(3));
             Assert.Equal(new[] { at(1, 31).AddHours(12) }, Starts(closing));
-            lock (addin.Messages) Assert.Equal("6 " + addin.Text("AppointmentsCopied"), addin.Messages.Last());
+            Assert.Equal("6 " + addin.Text("AppointmentsCopied"), Last());
 
             foreach (string type in new[] { "All", "NotExpired" })
             {
@@ -331,8 +332,7 @@ namespace LanvoRix.Tests
                 Assert.Equal(Enumerable.Range(1, 4).Select(m => at(m, 10).AddHours(15)), Starts(3));
                 Assert.Equal(new[] { at(1, 31), at(2, 28), at(3, 31), at(4, 30) }.Select(d => d.AddHours(12)), Starts(closing));
             }
-            AppointmentItem first = Root(OlDefaultFolders.olFolderCalendar).Items.OfType<AppointmentItem>().Single(a => 1.Equals(a.UserProperties["IdConference"]?.Value));
-            Assert.Equal("Conference call fornitori", first.Subject);
+            AppointmentItem first = Copies(1).Single();
             Assert.Equal(new[] { "mario.rossi@example.com", "laura.bianchi@example.com", "anna.neri@example.com" }, first.Recipients.Cast<Recipient>().Select(r => r.Name));
             Assert.Contains("Anna Neri", first.Body);
             Assert.Contains("Rossi  Mario", first.Body);

@@ -11,7 +11,7 @@ runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tool
 export HOME="$(mktemp -d)"
 out="$HOME/xunit.txt"
 set +e
-xvfb-run -a mono "$runner" tests/bin/Debug/LanvoRix.Tests.dll -parallel none -noshadow | tee "$out"
+timeout 1200 xvfb-run -a mono "$runner" tests/bin/Debug/LanvoRix.Tests.dll -parallel none -noshadow -verbose | tee "$out"
 rc=${PIPESTATUS[0]}
 awk -F'[:,] *' '/Total:/ { for (i = 1; i < NF; i++) { if ($i ~ /Total$/) t += $(i+1); if ($i ~ /Failed$/ || $i ~ /Errors$/) f += $(i+1); if ($i ~ /Skipped$/) s += $(i+1) } }
     END { print t - f - s " passed, " f " failed" }' "$out"

@@ -386,7 +386,7 @@ namespace LanvoRix
             Microsoft.Office.Interop.Outlook.AppointmentItem appOutlook = (Microsoft.Office.Interop.Outlook.AppointmentItem)mApp.Items.Add(Microsoft.Office.Interop.Outlook.OlItemType.olAppointmentItem);
 
             Microsoft.Office.Interop.Outlook.AppointmentItem appOutlookFind;
-            if ((appOutlookFind = FindAppointment(appointmentPbx)) != null)
+            while ((appOutlookFind = FindAppointment(appointmentPbx)) != null)
             {
                 this.handled.Add(appOutlookFind.EntryID);
                 ThisAddIn.mainClassref.deleteAppointment = true;                
@@ -559,7 +559,7 @@ namespace LanvoRix
             {
                 if (appOutlook.UserProperties["IdConference"] != null && appOutlook.UserProperties["IdConference"].Value != null)
                 {
-                    if (appOutlook.UserProperties["IdConference"].Value.Equals(appPbx.agId) )
+                    if (appOutlook.UserProperties["IdConference"].Value.Equals(appPbx.agId) && !handled.Contains(appOutlook.EntryID))
                     {
                         return appOutlook;
                     }

@@ -334,10 +334,10 @@ namespace RenviLor
 
             System.Threading.Thread listener = new System.Threading.Thread(delegate()
             {
-                StreamReader sr = new StreamReader(lstream);
                 XmlDocument doc = new XmlDocument();
                 try
                 {
+                    StreamReader sr = new StreamReader(lstream);
                     string line;
                     while ((line = sr.ReadLine()) != null)
                     {
