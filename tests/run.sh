@@ -8,7 +8,9 @@ flock 9
 dotnet build LanvoRix.slnx -nologo -v q
 runner="${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe"
 # settings, registry and Outlook store of the tests go to a home of their own
-export HOME="$(mktemp -d)"
+export HOME="$(mktemp -d)" TMPDIR
+TMPDIR="$HOME"
+trap 'rm -rf "$HOME"' EXIT
 out="$HOME/xunit.txt"
 set +e
 timeout 1200 xvfb-run -a mono "$runner" tests/bin/Debug/LanvoRix.Tests.dll -parallel none -noshadow -verbose | tee "$out"
