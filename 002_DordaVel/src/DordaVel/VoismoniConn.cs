@@ -130,7 +130,7 @@ namespace RenviLor
             WriteRegistryValue(path, "Port", _config.Port);
             WriteRegistryValue(path, "User", _config.Username);
             WriteRegistryValue(path, "Pwd", base64Encode(_config.Password));
-            if (Registry.CurrentUser.OpenSubKey(path).GetValue("AutoAnswer") == null)
+            if (HKey.OpenSubKey(path).GetValue("AutoAnswer") == null)
                 WriteRegistryValue(path, "AutoAnswer", "0");
         }
 

@@ -18,17 +18,11 @@ namespace LanvoRix
         public event EventHandler Close;
 
         public event EventHandler<InvalidateEventArgs> InvalidateControl;
-        public class InvalidateEventArgs : EventArgs
+        // gli stessi argomenti della finestra explorer
+        public class InvalidateEventArgs : OutlookExplorer.InvalidateEventArgs
         {
-            private string m_ControlID;
-            public InvalidateEventArgs(string controlID)
+            public InvalidateEventArgs(string controlID) : base(controlID)
             {
-                m_ControlID = controlID;
-            }
-
-            public string ControlID
-            {
-                get { return m_ControlID; }
             }
         };
 
