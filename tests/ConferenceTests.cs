@@ -127,6 +127,29 @@ namespace LanvoRix.Tests
             Close(region);
         }
 
+        [Fact]
+        public void AParticipantAddedByHandKeepsItsNumberAndReachesTheConference()
+        {
+            Contact("Elio Gallo", "elio.gallo@example.com", "0255501005");
+            FormRegionControl region = Open(out AppointmentItem item, "Fornitori", "elio.gallo@example.com");
+            addin.Ui(() =>
+            {
+                ((Button)Addin.Control(region, "button1")).PerformClick(); // shows the manual participant's box
+                Addin.Control(region, "NametextBox").Text = "Fabio Esterno";
+                Addin.Control(region, "emailtextBox").Text = "fabio@fornitore.example";
+                Addin.Control(region, "NumerotextBox").Text = "0498880107";
+                ((Button)Addin.Control(region, "Addrecipientbutton")).PerformClick();
+                region.Refresh(); // the region's Paint rebuilds the grid from the appointment's recipients
+            });
+            Assert.Equal("Fabio Esterno", addin.Ui(() => ((DataGridView)Addin.Control(region, "RecipientsGridView")).Rows[1].Cells["Nome"].Value));
+
+            Assert.Contains(addin.Text("AddConference"), Create(region));
+            Assert.Equal(new[] { "0255501005", "0498880107" }, Conference((int)item.UserProperties["IdConference"].Value).Elements("p").Select(p => p.Value));
+            addin.Answers.Enqueue(DialogResult.Yes);
+            addin.Ui(() => item.Delete());
+            Close(region);
+        }
+
         // the softphone's calendar file, with one event of its own
         string CalendarFile()
         {

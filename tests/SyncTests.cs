@@ -293,6 +293,39 @@ namespace LanvoRix.Tests
         static int Unix(DateTime t) => (int)(t.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
 
         [Fact]
+        public void AChangeMadeWhileAnAutomaticSyncRunsReachesThePbxAfterIt()
+        {
+            SyncroForm form = Open("SyncPending", "Personal");
+            ContactItem pia = Contact("SyncPending", "Pia", "Tardi", "051333333"), rino = Contact("SyncPending", "Rino", "Tardi", "051444444");
+            Click(form, "CopyButton");
+            string piaDn = pia.CustomerID, contacts = Settings.Instance.SyncAutoContacts, calendar = Settings.Instance.SyncAutoCalendar;
+            Settings.Instance.SyncAutoContacts = "1";
+            Settings.Instance.SyncAutoCalendar = "0";
+
+            // the PBX drops Rino, so the sync deletes him in Outlook; meanwhile, on that event, the user deletes Pia
+            RemoveEntries(rino.CustomerID);
+            Items items = Folder("SyncPending").Items;
+            ItemsEvents_ItemRemoveEventHandler userDeletes = null;
+            userDeletes = () => { items.ItemRemove -= userDeletes; pia.Delete(); };
+            items.ItemRemove += userDeletes;
+            items.ItemRemove += addin.AddIn.oItemsSync_ItemRemove; // as InitAddin joins it for sync "on change"
+            try
+            {
+                addin.Ui(() => addin.AddIn.Sync());
+                Join(addin.AddIn);
+            }
+            finally
+            {
+                items.ItemRemove -= addin.AddIn.oItemsSync_ItemRemove;
+                Settings.Instance.SyncAutoContacts = contacts;
+                Settings.Instance.SyncAutoCalendar = calendar;
+                Settings.Instance.Save();
+            }
+            Assert.Empty(Contacts("SyncPending").Where(c => c.LastName == "Tardi"));
+            Assert.DoesNotContain(piaDn, Book(1).Keys);
+        }
+
+        [Fact]
         public void AgendaCopyAddsEveryOccurrenceAndReplacesTheEarlierCopy()
         {
             Agenda agenda = new Agenda(Ip);
@@ -302,20 +335,9 @@ namespace LanvoRix.Tests
             ContactItem anna = Contact("SyncAgenda", "Anna", "Neri", "0212345678");
             anna.Email1Address = "anna.neri@example.com";
             anna.Save();
-            SyncroForm form = Show(1);
-            Func<string, Control> control = name => Addin.Control(form, name);
             Func<int, int, DateTime> at = (month, day) => new DateTime(2030, month, day);
-
-            addin.Ui(() =>
-            {
-                control("AppointmentTypecomboBox").Text = addin.Text("ForDate");
-                ((DateTimePicker)control("DaydateTimePickerFrom")).Value = at(1, 1);
-                control("TimeFromcomboBox").Text = "00:00";
-                ((CheckBox)control("DatcheckBox")).Checked = true;
-                control("TimeTocomboBox").Text = "23:00";
-                ((DateTimePicker)control("DayateTimePickerTo")).Value = at(1, 31);
-            });
-            Click(form, "copyAppointmentButton");
+            SyncroForm form = CopyForDate(at(1, 1), at(1, 31));
+            Func<string, Control> control = name => Addin.Control(form, name);
             Assert.Empty(Starts(1));
             Assert.Equal(new[] { 7, 14, 21, 28 }.Select(d => at(1, d).AddHours(9)), Starts(2));
             Assert.Equal(new[] { at(1, 10).AddHours(15) }, Starts(3));
@@ -338,6 +360,41 @@ namespace LanvoRix.Tests
             Assert.Contains("Rossi  Mario", first.Body);
             Assert.False(addin.AddIn.deleteAppointment); // a user's later delete still asks about the conference
             agenda.deleteConference(Token(), new[] { closing });
+        }
+
+        // the agenda page's copy "for Date", from the first day at 00:00 to the last at 23:00
+        SyncroForm CopyForDate(DateTime from, DateTime to)
+        {
+            SyncroForm form = Show(1);
+            Func<string, Control> control = name => Addin.Control(form, name);
+            addin.Ui(() =>
+            {
+                control("AppointmentTypecomboBox").Text = addin.Text("ForDate");
+                ((DateTimePicker)control("DaydateTimePickerFrom")).Value = from;
+                control("TimeFromcomboBox").Text = "00:00";
+                ((CheckBox)control("DatcheckBox")).Checked = false; // ticked anew: another copy type has disabled the end date
+                ((CheckBox)control("DatcheckBox")).Checked = true;
+                control("TimeTocomboBox").Text = "23:00";
+                ((DateTimePicker)control("DayateTimePickerTo")).Value = to;
+            });
+            Click(form, "copyAppointmentButton");
+            return form;
+        }
+
+        [Fact]
+        public void AgendaCopyForDateLeavesOutARepeatingAppointmentThatStartsAfterTheRange()
+        {
+            Agenda agenda = new Agenda(Ip);
+            int later = agenda.addConference(Token(), new agendaConference { dateTime = Unix(new DateTime(2030, 5, 1, 12, 0, 0)),
+                dateStop = Unix(new DateTime(2030, 6, 30, 12, 0, 0)), frequency = "weekly", description = "Dopo", numbers = new[] { "300" } });
+            Copies().ForEach(a => a.Delete());
+            try
+            {
+                CopyForDate(new DateTime(2030, 1, 1), new DateTime(2030, 2, 15));
+                Assert.Empty(Starts(later));
+                Assert.Equal("8 " + addin.Text("AppointmentsCopied"), Last());
+            }
+            finally { agenda.deleteConference(Token(), new[] { later }); }
         }
     }
 }

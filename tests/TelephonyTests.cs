@@ -131,6 +131,43 @@ namespace LanvoRix.Tests
         }
 
         [Fact]
+        public void WithNotifyCallsOffARingShowsNoPopup()
+        {
+            addin.BeforeLicenceAnswer();
+            addin.Ui(() => Settings.Instance.NotifyCall = false);
+            try
+            {
+                Addin.WaitFor(() => addin.Pbx.Ring("201", "0498880106") == 2);
+                Thread.Sleep(1500);
+                Assert.Empty(addin.Ui(() => Application.OpenForms.OfType<IncomingCallForm>().ToList()));
+            }
+            finally { addin.Ui(() => { Settings.Instance.NotifyCall = true; Settings.Instance.Save(); }); }
+        }
+
+        [Fact]
+        public void ARingWithNoNumberNamesNoEarlierCaller()
+        {
+            addin.BeforeLicenceAnswer();
+            Outlook.ContactItem contact = Contact(Clients(), "Ugo", "Ferri");
+            addin.Ui(() => { contact.MobileTelephoneNumber = "3335550107"; contact.Save(); Settings.Instance.NotifyInternalCall = true; });
+            string journal = addin.Text("IncomingCall") + " Ugo Ferri";
+            try
+            {
+                Addin.WaitFor(() => addin.Pbx.Ring("201", "3335550107") == 2);
+                IncomingCallForm first = addin.WaitForForm<IncomingCallForm>();
+                addin.Ui(() => first.Close());
+                int journaled = Journal(journal);
+
+                addin.Pbx.Ring("201", "");
+                IncomingCallForm popup = addin.WaitForForm<IncomingCallForm>();
+                Assert.DoesNotContain("Ugo Ferri", addin.Ui(() => Addin.Control(popup, "MessagelinkLabel").Text));
+                Assert.Equal(journaled, Journal(journal));
+                addin.Ui(() => popup.Close());
+            }
+            finally { addin.Ui(() => { Settings.Instance.NotifyInternalCall = false; Settings.Instance.Save(); }); }
+        }
+
+        [Fact]
         public void AnUnknownCallerBecomesANewContactAndInternalCallsAreSkipped()
         {
             addin.BeforeLicenceAnswer();

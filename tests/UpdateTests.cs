@@ -14,15 +14,16 @@ namespace LanvoRix.Tests
         public UpdateTests(Addin addin) { this.addin = addin; }
 
         // timerCheckUpdate, as InitAddin set it up, made to tick now (no update window left open from before)
-        void Tick()
+        Timer Tick()
         {
-            addin.Ui(() =>
+            return addin.Ui(() =>
             {
                 foreach (UpdateForm open in System.Windows.Forms.Application.OpenForms.OfType<UpdateForm>().ToList())
                     open.Close();
                 var timer = (Timer)typeof(ThisAddIn).GetField("timerCheckUpdate", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(addin.AddIn);
                 timer.Interval = 1;
                 timer.Start();
+                return timer;
             });
         }
 
@@ -42,6 +43,22 @@ namespace LanvoRix.Tests
             Assert.True(addin.Said("RebootMsg"));
             Assert.StartsWith("Update package", File.ReadAllText(package));
             Assert.True(addin.Ui(() => form.IsDisposed));
+        }
+
+        [Fact]
+        public void DontShowAgainKeepsTheUpdateFormAway()
+        {
+            addin.BeforeLicenceAnswer();
+            Tick();
+            UpdateForm form = addin.WaitForForm<UpdateForm>();
+            addin.Ui(() => { ((CheckBox)Addin.Control(form, "notviewcheckBox")).Checked = true; ((Button)Addin.Control(form, "button2")).PerformClick(); });
+            try
+            {
+                Timer timer = Tick();
+                Addin.WaitFor(() => !addin.Ui(() => timer.Enabled));
+                Assert.False(addin.Ui(() => System.Windows.Forms.Application.OpenForms.OfType<UpdateForm>().Any()));
+            }
+            finally { addin.Ui(() => { Settings.Instance.viewUpdateForm = true; Settings.Instance.Save(); }); }
         }
 
         [Fact]

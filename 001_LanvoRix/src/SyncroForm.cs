@@ -492,7 +492,7 @@ namespace LanvoRix
             int i = 0;
             if (!(dateLimit.CompareTo(dateSearchFrom) < 0))
             {
-                if (!(dateFirst.CompareTo(dateSearchFrom) < 0))
+                if (!(dateFirst.CompareTo(dateSearchFrom) < 0) && !(dateFirst.CompareTo(dateSearchTo) > 0))
                     AddSingleAppointment(appointmentPbx);
 
                 bool exit = true;

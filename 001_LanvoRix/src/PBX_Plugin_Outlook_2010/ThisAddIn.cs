@@ -1243,8 +1243,9 @@ namespace LanvoRix
             try
             {
                 callNumber = callInfo.Number;
+                contactCaller = null;
 
-                if (!Settings.Instance.NotifyInternalCall && IsInternalNumber(callNumber))
+                if (!Settings.Instance.NotifyCall || !Settings.Instance.NotifyInternalCall && IsInternalNumber(callNumber))
                 {
                     return;
                 }
@@ -2353,7 +2354,7 @@ namespace LanvoRix
                 UpdateWinApps.UpdateApps updateApps = new UpdateWinApps.UpdateApps();
                 UpdateWinApps.UpdateInfo info = updateApps.checkUpdateApp(nameApplication, getPluginVersion(), getCompatiblePbxVersion(), GetPbxLicenseCode(), "x86_64", "other");
 
-                if (info.UpdateAvailable)
+                if (info.UpdateAvailable && Settings.Instance.viewUpdateForm)
                 {
                     UpdateForm updateForm = new UpdateForm(info.UrlDownload, info.Version, true);
                     updateForm.Show();
@@ -2492,12 +2493,38 @@ namespace LanvoRix
         /// </summary>
         public void Sync()
         {
-            if (thSincro == null || !thSincro.IsAlive)
+            lock (syncLock)
             {
-                thSincro = new System.Threading.Thread(new ThreadStart(SyncThread));
+                // una sincronizzazione è in corso: si ripete appena finisce
+                if (thSincro != null)
+                {
+                    syncPending = true;
+                    return;
+                }
+                thSincro = new System.Threading.Thread(new ThreadStart(delegate
+                {
+                    do
+                        SyncThread();
+                    while (SyncPending());
+                }));
                 thSincro.Start();
             }
         }
+
+        private bool SyncPending()
+        {
+            lock (syncLock)
+            {
+                bool again = syncPending;
+                syncPending = false;
+                if (!again)
+                    thSincro = null;
+                return again;
+            }
+        }
+
+        private readonly object syncLock = new object();
+        private bool syncPending = false;
 
         void sync_onSyncCompleted(object sender, EventArgs e)
         {

@@ -35,6 +35,7 @@ namespace LanvoRix
         int numOcc=0;
         Agenda agServ= new Agenda(Settings.Instance.IP);
         Hashtable numberAssociated = new Hashtable();
+        Hashtable manualRecipients = new Hashtable(); // EntryID -> riga inserita a mano (partecipante non tra i contatti)
         bool conferenceAssociated = false;
         agendaAppointments[] appointmentAssociated=null;
         ArrayList partecipanti=new ArrayList();
@@ -848,6 +849,14 @@ namespace LanvoRix
                             aa++;
 
                         }
+                        else if (r.EntryID != null && manualRecipients.ContainsKey(r.EntryID))
+                        {
+                            rows.Add((String[])manualRecipients[r.EntryID]);
+                            DataGridViewComboBoxCell cell = (DataGridViewComboBoxCell)RecipientsGridView.Rows[aa].Cells["Numeri"];
+                            cell.Items.Add(numberAssociated[r.EntryID].ToString());
+                            cell.Value = numberAssociated[r.EntryID].ToString();
+                            aa++;
+                        }
                         
                     }
                 }
@@ -1126,7 +1135,10 @@ namespace LanvoRix
                             };
 
                         rows.Add(row);
-                        appointment.Recipients.Add(emailtextBox.Text);
+                        Outlook.Recipient recipient = appointment.Recipients.Add(emailtextBox.Text);
+                        // il numero digitato resta al partecipante quando la griglia viene ricostruita
+                        manualRecipients[recipient.EntryID] = new String[] { recipient.EntryID, CompanytextBox.Text, NametextBox.Text, emailtextBox.Text };
+                        numberAssociated[recipient.EntryID] = NumerotextBox.Text;
 
                     }
                 }
