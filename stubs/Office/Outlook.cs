@@ -10,7 +10,7 @@ using System.Xml.Linq;
 
 namespace Microsoft.Office.Interop.Outlook
 {
-    public enum OlDefaultFolders { olFolderCalendar = 9, olFolderContacts = 10, olFolderJournal = 11, olFolderDrafts = 16 }
+    public enum OlDefaultFolders { olFolderInbox = 6, olFolderCalendar = 9, olFolderContacts = 10, olFolderJournal = 11, olFolderDrafts = 16 }
     public enum OlItemType { olMailItem = 0, olAppointmentItem = 1, olContactItem = 2, olJournalItem = 4 }
     public enum OlInspectorClose { olSave = 0, olDiscard = 1 }
     public enum OlFormRegionMode { olFormRegionRead = 0, olFormRegionCompose = 1 }
@@ -63,6 +63,7 @@ namespace Microsoft.Office.Interop.Outlook
         {
             { OlDefaultFolders.olFolderCalendar, OlItemType.olAppointmentItem }, { OlDefaultFolders.olFolderContacts, OlItemType.olContactItem },
             { OlDefaultFolders.olFolderJournal, OlItemType.olJournalItem }, { OlDefaultFolders.olFolderDrafts, OlItemType.olMailItem },
+            { OlDefaultFolders.olFolderInbox, OlItemType.olMailItem },
         };
         internal static readonly object sync = new object();
         static NameSpace shared;

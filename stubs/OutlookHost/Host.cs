@@ -1,5 +1,6 @@
 // Stands in for Outlook 2010 running an add-in: the VSTO start sequence, the ribbons (callbacks called by name), one explorer
-// window on the contacts folder with the add-in's task pane, and a window (inspector) for each item the add-in displays.
+// window on the folder of the selected tab (inbox, contacts, calendar) with the add-in's task pane, and a window (inspector)
+// for each item displayed, with Outlook's Delete command and, for a contact, the contact card's menu.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -56,8 +57,8 @@ namespace OutlookHost
                     if (inspector.Modal) window.ShowDialog(main); else window.Show();
                 });
             };
-            Outlook.Explorer explorer = app.Explorers.Add(app.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts));
-            Application.Run(main = new ExplorerWindow(explorer));
+            Outlook.Explorer explorer = app.Explorers.Add(app.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox));
+            Application.Run(main = new ExplorerWindow(app, explorer));
             entry.OnShutdown();
         }
 
@@ -144,33 +145,47 @@ namespace OutlookHost
         static bool Is(XElement x, string callback, Func<object> ctx) => !(Call(x, callback, ctx) is bool b) || b;
     }
 
-    // Outlook's main window: the ribbon, the contacts of the current folder (the selection) and the task pane when visible.
+    // Outlook's main window: the ribbon, the items of the folder of the selected tab's module (the selection) and the task pane when visible.
     class ExplorerWindow : Form
     {
+        static readonly Dictionary<string, Outlook.OlDefaultFolders> modules = new Dictionary<string, Outlook.OlDefaultFolders> { { "TabMail", Outlook.OlDefaultFolders.olFolderInbox },
+            { "TabContacts", Outlook.OlDefaultFolders.olFolderContacts }, { "TabCalendar", Outlook.OlDefaultFolders.olFolderCalendar } };
         readonly Outlook.Explorer explorer;
         readonly ListBox list = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
         readonly Panel body = new Panel { Dock = DockStyle.Fill };
-        List<Outlook.ContactItem> contacts = new List<Outlook.ContactItem>();
+        List<Outlook.ItemBase> items = new List<Outlook.ItemBase>();
 
-        public ExplorerWindow(Outlook.Explorer explorer)
+        public ExplorerWindow(Outlook.Application app, Outlook.Explorer explorer)
         {
             this.explorer = explorer;
-            Text = "Outlook - " + explorer.CurrentFolder.Name;
             Size = new Size(1000, 700);
             list.SelectedIndexChanged += (s, e) =>
             {
                 explorer.ClearSelection();
-                if (list.SelectedIndex >= 0) explorer.AddToSelection(contacts[list.SelectedIndex]);
+                if (list.SelectedIndex >= 0) explorer.AddToSelection(items[list.SelectedIndex]);
             };
-            list.DoubleClick += (s, e) => { if (list.SelectedIndex >= 0) contacts[list.SelectedIndex].Display(); };
+            list.DoubleClick += (s, e) => { if (list.SelectedIndex >= 0) items[list.SelectedIndex].Display(); };
             body.Controls.Add(list);
             Controls.Add(body);
             string xml = Program.Ribbon("Microsoft.Outlook.Explorer");
-            if (xml != null) Controls.Add(new RibbonView(xml, explorer));
-            Outlook.Items items = explorer.CurrentFolder.Items;
-            items.ItemAdd += i => Program.OnUi(Reload);
-            items.ItemChange += i => Program.OnUi(Reload);
-            items.ItemRemove += () => Program.OnUi(Reload);
+            if (xml != null)
+            {
+                var ribbon = new RibbonView(xml, explorer);
+                ribbon.SelectedIndexChanged += (s, e) =>
+                {
+                    if (!modules.TryGetValue(ribbon.SelectedTab.Text, out Outlook.OlDefaultFolders module)) return;
+                    explorer.CurrentFolder = app.Session.GetDefaultFolder(module);
+                    Reload();
+                };
+                Controls.Add(ribbon);
+            }
+            foreach (Outlook.OlDefaultFolders module in modules.Values)
+            {
+                Outlook.Items folder = app.Session.GetDefaultFolder(module).Items;
+                folder.ItemAdd += i => Program.OnUi(Reload);
+                folder.ItemChange += i => Program.OnUi(Reload);
+                folder.ItemRemove += () => Program.OnUi(Reload);
+            }
             foreach (CustomTaskPane pane in CustomTaskPaneCollection.AllPanes)
                 pane.VisibleChanged += (s, e) => Program.OnUi(() => ShowPane(pane));
             Reload();
@@ -179,25 +194,32 @@ namespace OutlookHost
 
         void Reload()
         {
-            object selected = list.SelectedIndex >= 0 ? contacts[list.SelectedIndex] : null;
-            contacts = explorer.CurrentFolder.Items.OfType<Outlook.ContactItem>().ToList();
+            Text = "Outlook - " + explorer.CurrentFolder.Name;
+            Outlook.ItemBase selected = list.SelectedIndex >= 0 ? items[list.SelectedIndex] : null;
+            items = explorer.CurrentFolder.Items.OfType<Outlook.ItemBase>().ToList();
             list.Items.Clear();
-            list.Items.AddRange(contacts.Select(c => (object)(c.FullName ?? c.CompanyName ?? c.Email1Address ?? "")).ToArray());
-            list.SelectedIndex = contacts.IndexOf(selected as Outlook.ContactItem);
+            list.Items.AddRange(items.Select(i => (object)(i is Outlook.ContactItem c ? c.FullName ?? c.CompanyName ?? c.Email1Address ?? ""
+                : i is Outlook.AppointmentItem a ? a.Start.ToString("g") + "  " + a.Subject : i.Subject ?? "")).ToArray());
+            list.SelectedIndex = items.IndexOf(selected);
         }
 
+        // the pane's frame, of the pane's size, sizes the control (docked Fill in it); hiding the pane removes the frame
         void ShowPane(CustomTaskPane pane)
         {
-            if (!pane.Visible) { body.Controls.Remove(pane.Control); return; }
+            Control frame = pane.Control.Parent;
+            frame?.Controls.Remove(pane.Control);
+            frame?.Dispose();
+            if (!pane.Visible) return;
             bool top = pane.DockPosition == MsoCTPDockPosition.msoCTPDockPositionTop;
-            pane.Control.Dock = top ? DockStyle.Top : DockStyle.Right;
-            if (top) pane.Control.Height = Math.Min(pane.Height > 0 ? pane.Height : 300, body.Height * 2 / 3); else pane.Control.Width = 300;
-            body.Controls.Add(pane.Control);
+            frame = new Panel { Dock = top ? DockStyle.Top : DockStyle.Right, Width = 300, Height = Math.Min(pane.Height > 0 ? pane.Height : 300, body.Height * 2 / 3) };
+            pane.Control.Dock = DockStyle.Fill;
+            frame.Controls.Add(pane.Control);
+            body.Controls.Add(frame);
         }
     }
 
-    // An item's window: its fields, its ribbon, the form regions declared for its message class, and for mail the body,
-    // whose selection is the Word editor's selection.
+    // An item's window: Outlook's Delete command, its fields, its ribbon (for a contact also the contact card's menu), the form
+    // regions declared for its message class, and for mail the body, whose selection is the Word editor's selection.
     class InspectorWindow : Form
     {
         public InspectorWindow(Outlook.Application app, Outlook.Inspector inspector)
@@ -231,9 +253,31 @@ namespace OutlookHost
                 Controls.Add(region);
             }
             string xml = Program.Ribbon(item is Outlook.ContactItem ? "Microsoft.Outlook.Contact" : item is Outlook.MailItem ? "Microsoft.Outlook.Mail.Read" : "Microsoft.Outlook.Appointment");
+            if (item is Outlook.ContactItem contact && Program.Ribbon("Microsoft.Mso.IMLayerUI") is string card) Controls.Add(new RibbonView(card, new ContactCard(contact)));
             if (xml != null) Controls.Add(new RibbonView(xml, inspector));
+            var commands = new ToolStrip();
+            commands.Items.Add("Delete", null, (s, e) =>
+            {
+                // deleted unless a BeforeDelete handler cancels (a handler added last sees the final Cancel); the window then closes unsaved
+                bool deleted = false;
+                Outlook.ItemEvents_10_BeforeDeleteEventHandler last = (object i, ref bool cancel) => deleted = !cancel;
+                item.BeforeDelete += last;
+                item.Delete();
+                item.BeforeDelete -= last;
+                if (deleted) inspector.Close(Outlook.OlInspectorClose.olDiscard);
+            });
+            Controls.Add(commands);
             ((Outlook.InspectorEvents_10_Event)inspector).Close += () => Program.OnUi(Close);
             FormClosed += (s, e) => { if (app.Inspectors.Cast<Outlook.Inspector>().Contains(inspector)) inspector.Close(Outlook.OlInspectorClose.olSave); };
         }
+    }
+
+    // Stands in for Office's contact card (IMsoContactCard) of a contact: an Outlook address book entry, the contact's address.
+    class ContactCard : IMsoContactCard
+    {
+        readonly Outlook.ContactItem contact;
+        public ContactCard(Outlook.ContactItem contact) { this.contact = contact; }
+        public string Address => new Outlook.Recipient(contact.Email1Address ?? contact.FullName ?? "").EntryID;
+        public MsoContactCardAddressType AddressType => MsoContactCardAddressType.msoContactCardAddressTypeOutlook;
     }
 }
