@@ -296,8 +296,12 @@ namespace LanvoRix.Tests
         public void AChangeMadeWhileAnAutomaticSyncRunsReachesThePbxAfterIt()
         {
             SyncroForm form = Open("SyncPending", "Personal");
-            ContactItem pia = Contact("SyncPending", "Pia", "Tardi", "051333333"), rino = Contact("SyncPending", "Rino", "Tardi", "051444444");
+            Contact("SyncPending", "Pia", "Tardi", "051333333");
+            Contact("SyncPending", "Rino", "Tardi", "051444444");
             Click(form, "CopyButton");
+            Thread.Sleep(1100); // a second sync, later than the entries the first one made
+            Click(form, "CopyButton");
+            ContactItem pia = Contacts("SyncPending").Single(c => c.FirstName == "Pia"), rino = Contacts("SyncPending").Single(c => c.FirstName == "Rino");
             string piaDn = pia.CustomerID, contacts = Settings.Instance.SyncAutoContacts, calendar = Settings.Instance.SyncAutoCalendar;
             Settings.Instance.SyncAutoContacts = "1";
             Settings.Instance.SyncAutoCalendar = "0";
