@@ -128,6 +128,17 @@ namespace LanvoRix.Tests
         }
 
         [Fact]
+        public void AParticipantWithNoNumberDoesNotCountForTheConference()
+        {
+            Contact("Gino Neri", "gino.neri@example.com", "0255501006");
+            Contact("Ivo Muto", "ivo.muto@example.com", null);
+            FormRegionControl region = Open(out AppointmentItem item, "Senza numero", "gino.neri@example.com", "ivo.muto@example.com");
+            Assert.Contains(addin.Text("NumbersNotSufficient"), Create(region));
+            Assert.Null(item.UserProperties["IdConference"]);
+            Close(region);
+        }
+
+        [Fact]
         public void AParticipantAddedByHandKeepsItsNumberAndReachesTheConference()
         {
             Contact("Elio Gallo", "elio.gallo@example.com", "0255501005");

@@ -26,6 +26,7 @@ namespace LanvoRix.Tests
             Assert.Equal("5042", file.GetElementsByTagName("port")[0].InnerText);
             Assert.Equal("mrossi", file.GetElementsByTagName("username")[0].InnerText);
             Assert.Equal(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("secret1")), file.GetElementsByTagName("password")[0].InnerText);
+            Assert.All(file.DocumentElement.ChildNodes.Cast<XmlNode>(), n => Assert.Equal("", n.NamespaceURI)); // defaults are values
 
             Settings.Instance.Reload();
             Assert.Equal("secret1", Settings.Instance.Password);

@@ -175,6 +175,12 @@ namespace LanvoRix.Tests
                 SyncroForm form = Open("SyncPublic", "Public");
                 Assert.Equal(addin.Text("InfoSync"), addin.Ui(() => Addin.Control(form, "infoSynclabel").Text));
                 Contact("SyncPublic", "Solo", "Locale", "033333333");
+                foreach (string dn in Book(0).Keys) // copies left by another user's sync: replaced, not doubled
+                {
+                    ContactItem copy = Contact("SyncPublic", "Vecchia", "Copia", "030000000");
+                    copy.CustomerID = dn;
+                    copy.Save();
+                }
                 Click(form, "CopyButton");
                 Mirrors("SyncPublic", Book(0));
 
@@ -364,6 +370,34 @@ namespace LanvoRix.Tests
             Assert.Contains("Rossi  Mario", first.Body);
             Assert.False(addin.AddIn.deleteAppointment); // a user's later delete still asks about the conference
             agenda.deleteConference(Token(), new[] { closing });
+        }
+
+        [Fact]
+        public void ARepeatingAppointmentOfAFrequencyThePbxAgendaLacksIsCopiedOnce()
+        {
+            addin.BeforeLicenceAnswer();
+            Agenda agenda = new Agenda(Ip);
+            DateTime start = DateTime.Now.Date.AddDays(3).AddHours(11);
+            int yearly = agenda.addConference(Token(), new agendaConference { dateTime = Unix(start), dateStop = Unix(start.AddYears(2)),
+                frequency = "yearly", description = "Annuale", numbers = new[] { "300" } });
+            string contacts = Settings.Instance.SyncAutoContacts, calendar = Settings.Instance.SyncAutoCalendar;
+            Settings.Instance.SyncAutoContacts = "0";
+            Settings.Instance.SyncAutoCalendar = "1";
+            try
+            {
+                addin.Ui(() => addin.AddIn.Sync()); // the automatic sync's agenda copy
+                Join(addin.AddIn);
+                Assert.Equal(new[] { start }, Starts(yearly));
+                CopyForDate(start.Date, start.Date.AddYears(1)); // the sync window's copy
+                Assert.Equal(new[] { start }, Starts(yearly));
+            }
+            finally
+            {
+                Settings.Instance.SyncAutoContacts = contacts;
+                Settings.Instance.SyncAutoCalendar = calendar;
+                Settings.Instance.Save();
+                agenda.deleteConference(Token(), new[] { yearly });
+            }
         }
 
         // the agenda page's copy "for Date", from the first day at 00:00 to the last at 23:00

@@ -74,6 +74,14 @@ namespace LanvoRix.Tests
                     Assert.Equal("SIP/201", (string)originate.Element("channel"));
                 }
                 Assert.Equal(before + 1, Journal(journal));
+
+                // a number with the international prefix is called as a national one, after the prefix setting
+                XElement business = menu.Elements().Single(b => b.Attribute("label").Value.EndsWith("555-0101"));
+                from = ActionCount();
+                addin.Ui(() => addin.Ribbon.onCallButtonClick(new RibbonControl(business.Attribute("id").Value, business.Attribute("tag").Value, addin.Explorer.Selection)));
+                Addin.WaitFor(() => ActionCount() > from);
+                lock (addin.Pbx)
+                    Assert.Equal("0025550101", (string)addin.Pbx.Actions[from].Element("exten"));
             }
             finally
             {
@@ -105,6 +113,9 @@ namespace LanvoRix.Tests
             Outlook.ContactItem contact = Contact(Clients(), "Dario", "Neri");
             addin.Ui(() => { contact.CompanyName = "Neri Srl"; contact.MobileTelephoneNumber = "+39 333 555-0104"; contact.Save(); });
             string journal = addin.Text("IncomingCall") + " Dario Neri";
+            // a contact group in the default folder, searched before the sub-folders
+            Outlook.DistListItem group = addin.Ui(() => (Outlook.DistListItem)addin.Contacts.Items.Add(Outlook.OlItemType.olDistributionListItem));
+            addin.Ui(() => group.Save());
 
             Addin.WaitFor(() => addin.Pbx.Ring("201", "00393335550104") == 2);
 
@@ -126,7 +137,7 @@ namespace LanvoRix.Tests
             }
             finally
             {
-                addin.Ui(() => { Settings.Instance.AutomaticOpenContact = false; Settings.Instance.Save(); });
+                addin.Ui(() => { Settings.Instance.AutomaticOpenContact = false; Settings.Instance.Save(); group.Delete(); });
             }
         }
 

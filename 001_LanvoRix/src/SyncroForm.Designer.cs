@@ -17,6 +17,7 @@ namespace LanvoRix
 
         private void InitializeComponent()
         {
+            this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SyncroForm));
             this.label1 = new System.Windows.Forms.Label();
             this.RubcomboBox = new System.Windows.Forms.ComboBox();
@@ -236,7 +237,7 @@ namespace LanvoRix
             // 
             // tabControl1
             // 
-            this.tabControl1.ImageList = new System.Windows.Forms.ImageList();
+            this.tabControl1.ImageList = new System.Windows.Forms.ImageList(this.components);
             this.tabControl1.Controls.Add(this.tabPage1);
             this.tabControl1.Controls.Add(this.tabPage2);
             resources.ApplyResources(this.tabControl1, "tabControl1");

@@ -467,6 +467,9 @@ namespace LanvoRix
                     case "monthly":
                         dateFirst = dateFirstConst.AddMonths(++months);
                         break;
+                    default:
+                        // frequenza sconosciuta: solo la prima occorrenza
+                        return;
                 }
 
                 if (dateFirst.CompareTo(dateLimit) <= 0)
@@ -513,6 +516,9 @@ namespace LanvoRix
                             dateFirst = dateFirstConst.AddMonths(i);
                             
                             break;
+                        default:
+                            // frequenza sconosciuta: solo la prima occorrenza
+                            return;
                     }
 
                     if (!(dateLimit.CompareTo(dateSearchFrom) < 0))

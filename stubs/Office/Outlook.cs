@@ -11,7 +11,7 @@ using System.Xml.Linq;
 namespace Microsoft.Office.Interop.Outlook
 {
     public enum OlDefaultFolders { olFolderInbox = 6, olFolderCalendar = 9, olFolderContacts = 10, olFolderJournal = 11, olFolderDrafts = 16 }
-    public enum OlItemType { olMailItem = 0, olAppointmentItem = 1, olContactItem = 2, olJournalItem = 4 }
+    public enum OlItemType { olMailItem = 0, olAppointmentItem = 1, olContactItem = 2, olJournalItem = 4, olDistributionListItem = 7 }
     public enum OlInspectorClose { olSave = 0, olDiscard = 1 }
     public enum OlFormRegionMode { olFormRegionRead = 0, olFormRegionCompose = 1 }
     public enum OlFormRegionSize { olFormRegionTypeSeparate = 0, olFormRegionTypeAdjoining = 1 }

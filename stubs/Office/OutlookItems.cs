@@ -35,7 +35,8 @@ namespace Microsoft.Office.Interop.Outlook
 
         public int Count => View().Count;
         public object this[object Index] => View()[(int)Index - 1];
-        public IEnumerator GetEnumerator() => View().GetEnumerator();
+        // live, as Outlook's: an item deleted while the collection is walked moves the later ones down a place
+        public IEnumerator GetEnumerator() { for (int i = 0; i < Count; i++) yield return View()[i]; }
         public event ItemsEvents_ItemAddEventHandler ItemAdd;
         public event ItemsEvents_ItemChangeEventHandler ItemChange;
         public event ItemsEvents_ItemRemoveEventHandler ItemRemove;
@@ -170,7 +171,7 @@ namespace Microsoft.Office.Interop.Outlook
         internal static ItemBase Create(OlItemType type, MAPIFolder folder)
         {
             ItemBase i = type == OlItemType.olContactItem ? new ContactItemClass() : type == OlItemType.olAppointmentItem ? new AppointmentItem()
-                : type == OlItemType.olJournalItem ? new JournalItem() : (ItemBase)new MailItem();
+                : type == OlItemType.olJournalItem ? new JournalItem() : type == OlItemType.olDistributionListItem ? new DistListItem() : (ItemBase)new MailItem();
             i.ItemType = type;
             i.Parent = folder;
             return i;
@@ -360,6 +361,9 @@ namespace Microsoft.Office.Interop.Outlook
         internal JournalItem() { }
         public DateTime Start { get => G<DateTime>(); set => S(value); }
     }
+
+    // a contact group, kept in a contacts folder beside the contacts
+    public class DistListItem : ItemBase { internal DistListItem() { } }
 
     public class MailItem : ItemBase
     {

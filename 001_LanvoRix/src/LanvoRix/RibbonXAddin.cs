@@ -892,20 +892,21 @@ namespace LanvoRix
 
             }
 
+            // l'immagine letta da file si rilascia appena convertita
             if (imgStr.Contains(".ico"))
             {
-                img = new Icon(imgStr);
-                return getImage(img);
+                using (img = new Icon(imgStr))
+                    return getImage(img);
             }
             else if (imgStr.Contains(".bmp") || imgStr.Contains(".gif") || imgStr.Contains(".jpg"))
             {
-                Image img1 = Image.FromFile(imgStr);
-                return getImage(img1);
+                using (Image img1 = Image.FromFile(imgStr))
+                    return getImage(img1);
             }
             else
             {
-                img = new Icon(imgStr);
-                return getImage(img);
+                using (img = new Icon(imgStr))
+                    return getImage(img);
             }
         }
 
@@ -1347,8 +1348,8 @@ namespace LanvoRix
 
                 if (ins.RecStatus.Equals("Stop"))
                 {
-                    StopRecordCall();
-                    ins.RecStatus = "Start";
+                    if (StopRecordCall())
+                        ins.RecStatus = "Start";
                 }
                 else
                 {
@@ -2354,7 +2355,7 @@ namespace LanvoRix
             if (ThisAddIn.mainClassref.licenseActive)
             {
 
-                String url = @"https://" + Settings.Instance.IP + @"/start.php?auth_username=" + Settings.Instance.Username + @"&auth_password=" + Settings.Instance.Password + @"&skin=outlook&MID=" + UrlModule;
+                String url = @"https://" + Settings.Instance.IP + @"/start.php?auth_username=" + Uri.EscapeDataString(Settings.Instance.Username) + @"&auth_password=" + Uri.EscapeDataString(Settings.Instance.Password) + @"&skin=outlook&MID=" + UrlModule;
 
                 ThisAddIn.mainClassref.webUserControl.setUrl(url, "");
                 ThisAddIn.mainClassref.myCustomTaskPane.Visible = true;
@@ -2378,7 +2379,7 @@ namespace LanvoRix
                 ImageList imgList = new ImageList();
                 imgList.Images.Add(icon);
                 stdPicture = ConvertImage.Convert(imgList.Images[0]);
-
+                imgList.Dispose();
 
             }
             catch (System.Exception e)
@@ -2399,7 +2400,7 @@ namespace LanvoRix
                 ImageList imgList = new ImageList();
                 imgList.Images.Add(image);
                 stdPicture = ConvertImage.Convert(imgList.Images[0]);
-
+                imgList.Dispose();
             }
             catch (System.Exception e)
             {

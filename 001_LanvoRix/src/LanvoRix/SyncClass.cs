@@ -179,7 +179,7 @@ namespace LanvoRix
                     else{
 
                         Items = mFolder.Items;
-                        foreach (ContactItem contactItem in Items.OfType<ContactItem>())
+                        foreach (ContactItem contactItem in Items.OfType<ContactItem>().ToList())
                         {
                             contactItem.Delete();
                           
@@ -1225,6 +1225,7 @@ namespace LanvoRix
             catch (System.Exception ex)
             {
                 MessageBox.Show(ThisAddIn.mainClassref.resMan.GetString("WebServiceErrorMsg") + " " + ex.Message);
+                return;
             }
 
             FilterAppointment(result);
@@ -1367,6 +1368,9 @@ namespace LanvoRix
                         countMonths++;
                         dtStart = dtStartTemp.AddMonths(countMonths);
                         break;
+                    default:
+                        // frequenza sconosciuta: solo la prima occorrenza
+                        return;
                 }
 
                 if (dtEnd.CompareTo(dateSearchFrom) >= 0)

@@ -346,7 +346,7 @@ namespace LanvoRix
                 if (xmlDoc != null)
                 {
                     XmlNodeList elemList = xmlDoc.GetElementsByTagName("syncKeys");
-                    if (elemList != null)
+                    if (elemList.Count > 0)
                     {
                         XmlNode nuovo = xmlDoc.CreateNode(XmlNodeType.Element, "syncKey", "");
                         nuovo.InnerText = syncKey;
@@ -370,7 +370,7 @@ namespace LanvoRix
             {
                 _syncKeys.Clear();
                 XmlNodeList elemList = xmldoc.GetElementsByTagName("syncKeys");
-                if (elemList != null)
+                if (elemList.Count > 0)
                 {
                     if (elemList[0].HasChildNodes)
                     {
@@ -396,7 +396,7 @@ namespace LanvoRix
             if (xmldoc != null)
             {
                 XmlNodeList elemList = xmldoc.GetElementsByTagName(parameter);
-                if (elemList != null)
+                if (elemList.Count > 0)
                 {
                     elemList[0].InnerText = value;
                 }
@@ -416,7 +416,7 @@ namespace LanvoRix
             if (xmldoc != null)
             {
                 XmlNodeList elemList = xmldoc.GetElementsByTagName(parameter);
-                if (elemList != null)
+                if (elemList.Count > 0)
                 {
                     return elemList[0].InnerText;
                 }

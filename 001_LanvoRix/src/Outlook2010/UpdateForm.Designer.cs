@@ -18,6 +18,12 @@ namespace LanvoRix
                 components.Dispose();
             }
             base.Dispose(disposing);
+            // icona e logo letti da file nel costruttore: si rilasciano con la finestra
+            if (disposing)
+            {
+                this.Icon.Dispose();
+                pictureBox2.Image.Dispose();
+            }
         }
 
         #region Windows Form Designer generated code

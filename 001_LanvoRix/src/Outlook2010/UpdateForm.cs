@@ -54,6 +54,8 @@ namespace LanvoRix
             catch (Exception ex)
             {
                 ThisAddIn.mainClassref.log.WriteToLog("UpdateForm: " + ex.Message);
+                this.Cursor = Cursors.Arrow;
+                MessageBox.Show(ex.Message, "LanvaVo Outlook Plugin", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

@@ -330,6 +330,8 @@ namespace LanvoRix
                 }
                 else
                 {
+                    // un file di una versione precedente può non avere ancora tutti gli elementi letti qui
+                    UpdateSettingsFile();
 
                     if (IsUpdate(convertVersion(getPluginVersion()), convertVersion(Settings.Instance.CurrentVersion)))
                     {
@@ -385,7 +387,8 @@ namespace LanvoRix
             }
             catch (System.Exception ex)
             {
-                log.WriteToLog("ThisAddin :" + ex.Message);
+                if (log != null)
+                    log.WriteToLog("ThisAddin :" + ex.Message);
                 System.Windows.Forms.MessageBox.Show(ex.Message);
             }
       
@@ -858,7 +861,8 @@ namespace LanvoRix
                 writer.WriteString("");
                 writer.WriteEndElement();
 
-                writer.WriteStartElement("port", "5042");
+                writer.WriteStartElement("port");
+                writer.WriteString("5042");
                 writer.WriteEndElement();
 
                 writer.WriteStartElement("username", "");
@@ -868,16 +872,19 @@ namespace LanvoRix
                 writer.WriteEndElement();
 
 
-                writer.WriteStartElement("language", "EN");
+                writer.WriteStartElement("language");
+                writer.WriteString("EN");
                 writer.WriteEndElement();
 
-                writer.WriteStartElement("notifyCall", "true");
+                writer.WriteStartElement("notifyCall");
+                writer.WriteString("true");
                 writer.WriteEndElement();
 
-                writer.WriteStartElement("notifyInternalCall", "false");
+                writer.WriteStartElement("notifyInternalCall");
+                writer.WriteString("false");
                 writer.WriteEndElement();
 
-                writer.WriteStartElement("notifyCallInDiary", "true");
+                writer.WriteStartElement("notifyCallInDiary");
                 writer.WriteString("true");
                 writer.WriteEndElement();
 
@@ -1473,9 +1480,16 @@ namespace LanvoRix
         private void subscribeConference(Outlook.AppointmentItem appointment)
         {
             appointment.BeforeDelete -= app_BeforeDeleteConference;
+            conferenceAppointments.Remove(appointment);
             if (appointment.UserProperties["IdConference"] != null)
+            {
                 appointment.BeforeDelete += app_BeforeDeleteConference;
+                // l'evento resta solo finché l'oggetto dell'appuntamento è tenuto in vita
+                conferenceAppointments.Add(appointment);
+            }
         }
+
+        private List<Outlook.AppointmentItem> conferenceAppointments = new List<Outlook.AppointmentItem>();
 
         #endregion
 
@@ -1660,7 +1674,7 @@ namespace LanvoRix
                 if (contact == null)
                 {
                     // inserito controllo sui numeri parsati (tolgo eventuale +39, -, spazio, ecc....)
-                    foreach (Outlook.ContactItem contactItem in contactFolder.Items)
+                    foreach (Outlook.ContactItem contactItem in System.Linq.Enumerable.OfType<Outlook.ContactItem>(contactFolder.Items))
                     {
                         if (contactItem.BusinessTelephoneNumber != null)
                         {
@@ -1868,7 +1882,7 @@ namespace LanvoRix
                         if (contact == null)
                         {
                             // inserito controllo sui numeri parsati (tolgo eventuale +39, -, spazio, ecc....)
-                            foreach (Outlook.ContactItem contactItem in contactSubFolder.Items)
+                            foreach (Outlook.ContactItem contactItem in System.Linq.Enumerable.OfType<Outlook.ContactItem>(contactSubFolder.Items))
                             {
                                 if (contactItem.BusinessTelephoneNumber != null)
                                 {
@@ -2129,8 +2143,8 @@ namespace LanvoRix
 
         public string ParseNumber(string number)
         {
-            number = ParseString(number);
             number = ParsePrefix(number);
+            number = ParseString(number);
             return number;
         }
         #endregion MobilityBar Event e Funzioni
@@ -2304,6 +2318,9 @@ namespace LanvoRix
         private int convertVersion(string version)
         {
             version = version.Trim();
+            // versione non registrata: più vecchia di qualunque altra
+            if (version.Equals(""))
+                return 0;
             version = version.Replace(".", "");
             version = version.Replace("-", "");
             return System.Convert.ToInt32(version);
@@ -2352,7 +2369,7 @@ namespace LanvoRix
             try
             {
                 UpdateWinApps.UpdateApps updateApps = new UpdateWinApps.UpdateApps();
-                UpdateWinApps.UpdateInfo info = updateApps.checkUpdateApp(nameApplication, getPluginVersion(), getCompatiblePbxVersion(), GetPbxLicenseCode(), "x86_64", "other");
+                UpdateWinApps.UpdateInfo info = updateApps.checkUpdateApp(nameApplication, getPluginVersion(), getCompatiblePbxVersion(), GetPbxLicenseCode(), archOS, "other");
 
                 if (info.UpdateAvailable && Settings.Instance.viewUpdateForm)
                 {
@@ -2555,8 +2572,8 @@ namespace LanvoRix
 
                 if (presence.Equals("1") || presence.Equals("3"))
                 {
-                    number = ParseString(number);
                     number = ParsePrefix(number);
+                    number = ParseString(number);
                     string command = "<command>";
                     command += "<type>call</type>";
                     command += "<number>" + System.Security.SecurityElement.Escape(Settings.Instance.Prefix + Settings.Instance.PrefixInternational + number) + "</number>";
@@ -2570,8 +2587,8 @@ namespace LanvoRix
                 {
                     if (monitor.Connected)
                     {
-                        number = ParseString(number);
                         number = ParsePrefix(number);
+                        number = ParseString(number);
                         mainClassref.monitor.Call(Settings.Instance.Prefix + Settings.Instance.PrefixInternational + number);
                         AddItemToJournal(resMan.GetString("SendCall") + " " + message, number);
                     }
@@ -2587,8 +2604,8 @@ namespace LanvoRix
         {
             try
             {
-                number = ParseString(number);
                 number = ParsePrefix(number);
+                number = ParseString(number);
                 string command = "<command>";
                 command += "<type>videocall</type>";
                 command += "<number>" + System.Security.SecurityElement.Escape(Settings.Instance.Prefix + Settings.Instance.PrefixInternational + number) + "</number>";
@@ -2632,6 +2649,8 @@ namespace LanvoRix
                     }
                 }
             }
+            Marshal.FreeHGlobal(structPointer);
+            Marshal.FreeHGlobal(unmanagedPointer);
         }
 
         public string getPresence(string mail)

@@ -130,8 +130,9 @@ namespace RenviLor
             WriteRegistryValue(path, "Port", _config.Port);
             WriteRegistryValue(path, "User", _config.Username);
             WriteRegistryValue(path, "Pwd", base64Encode(_config.Password));
-            if (HKey.OpenSubKey(path).GetValue("AutoAnswer") == null)
-                WriteRegistryValue(path, "AutoAnswer", "0");
+            using (RegistryKey key = HKey.OpenSubKey(path))
+                if (key.GetValue("AutoAnswer") == null)
+                    WriteRegistryValue(path, "AutoAnswer", "0");
         }
 
         #endregion
@@ -202,6 +203,7 @@ namespace RenviLor
             }
             catch
             {
+                client.Close();
                 return 1;
             }
         }
@@ -269,6 +271,7 @@ namespace RenviLor
             }
             catch
             {
+                client.Close();
                 MessageBox.Show("Non è possibile stabilire la connessione.Ip o porta errati.");
                 return 1;
             }
@@ -306,6 +309,7 @@ namespace RenviLor
             }
             catch
             {
+                test.Close();
                 return 1;
             }
         }
@@ -326,6 +330,9 @@ namespace RenviLor
         /// </summary>
         protected void StartListener()
         {
+            // una nuova connessione chiude la sessione degli eventi della precedente (e il suo thread)
+            if (listenerClient != null)
+                listenerClient.Close();
             listenerClient = new TcpClient();
             listenerClient.Connect(_user.Ip, Convert.ToInt32(_user.Port));
             NetworkStream lstream = listenerClient.GetStream();
@@ -898,7 +905,7 @@ namespace RenviLor
             {
                 String _variable = "";
 
-                TcpClient Client = new TcpClient();
+                using TcpClient Client = new TcpClient();
                 //connetto in socket
                 Client.Connect(_user.Ip, Convert.ToInt32(_user.Port));
                 //prendo lo stream

@@ -52,6 +52,8 @@ namespace LanvoRix
             else
             {
                 Outlook.MAPIFolder defaultFolder = outlookObj.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
+                FoldercomboBox.Items.Clear();
+                TypeNumbercomboBox.Items.Clear();
                 FoldercomboBox.Text = defaultFolder.Name;
                 FoldercomboBox.Items.Add(defaultFolder.Name);
                 foreach (Outlook.MAPIFolder folder in defaultFolder.Folders)
@@ -79,7 +81,7 @@ namespace LanvoRix
 
         private void toolTip1_Popup(object sender, PopupEventArgs e)
         {
-            Control currentCtrl = this.ActiveControl;
+            Control currentCtrl = e.AssociatedControl;
             if (contactItem == null)
                 toolTip1.SetToolTip(currentCtrl, "Associa numero a nuovo contatto");
         }
@@ -143,6 +145,8 @@ namespace LanvoRix
                     {
                         MyFolder = defaultFolder;
                     }
+                    if (MyFolder == null)
+                        throw new Exception("La cartella " + folderName + " non esiste");
                     Outlook.ContactItem newContact = (Outlook.ContactItem)MyFolder.Items.Add(Outlook.OlItemType.olContactItem);
 
                     //assegna numero
@@ -164,6 +168,8 @@ namespace LanvoRix
                         newContact.Business2TelephoneNumber = number;
                     else if (typenumber.Equals(ThisAddIn.mainClassref.resMan.GetString("Home2TelephoneNumber")))
                         newContact.Home2TelephoneNumber = number;
+                    else
+                        newContact.BusinessTelephoneNumber = number;
 
                     newContact.Display(true);
                 
@@ -171,6 +177,7 @@ namespace LanvoRix
             catch (Exception ex)
             {
                 ThisAddIn.mainClassref.log.WriteToLog("CreateContact: " + ex.Message);
+                MessageBox.Show(ex.Message, ThisAddIn.mainClassref.company + " Outlook Addin", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

@@ -36,15 +36,31 @@ namespace LanvoRix
             m_Window = explorer;
             ((Outlook.ExplorerEvents_10_Event)explorer).Close += new Outlook.ExplorerEvents_10_CloseEventHandler(OutlookExplorerWindow_Close);
 
-            // le mail del riquadro di lettura usano Word come editor: popup di chiamata sul numero selezionato
-            ThisAddIn.mainClassref.wordApp = new WOrd.Application();
-            ThisAddIn.mainClassref.wordApp.WindowSelectionChange += new WOrd.ApplicationEvents4_WindowSelectionChangeEventHandler(wordApp_WindowSelectionChange);
+            // le mail usano Word, l'editor di Outlook: popup di chiamata sul numero selezionato.
+            // Ci si aggancia alla sua istanza (una per tutte le finestre) appena una finestra la apre
+            m_Inspectors = ThisAddIn.mainClassref.Application.Inspectors;
+            m_Inspectors.NewInspector += new Outlook.InspectorsEvents_NewInspectorEventHandler(Inspectors_NewInspector);
+        }
+
+        private Outlook.Inspectors m_Inspectors;
+        private WOrd.Application m_WordApp;
+
+        private void Inspectors_NewInspector(Outlook.Inspector inspector)
+        {
+            WOrd.Document editor = inspector.WordEditor as WOrd.Document;
+            if (m_WordApp == null && editor != null)
+            {
+                m_WordApp = editor.Application;
+                m_WordApp.WindowSelectionChange += new WOrd.ApplicationEvents4_WindowSelectionChangeEventHandler(wordApp_WindowSelectionChange);
+            }
         }
 
         private void OutlookExplorerWindow_Close()
         {
             ((Outlook.ExplorerEvents_10_Event)m_Window).Close -= new Outlook.ExplorerEvents_10_CloseEventHandler(OutlookExplorerWindow_Close);
-            ThisAddIn.mainClassref.wordApp.WindowSelectionChange -= new WOrd.ApplicationEvents4_WindowSelectionChangeEventHandler(wordApp_WindowSelectionChange);
+            m_Inspectors.NewInspector -= new Outlook.InspectorsEvents_NewInspectorEventHandler(Inspectors_NewInspector);
+            if (m_WordApp != null)
+                m_WordApp.WindowSelectionChange -= new WOrd.ApplicationEvents4_WindowSelectionChangeEventHandler(wordApp_WindowSelectionChange);
             if (Close != null)
                 Close(this, EventArgs.Empty);
             m_Window = null;
@@ -65,10 +81,10 @@ namespace LanvoRix
                     {
                         strSel = Sel.Text;
                         strSel = strSel.Trim();
-                        // verifico se il numero inizia con "+39"
-                        strSel = ThisAddIn.mainClassref.ParseString(strSel);
                         // carico le configurazione di prefisso e andamento intl/naz
                         strSel = ThisAddIn.mainClassref.ParsePrefix(strSel);
+                        // verifico se il numero inizia con "+39"
+                        strSel = ThisAddIn.mainClassref.ParseString(strSel);
                         if (VSUtilityDll.Check.Regexpr.IsNumber(strSel))
                         {
                             if (strSel.Length > 2)

@@ -569,7 +569,7 @@ namespace LanvoRix
                     Int32 idConf = (Int32)((_AppointmentItem)appointment).UserProperties["IdConference"].Value;
 
                     appointmentAssociated = agServ.getUserAppointmentById(token, idConf);
-                    if (appointmentAssociated[0].agId != 0)
+                    if (appointmentAssociated.Length > 0 && appointmentAssociated[0].agId != 0)
                     {
                         conferenceAssociated = true;
 
@@ -594,6 +594,8 @@ namespace LanvoRix
             catch (System.Exception e)
             {
                 ThisAddIn.mainClassref.log.WriteToLog("getAssociatedConferenceNumbers: " + e.Message);
+                // conferenza non letta dal PBX: l'appuntamento resta collegato, Create la aggiorna invece di duplicarla
+                conferenceAssociated = ((_AppointmentItem)appointment).UserProperties["IdConference"] != null;
             }
 
         }
@@ -616,7 +618,8 @@ namespace LanvoRix
 
         private void FormRegion1_FormRegionClosed(object sender, EventArgs e)
         {
-
+            appointment.CustomPropertyChange -= new ItemEvents_10_CustomPropertyChangeEventHandler(appointment_CustomPropertyChange);
+            appointment.PropertyChange -= new ItemEvents_10_PropertyChangeEventHandler(appointment_PropertyChange);
         }
 
         private void FormRegion1_Enter(object sender, EventArgs e)
@@ -669,6 +672,12 @@ namespace LanvoRix
                     {
                         frequency = "monthly";
                         FrequencytextBox.Text =ThisAddIn.mainClassref.resMan.GetString("Monthly"); 
+                    }
+                    else
+                    {
+                        // ricorrenza che il PBX non ha (annuale): nessuna frequenza
+                        frequency = "";
+                        FrequencytextBox.Text = "";
                     }
 
 
@@ -885,7 +894,7 @@ namespace LanvoRix
 
                     agendaConference conf = new agendaConference();
                     int date = Utils.GetTimestamp(appointment.Start.ToUniversalTime());
-                    int dateStop = Utils.GetTimestamp(dateStopFrequency);
+                    int dateStop = Utils.GetTimestamp(dateStopFrequency.ToUniversalTime());
                     conf.dateTime = date;
                     conf.dateStop = dateStop;
                     conf.frequency = frequency;
@@ -927,6 +936,7 @@ namespace LanvoRix
             catch (System.Exception ex)
             {
                 ThisAddIn.mainClassref.log.WriteToLog("Create Conference: " + ex.Message);
+                MessageBox.Show(ThisAddIn.mainClassref.resMan.GetString("WebServiceErrorMsg") + " " + ex.Message, ThisAddIn.mainClassref.company + " Outlook Addin", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
 
 
@@ -946,7 +956,8 @@ namespace LanvoRix
                 }
             }
 
-            return numbers;
+            // solo i partecipanti con un numero scelto
+            return Array.FindAll(numbers, n => n != null);
         }
 
         private String resetLabel(String label)
