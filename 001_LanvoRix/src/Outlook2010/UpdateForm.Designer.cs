@@ -13,16 +13,18 @@ namespace LanvoRix
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            // icona e logo letti da file nel costruttore: si rilasciano con la finestra
+            System.Drawing.Icon icon = this.Icon;
+            System.Drawing.Image logo = pictureBox2.Image;
             if (disposing && (components != null))
             {
                 components.Dispose();
             }
             base.Dispose(disposing);
-            // icona e logo letti da file nel costruttore: si rilasciano con la finestra
             if (disposing)
             {
-                this.Icon.Dispose();
-                pictureBox2.Image.Dispose();
+                icon.Dispose();
+                logo.Dispose();
             }
         }
 
