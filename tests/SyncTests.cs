@@ -167,7 +167,7 @@ namespace LanvoRix.Tests
         [Fact]
         public void WithoutTheAdminBitThePublicPhonebookIsOnlyCopied()
         {
-            string kept = Entry(0, null, "Pubblico", "031111111"), dropped = Entry(0, null, "Tolto", "032222222");
+            string kept = Entry(0, null, "Pubblico", "031111111"), dropped = Entry(0, null, "Tolto", "032222222"), dropped2 = Entry(0, null, "Tolto", "032222223");
             Settings.Instance.Username = "lbianchi";
             Settings.Instance.Password = "secret2";
             try
@@ -190,7 +190,7 @@ namespace LanvoRix.Tests
                 local.BusinessTelephoneNumber = "034444444";
                 local.Save();
                 Entry(0, kept, "Pubblico", "035555555");
-                RemoveEntries(dropped);
+                RemoveEntries(dropped, dropped2);
                 int said = Said("SyncCompleted");
 
                 Click(form, "CopyButton");

@@ -206,7 +206,7 @@ namespace LanvoRix
 
                 Items = mFolder.Items;
              ContactItem ct;
-                    foreach (ContactItem oCt in Items.OfType<ContactItem>())
+                    foreach (ContactItem oCt in Items.OfType<ContactItem>().ToList())
                     {
                         ct = oCt;
                         if (ct.CustomerID == null || ct.CustomerID.Equals("") || !listDnTotal.Contains(ct.CustomerID))
@@ -518,7 +518,7 @@ namespace LanvoRix
                     listAllDnPbx.Add(ldapcontact.dn);
                 }
                 
-                foreach (ContactItem contact in Items.OfType<ContactItem>())
+                foreach (ContactItem contact in Items.OfType<ContactItem>().ToList())
                 {
 
                          ContactItem contactItem = contact;
