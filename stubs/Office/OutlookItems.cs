@@ -36,7 +36,15 @@ namespace Microsoft.Office.Interop.Outlook
         public int Count => View().Count;
         public object this[object Index] => View()[(int)Index - 1];
         // live, as Outlook's: an item deleted while the collection is walked moves the later ones down a place
-        public IEnumerator GetEnumerator() { for (int i = 0; i < Count; i++) yield return View()[i]; }
+        public IEnumerator GetEnumerator()
+        {
+            for (int i = 0; ; i++)
+            {
+                List<ItemBase> view = View();
+                if (i >= view.Count) yield break;
+                yield return view[i];
+            }
+        }
         public event ItemsEvents_ItemAddEventHandler ItemAdd;
         public event ItemsEvents_ItemChangeEventHandler ItemChange;
         public event ItemsEvents_ItemRemoveEventHandler ItemRemove;
