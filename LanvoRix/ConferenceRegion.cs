@@ -9,7 +9,6 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 
 using WSVoiSmartDll.PBX;
 using WSVoiSmartDll.AgendaWebReference;
-using System.Windows.Forms;
 using System.Drawing;
 using VSUtilityDll.Generic;
 
@@ -524,7 +523,7 @@ namespace LanvoRix
 
                                 String token = ThisAddIn.mainClassref.GetToken();
 
-                                int idConf = (Int32)((_AppointmentItem)appointment).UserProperties["IdConference"].Value;
+                                int idConf = (Int32)appointment.UserProperties["IdConference"].Value;
                                 int[] idsConf = { idConf };
                                 agServ.deleteConference(token, idsConf);
                             }
@@ -540,7 +539,7 @@ namespace LanvoRix
 
         private void deleteAssociatedConference()
         {
-            if (((_AppointmentItem)appointment).UserProperties["IdConference"] != null)
+            if (appointment.UserProperties["IdConference"] != null)
             {
 
             }
@@ -561,12 +560,12 @@ namespace LanvoRix
         {
             try
             {
-                if (((_AppointmentItem)appointment).UserProperties["IdConference"] != null)
+                if (appointment.UserProperties["IdConference"] != null)
                 {
 
                     String token = ThisAddIn.mainClassref.GetToken();
 
-                    Int32 idConf = (Int32)((_AppointmentItem)appointment).UserProperties["IdConference"].Value;
+                    Int32 idConf = (Int32)appointment.UserProperties["IdConference"].Value;
 
                     appointmentAssociated = agServ.getUserAppointmentById(token, idConf);
                     if (appointmentAssociated.Length > 0 && appointmentAssociated[0].agId != 0)
@@ -586,7 +585,7 @@ namespace LanvoRix
                     {
                         conferenceAssociated = false;
 
-                        ((_AppointmentItem)appointment).UserProperties["IdConference"].Delete();
+                        appointment.UserProperties["IdConference"].Delete();
                     }
 
                 }
@@ -595,7 +594,7 @@ namespace LanvoRix
             {
                 ThisAddIn.mainClassref.log.WriteToLog("getAssociatedConferenceNumbers: " + e.Message);
                 // conferenza non letta dal PBX: l'appuntamento resta collegato, Create la aggiorna invece di duplicarla
-                conferenceAssociated = ((_AppointmentItem)appointment).UserProperties["IdConference"] != null;
+                conferenceAssociated = appointment.UserProperties["IdConference"] != null;
             }
 
         }
@@ -697,14 +696,13 @@ namespace LanvoRix
                 Outlook.NameSpace objNS = outlookObj.GetNamespace("mapi");
                 Outlook.MAPIFolder objFolder = objNS.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderContacts);
                 Outlook.Items olItems = objFolder.Items;
-                Outlook.Recipients oRecips = (Outlook.Recipients)appointment.Recipients;
-                int aa = 0;
+                Outlook.Recipients oRecips = appointment.Recipients;
+                int rowIndex = 0;
                 DataGridViewRowCollection rows = RecipientsGridView.Rows;
 
                 rows.Clear();
                 foreach (Outlook.Recipient r in oRecips)
                 {
-                    Boolean isFound = false;
                     Outlook.ContactItem contact = null;
                     String filterAddress = r.Address != null ? r.Address.Replace("'", "''") : null;
                     if (r.Address !=null)
@@ -721,7 +719,7 @@ namespace LanvoRix
                         rows.Add(row);
 
 
-                        DataGridViewComboBoxCell cell = (DataGridViewComboBoxCell)RecipientsGridView.Rows[aa].Cells["Numeri"];
+                        DataGridViewComboBoxCell cell = (DataGridViewComboBoxCell)RecipientsGridView.Rows[rowIndex].Cells["Numeri"];
 
                         if (contact.BusinessTelephoneNumber != null)
                             cell.Items.Add(ThisAddIn.mainClassref.resMan.GetString("BusinessTelephoneNumber") + " : " + contact.BusinessTelephoneNumber);
@@ -776,7 +774,7 @@ namespace LanvoRix
 
                         }
 
-                        aa++;
+                        rowIndex++;
 
                     }
                     else
@@ -800,7 +798,7 @@ namespace LanvoRix
                             rows.Add(row);
 
 
-                            DataGridViewComboBoxCell cell = (DataGridViewComboBoxCell)RecipientsGridView.Rows[aa].Cells["Numeri"];
+                            DataGridViewComboBoxCell cell = (DataGridViewComboBoxCell)RecipientsGridView.Rows[rowIndex].Cells["Numeri"];
 
                             if (contact.BusinessTelephoneNumber != null)
                                 cell.Items.Add(ThisAddIn.mainClassref.resMan.GetString("BusinessTelephoneNumber") + " : " + contact.BusinessTelephoneNumber);
@@ -855,16 +853,16 @@ namespace LanvoRix
 
                             }
 
-                            aa++;
+                            rowIndex++;
 
                         }
                         else if (r.EntryID != null && manualRecipients.ContainsKey(r.EntryID))
                         {
                             rows.Add((String[])manualRecipients[r.EntryID]);
-                            DataGridViewComboBoxCell cell = (DataGridViewComboBoxCell)RecipientsGridView.Rows[aa].Cells["Numeri"];
+                            DataGridViewComboBoxCell cell = (DataGridViewComboBoxCell)RecipientsGridView.Rows[rowIndex].Cells["Numeri"];
                             cell.Items.Add(numberAssociated[r.EntryID].ToString());
                             cell.Value = numberAssociated[r.EntryID].ToString();
-                            aa++;
+                            rowIndex++;
                         }
                         
                     }
@@ -916,8 +914,7 @@ namespace LanvoRix
                         else
                         {
 
-                            UserProperties userProperties = appointment.UserProperties;
-                            int confId = (Int32)userProperties["IdConference"].Value;
+                            int confId = (Int32)appointment.UserProperties["IdConference"].Value;
                             
                             agServ.updateConference(token, conf, confId);
                             appointment.Save();
@@ -944,8 +941,7 @@ namespace LanvoRix
 
         private String[] getconferenceNumbers()
         {
-            String[] numbers = null;
-            numbers = new String[RecipientsGridView.RowCount];
+            String[] numbers = new String[RecipientsGridView.RowCount];
 
             for (int i = 0; i < RecipientsGridView.RowCount; i++)
             {
@@ -1045,8 +1041,7 @@ namespace LanvoRix
         {
             try
             {
-                DataGridViewRowCollection rows = RecipientsGridView.Rows;
-                foreach (DataGridViewRow row in rows)
+                foreach (DataGridViewRow row in RecipientsGridView.Rows)
                 {
                     String name = row.Cells["Nome"].Value.ToString();
 

@@ -1,7 +1,7 @@
 using System;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using LanvoRix;
-using WOrd = Microsoft.Office.Interop.Word;
+using Word = Microsoft.Office.Interop.Word;
 
 namespace LanvoRix
 {
@@ -43,15 +43,15 @@ namespace LanvoRix
         }
 
         private Outlook.Inspectors m_Inspectors;
-        private WOrd.Application m_WordApp;
+        private Word.Application m_WordApp;
 
         private void Inspectors_NewInspector(Outlook.Inspector inspector)
         {
-            WOrd.Document editor = inspector.WordEditor as WOrd.Document;
+            Word.Document editor = inspector.WordEditor as Word.Document;
             if (m_WordApp == null && editor != null)
             {
                 m_WordApp = editor.Application;
-                m_WordApp.WindowSelectionChange += new WOrd.ApplicationEvents4_WindowSelectionChangeEventHandler(wordApp_WindowSelectionChange);
+                m_WordApp.WindowSelectionChange += new Word.ApplicationEvents4_WindowSelectionChangeEventHandler(wordApp_WindowSelectionChange);
             }
         }
 
@@ -60,7 +60,7 @@ namespace LanvoRix
             ((Outlook.ExplorerEvents_10_Event)m_Window).Close -= new Outlook.ExplorerEvents_10_CloseEventHandler(OutlookExplorerWindow_Close);
             m_Inspectors.NewInspector -= new Outlook.InspectorsEvents_NewInspectorEventHandler(Inspectors_NewInspector);
             if (m_WordApp != null)
-                m_WordApp.WindowSelectionChange -= new WOrd.ApplicationEvents4_WindowSelectionChangeEventHandler(wordApp_WindowSelectionChange);
+                m_WordApp.WindowSelectionChange -= new Word.ApplicationEvents4_WindowSelectionChangeEventHandler(wordApp_WindowSelectionChange);
             if (Close != null)
                 Close(this, EventArgs.Empty);
             m_Window = null;
@@ -70,7 +70,7 @@ namespace LanvoRix
 
 
 
-        private void wordApp_WindowSelectionChange(WOrd.Selection Sel)
+        private void wordApp_WindowSelectionChange(Word.Selection Sel)
         {
             try
             {

@@ -7,13 +7,11 @@ using VSUtilityDll.Log;
 using LanvoRix.Properties;
 
 
-using Microsoft.Office.Interop.Outlook;
 using Office = Microsoft.Office.Core;
 using Microsoft.Office.Tools.Outlook;
 using UpdateWinApps;
 
 
-using LanvoRix.Properties;
 
 namespace LanvoRix
 {
