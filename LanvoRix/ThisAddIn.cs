@@ -347,14 +347,12 @@ namespace LanvoRix
                 if (Settings.Instance.Language.Equals("EN"))
                 {
                     Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-GB");
-                    Assembly assembly = Assembly.GetExecutingAssembly();
-                    resMan = new ResourceManager("LanvoRix.Vocabularyen-EN", assembly);
+                    resMan = new ResourceManager("LanvoRix.Vocabularyen-EN", Assembly.GetExecutingAssembly());
                 }
                 else
                 {
                     Thread.CurrentThread.CurrentUICulture = new CultureInfo("it-IT");
-                    Assembly assembly = Assembly.GetExecutingAssembly();
-                    resMan = new ResourceManager("LanvoRix.Vocabularyit-IT", assembly);
+                    resMan = new ResourceManager("LanvoRix.Vocabularyit-IT", Assembly.GetExecutingAssembly());
                 }
                 //Creo la configurazione di default per la connessione al pbx
 
@@ -1305,7 +1303,7 @@ namespace LanvoRix
 
                 if (contactCaller != null)
                 {
-                    string info = "";
+                    string info;
 
                     if (String.IsNullOrEmpty(contactCaller.CompanyName))
                     {
@@ -1460,8 +1458,8 @@ namespace LanvoRix
                         int idConference = (int)appointment.UserProperties["IdConference"].Value;
 
                         int[] idConferences = { idConference };
-                        Agenda prova = new Agenda(Settings.Instance.IP);
-                        prova.deleteConference(token, idConferences);
+                        Agenda agenda = new Agenda(Settings.Instance.IP);
+                        agenda.deleteConference(token, idConferences);
 
                         updateCalendarFile(appointment, true);
                     }
@@ -1583,13 +1581,11 @@ namespace LanvoRix
             try
             {
                 //richiesta del token 
-                String token;
-                WSVoiSmartDll.InternalWebReference.ldapSearchContactsLiteReturn response;
 
-                token = GetToken();
+                String token = GetToken();
 
                 Internals internals = new Internals(Settings.Instance.IP);
-                response = internals.pbxSearchInternals(token, "", "", callNumber, 1, 100);
+                WSVoiSmartDll.InternalWebReference.ldapSearchContactsLiteReturn response = internals.pbxSearchInternals(token, "", "", callNumber, 1, 100);
 
                 if(response.entries == null)
                     return false;
@@ -1616,12 +1612,10 @@ namespace LanvoRix
 
             if (licenseActive)
             {
-                string token;
-
                 ////richiesta del token 
                 WSVoiSmartDll.Common.Auth auth = new WSVoiSmartDll.Common.Auth(Settings.Instance.IP);
 
-                token = auth.GetToken(Settings.Instance.Username, Settings.Instance.Password);
+                string token = auth.GetToken(Settings.Instance.Username, Settings.Instance.Password);
 
                 if (token != "loginError" && token != "loginExpired")
                 {
@@ -2163,38 +2157,36 @@ namespace LanvoRix
         internal static stdole.IPictureDisp getImage(System.Drawing.Icon img)
         {
 
-            stdole.IPictureDisp PictureDispConverter = null;
+            stdole.IPictureDisp stdPicture = null;
             try
             {
-                System.Drawing.Icon img_temp = img;
                 ImageList temp_imageList = new ImageList();
-                temp_imageList.Images.Add(img_temp);
-                PictureDispConverter = ConvertImage.Convert(temp_imageList.Images[0]);
+                temp_imageList.Images.Add(img);
+                stdPicture = ConvertImage.Convert(temp_imageList.Images[0]);
             }
             catch (Exception ex)
             {
                 MessageBox.Show("ThisAddIn stdole.IPictureDisp getImage(Icon img) " + ex.Message);
             }
 
-            return PictureDispConverter;
+            return stdPicture;
         }
 
 
         internal static stdole.IPictureDisp getImage(System.Drawing.Image img)
         {
-            stdole.IPictureDisp PictureDispConverter = null;
+            stdole.IPictureDisp stdPicture = null;
             try
             {
-                System.Drawing.Image img_temp = img;
                 ImageList temp_imageList = new ImageList();
-                temp_imageList.Images.Add(img_temp);
-                PictureDispConverter = ConvertImage.Convert(temp_imageList.Images[0]);
+                temp_imageList.Images.Add(img);
+                stdPicture = ConvertImage.Convert(temp_imageList.Images[0]);
             }
             catch (Exception ex)
             {
                 MessageBox.Show("ThisAddIn stdole.IPictureDisp getImage(Image img) " + ex.Message);
             }
-            return PictureDispConverter;
+            return stdPicture;
         }
 
         /// <summary>
@@ -2206,8 +2198,7 @@ namespace LanvoRix
         {
             try
             {
-                RegistryKey rk = Microsoft.Win32.Registry.LocalMachine;
-                return VSUtilityDll.Windows.Registry.ReadRegistryValue(rk, pathDir, "Version");
+                return VSUtilityDll.Windows.Registry.ReadRegistryValue(Microsoft.Win32.Registry.LocalMachine, pathDir, "Version");
             }
             catch (Exception ex)
             {
@@ -2224,9 +2215,8 @@ namespace LanvoRix
         {
             try
             {
-                WSVoiSmartDll.Common.Generic prova = new WSVoiSmartDll.Common.Generic(Settings.Instance.IP);
-                string tokenstring = prova.getLicenseCode(GetToken());
-                return tokenstring;
+                WSVoiSmartDll.Common.Generic genericObj = new WSVoiSmartDll.Common.Generic(Settings.Instance.IP);
+                return genericObj.getLicenseCode(GetToken());
             }
             catch (Exception ex)
             {
@@ -2243,13 +2233,12 @@ namespace LanvoRix
         {
             try
             {
-                RegistryKey rk = Microsoft.Win32.Registry.LocalMachine;
-                string compatiblePbxVersion = VSUtilityDll.Windows.Registry.ReadRegistryValue(rk, pathDir, "PbxFramework");
+                string compatiblePbxVersion = VSUtilityDll.Windows.Registry.ReadRegistryValue(Microsoft.Win32.Registry.LocalMachine, pathDir, "PbxFramework");
                 string currentPbxVersion = pbxVersion;
                 if (!String.IsNullOrEmpty(currentPbxVersion))
                 {
-                    UpdateWinApps.UpdateApps app = new UpdateWinApps.UpdateApps();
-                    if (app.compareCompatiblePbxVersion(currentPbxVersion, compatiblePbxVersion))
+                    UpdateWinApps.UpdateApps updateApps = new UpdateWinApps.UpdateApps();
+                    if (updateApps.compareCompatiblePbxVersion(currentPbxVersion, compatiblePbxVersion))
                     {
                         return compatiblePbxVersion;
                     }
@@ -2282,8 +2271,8 @@ namespace LanvoRix
                 System.Text.RegularExpressions.Regex re = new System.Text.RegularExpressions.Regex(@"[0-9]+");
 
                 string numericVersion = "";
-                WSVoiSmartDll.Common.Generic prova = new WSVoiSmartDll.Common.Generic(Settings.Instance.IP);
-                string pbxVersion = prova.getVersion(GetToken());
+                WSVoiSmartDll.Common.Generic genericObj = new WSVoiSmartDll.Common.Generic(Settings.Instance.IP);
+                string pbxVersion = genericObj.getVersion(GetToken());
 
                 if (!numeric)
                 {
@@ -2298,7 +2287,7 @@ namespace LanvoRix
 
                     for (int i = 0; i < match.Count; i++)
                     {
-                        numericVersion += match[i].Value.ToString();
+                        numericVersion += match[i].Value;
                     }
                     return numericVersion;
                 }
@@ -2637,15 +2626,15 @@ namespace LanvoRix
             Process curr = Process.GetCurrentProcess();
             Process[] procs = Process.GetProcesses();
 
-            Process[] main = Process.GetProcessesByName("VoiSmartPhone");
+            Process[] softphoneProcesses = Process.GetProcessesByName("VoiSmartPhone");
 
-            if (main.Length > 0)
+            if (softphoneProcesses.Length > 0)
             {
-                foreach (Process p in main)
+                foreach (Process p in softphoneProcesses)
                 {
                     if (p.Id != curr.Id)
                     {
-                        IntPtr hWnd = SendMessage(p.MainWindowHandle, WM_COPYDATA, IntPtr.Zero, structPointer);
+                        SendMessage(p.MainWindowHandle, WM_COPYDATA, IntPtr.Zero, structPointer);
                     }
                 }
             }
@@ -2707,8 +2696,7 @@ namespace LanvoRix
         {
             try
             {
-                string status = VSUtilityDll.Windows.Registry.ReadRegistryValue(Microsoft.Win32.Registry.CurrentUser, pathRegIMStatus, "Status");
-                return status;
+                return VSUtilityDll.Windows.Registry.ReadRegistryValue(Microsoft.Win32.Registry.CurrentUser, pathRegIMStatus, "Status");
             }
             catch{
                 return "0";
@@ -2766,9 +2754,9 @@ namespace LanvoRix
             XmlDocument doc = new XmlDocument();
             doc.XmlResolver = null;
             doc.LoadXml(System.IO.File.ReadAllText(presenceFile));
-            XmlNodeList nodelist1 = doc.SelectNodes("users/user");
+            XmlNodeList nodelist = doc.SelectNodes("users/user");
 
-            foreach (XmlNode user in nodelist1)
+            foreach (XmlNode user in nodelist)
             {
                 XmlNode jabberid = user.SelectSingleNode("jabberid");
 
