@@ -13,7 +13,6 @@ using System.Windows.Forms;
 using WSVoiSmartDll.Common;
 using VSUtilityDll.Check;
 using WSVoiSmartDll.AgendaWebReference;
-using RenviLor;
 using UpdateWinApps;
 namespace LanvoRix
 {
@@ -110,7 +109,7 @@ namespace LanvoRix
                 inputVoismartNumber inserimento = new inputVoismartNumber();
 
 
-                int type = 1;
+                int type = (int)Settings.RubricaType.Personal;
                 string pattern = "";
                 string user = "";
 
@@ -205,10 +204,8 @@ namespace LanvoRix
                     }
 
                 Items = mFolder.Items;
-             ContactItem ct;
-                    foreach (ContactItem oCt in Items.OfType<ContactItem>().ToList())
+                    foreach (ContactItem ct in Items.OfType<ContactItem>().ToList())
                     {
-                        ct = oCt;
                         if (ct.CustomerID == null || ct.CustomerID.Equals("") || !listDnTotal.Contains(ct.CustomerID))
                         {
                             ct.Delete();
@@ -249,7 +246,7 @@ namespace LanvoRix
 
                 inputVoismartNumber voisnumber = new inputVoismartNumber();
 
-                int type = 1;
+                int type = (int)Settings.RubricaType.Personal;
                 string pattern = "";
                 string user = "";
 
@@ -285,10 +282,8 @@ namespace LanvoRix
                        }
                    }
 
-                ContactItem contactItem;
-                foreach (ContactItem contact in Items.OfType<ContactItem>())
+                foreach (ContactItem contactItem in Items.OfType<ContactItem>())
                 {
-                    contactItem = contact;
                     listCustomerIDPbx.Add(contactItem.CustomerID);
                     string modifyTime = (contactItem.LastModificationTime).ToString() + contactItem.FullName;
 
@@ -326,10 +321,9 @@ namespace LanvoRix
                 Itemslist = Items.Restrict(filter);
 
 
-                foreach (ContactItem contact in Itemslist.OfType<ContactItem>())
+                foreach (ContactItem contactItem in Itemslist.OfType<ContactItem>())
                 {
 
-                    contactItem = contact;
 
                     if ((contactItem.LastModificationTime).CompareTo(dataLastExecution.AddSeconds(1)) > 0)
                     {
@@ -397,10 +391,8 @@ namespace LanvoRix
                     listDnPbx.Add(ldapcontact.dn);
                 }
 
-                ContactItem ct;
-                foreach (ContactItem oCt in Items.OfType<ContactItem>())
+                foreach (ContactItem ct in Items.OfType<ContactItem>())
                 {
-                    ct = oCt;
                     if (ct.CustomerID == null || ct.CustomerID.Equals(""))
                     {
                         listJumpedContactModified.Add(ct);
@@ -415,16 +407,15 @@ namespace LanvoRix
                     }
                 }
 
-                foreach (ContactItem oCt in listJumpedContactModified.OfType<ContactItem>())
+                foreach (ContactItem ct in listJumpedContactModified.OfType<ContactItem>())
                 {
-                    ct = oCt;
                     ct.Delete();
                 }
-                foreach (string cls in listDnPbx)
+                foreach (string dn in listDnPbx)
                 {
-                    if (!listModifiedDnPbx.Contains(cls))
+                    if (!listModifiedDnPbx.Contains(dn))
                     {
-                        listDeletedDnPbx.Add(cls);
+                        listDeletedDnPbx.Add(dn);
                     }
                 }
                 string[] toDelete = (string[])listDeletedDnPbx.ToArray(typeof(string));
@@ -461,7 +452,7 @@ namespace LanvoRix
 
                 inputVoismartNumber voisnumber = new inputVoismartNumber();
 
-                int type = 1;
+                int type = (int)Settings.RubricaType.Personal;
                 string pattern = "";
                 string user = "";
 
@@ -518,10 +509,9 @@ namespace LanvoRix
                     listAllDnPbx.Add(ldapcontact.dn);
                 }
                 
-                foreach (ContactItem contact in Items.OfType<ContactItem>().ToList())
+                foreach (ContactItem contactItem in Items.OfType<ContactItem>().ToList())
                 {
 
-                         ContactItem contactItem = contact;
 
                         listCustomerIDOutlook.Add(contactItem.CustomerID);
 
@@ -564,10 +554,8 @@ namespace LanvoRix
                 ldapfiltervalue = new string[] { "*" };
 
                 ldapSyncContacts = LdapWS.ldapGetSyncContacts(token, ldapfilterattribute, ldapfiltervalue, type, username, 0, 1);
-                ContactItem ctItem;
-                foreach (ContactItem oCt in Items.OfType<ContactItem>())
+                foreach (ContactItem ctItem in Items.OfType<ContactItem>())
                 {
-                    ctItem = oCt;
                     nowInResult.Add(ctItem.CustomerID);
                 }
 
@@ -580,9 +568,8 @@ namespace LanvoRix
                 }
 
 
-                DateTime data = System.DateTime.Now;
 
-                Settings.Instance.SyncTimestamp = data.ToString();
+                Settings.Instance.SyncTimestamp = System.DateTime.Now.ToString();
 
                 Settings.Instance.SyncLdapTimestamp = setLdapTimeStamp(token);
 
@@ -604,9 +591,8 @@ namespace LanvoRix
         private void UpdateTimeStamp(string token, string outlookFolder, string PbxPhonebook)
         {
             try{
-               DateTime data = System.DateTime.Now;
 
-                Settings.Instance.SyncTimestamp = data.ToString();
+                Settings.Instance.SyncTimestamp = System.DateTime.Now.ToString();
                 Settings.Instance.SyncTimestampCalendar = Settings.Instance.SyncTimestamp;
                 Settings.Instance.SyncLdapTimestamp = setLdapTimeStamp(token);
 
@@ -833,8 +819,7 @@ namespace LanvoRix
                     }
                 }
 
-                string ldapcn = LdapWS.ldapAddContact(token, newUser, arraynumber, typeRubrica, 1);
-                oCt.CustomerID = ldapcn;
+                oCt.CustomerID = LdapWS.ldapAddContact(token, newUser, arraynumber, typeRubrica, 1);
                 oCt.Save();
             }catch(System.Exception e){
                 ThisAddIn.mainClassref.log.WriteToLog("Sync error add contact to pbx: " + e.Message);
@@ -1137,7 +1122,7 @@ namespace LanvoRix
                 }
 
 
-                string ldapcn = LdapWS.ldapModifySyncContact(token, oCt.CustomerID, modUser, arraynumber, typeRubrica, 1);
+                LdapWS.ldapModifySyncContact(token, oCt.CustomerID, modUser, arraynumber, typeRubrica, 1);
 
             }catch(System.Exception e){
                        ThisAddIn.mainClassref.log.WriteToLog("Sync modify contact pbx error: " + e.Message);
@@ -1168,15 +1153,15 @@ namespace LanvoRix
                 string hours = timezoneoffset.Substring(1, 2);
                 string minuts = timezoneoffset.Substring(4, 2);
 
-                TimeSpan availablehours = new TimeSpan(Convert.ToInt32(hours), Convert.ToInt32(minuts), 0);
+                TimeSpan utcOffset = new TimeSpan(Convert.ToInt32(hours), Convert.ToInt32(minuts), 0);
 
                 if (segno.Equals("+"))
                 {
-                    date = date.Subtract(availablehours);
+                    date = date.Subtract(utcOffset);
                 }
                 else
                 {
-                    date = date.Add(availablehours);
+                    date = date.Add(utcOffset);
                 }
 
                 return date.ToString("yyyyMMddHHmmss") + "Z";
@@ -1190,8 +1175,7 @@ namespace LanvoRix
 
         public string createSynckey(string ip, string user, string outlookfolder, string pbxphonebook)
         {
-            string key = "";
-            key = ip + "-" + user + "-" + outlookfolder + "-";
+            string key = ip + "-" + user + "-" + outlookfolder + "-";
             if (pbxphonebook.Equals(ThisAddIn.mainClassref.resMan.GetString("Personal")))
             {
                 key = key + "Personal";
@@ -1243,13 +1227,7 @@ namespace LanvoRix
 
         private void FilterAppointment(agendaAppointments[] appointments)
         {
-            DateTime dt = new DateTime();
-            DateTime dtNow;
-            DateTime dtMax;
-            dt = default(DateTime);
-            dtMax = DateTime.MaxValue;
-            dtNow = DateTime.Now;
-            AddAppointmentsToCalendar(appointments, dtNow, dtMax);
+            AddAppointmentsToCalendar(appointments, DateTime.Now, DateTime.MaxValue);
 
         }
 
@@ -1276,15 +1254,9 @@ namespace LanvoRix
         {
             try
             {
-                MAPIFolder MAPIcalendarFolder;
-                NameSpace myNameSpace;
-                MAPIFolder MyCalendar;
-                Items MyItems;
-
-                myNameSpace = this.outlookObj.Session;
-                MAPIcalendarFolder = myNameSpace.GetDefaultFolder(OlDefaultFolders.olFolderCalendar);
-                MyCalendar = MAPIcalendarFolder;
-                MyItems = MAPIcalendarFolder.Items;
+                NameSpace myNameSpace = this.outlookObj.Session;
+                MAPIFolder MAPIcalendarFolder = myNameSpace.GetDefaultFolder(OlDefaultFolders.olFolderCalendar);
+                Items MyItems = MAPIcalendarFolder.Items;
                 string tk = ThisAddIn.mainClassref.GetToken();
                 Internals iPbx = new Internals(Settings.Instance.IP);
                 AppointmentItem appnew = (AppointmentItem)MyItems.Add(OlItemType.olAppointmentItem);
@@ -1402,14 +1374,9 @@ namespace LanvoRix
         {
             try
             {
-                MAPIFolder MAPIcalendarFolder;
-                NameSpace myNameSpace;
-                MAPIFolder MyCalendar;
-                Items MyItems;
-                myNameSpace = this.outlookObj.Session;
-                MAPIcalendarFolder = myNameSpace.GetDefaultFolder(OlDefaultFolders.olFolderCalendar);
-                MyCalendar = MAPIcalendarFolder;
-                MyItems = MAPIcalendarFolder.Items;
+                NameSpace myNameSpace = this.outlookObj.Session;
+                MAPIFolder MAPIcalendarFolder = myNameSpace.GetDefaultFolder(OlDefaultFolders.olFolderCalendar);
+                Items MyItems = MAPIcalendarFolder.Items;
 
                 foreach (AppointmentItem app in MyItems)
                 {
@@ -1438,10 +1405,8 @@ namespace LanvoRix
 
         public ContactItem SearchContactByNumber(string number)
         {
-            NameSpace myNameSpace;
-            myNameSpace = outlookObj.GetNamespace("mapi");
-            MAPIFolder mFolder;
-            mFolder = myNameSpace.GetDefaultFolder(OlDefaultFolders.olFolderContacts);
+            NameSpace myNameSpace = outlookObj.GetNamespace("mapi");
+            MAPIFolder mFolder = myNameSpace.GetDefaultFolder(OlDefaultFolders.olFolderContacts);
             Items contactItems = mFolder.Items;
             string filterNumber = number == null ? null : number.Replace("'", "''");
             ContactItem contactItem = (ContactItem)contactItems.Find(string.Format(

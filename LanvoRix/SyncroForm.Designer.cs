@@ -366,7 +366,7 @@ namespace LanvoRix
             resources.ApplyResources(this.labelFrom, "labelFrom");
             this.labelFrom.ImageKey = Vocabularyen_EN.InfoSync;
             this.labelFrom.Name = "labelFrom";
-            this.labelFrom.Click += new System.EventHandler(this.label6_Click);
+            this.labelFrom.Click += new System.EventHandler(this.labelFrom_Click);
             // 
             // AppointmentTypecomboBox
             // 

@@ -18,9 +18,6 @@ using System.Resources;
 
 using RenviLor;
 using VSUtilityDll;
-using VSUtilityDll;
-using RenviLor;
-using Microsoft.Office.Interop.Outlook;
 
 using WSVoiSmartDll.LDAPWebReference;
 using Microsoft.Office.Tools.Outlook;
@@ -91,7 +88,7 @@ namespace LanvoRix
             searchvalue.SetValue("", 0);
 
             
-            Microsoft.Office.Interop.Outlook.MAPIFolder folder = (Microsoft.Office.Interop.Outlook.MAPIFolder)outlookObj.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderContacts);
+            Microsoft.Office.Interop.Outlook.MAPIFolder folder = outlookObj.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderContacts);
            
             this.FoldercomboBox.Text = folder.Name;
             this.FoldercomboBox.Items.Add(folder.Name);
@@ -171,7 +168,7 @@ namespace LanvoRix
                 this.FrequencySynccomboBox.Text = this.FrequencySynccomboBox.Items[5].ToString();
             }
 
-            if (ThisAddIn.mainClassref.PermissionValid(10))
+            if (ThisAddIn.mainClassref.PermissionValid((int)Settings.PrivilegeEnum.Admin))
             {
                 this.infoSynclabel.Text = "";
             }
@@ -217,9 +214,7 @@ namespace LanvoRix
                 agendaSearchParams apptosearchInfo = new agendaSearchParams();
                 // Chiamata web service PBX
 
-                string ip = Settings.Instance.IP;
-
-                Agenda agenda = new Agenda(ip);
+                Agenda agenda = new Agenda(Settings.Instance.IP);
 
                 apptosearchInfo.fromDate = "";
                 apptosearchInfo.toDate = "";
@@ -292,18 +287,18 @@ namespace LanvoRix
                         case "unique":
                             {
 
-                                DateTime dateAppointment = DateTime.Parse(((agendaAppointments)appointments[i]).agDateStart + " " + ((agendaAppointments)appointments[i]).agTime);
+                                DateTime dateAppointment = DateTime.Parse(appointments[i].agDateStart + " " + appointments[i].agTime);
 
                                 if (!(DateTime.Compare(dateAppointment, dateSearchFrom) < 0) && !(DateTime.Compare(dateAppointment, dateSearchTo) > 0))
                                 {
-                                    AddSingleAppointment((agendaAppointments)appointments[i]);
+                                    AddSingleAppointment(appointments[i]);
                                 }
 
                             }
                             break;
                         default:
                             {
-                                FilterMultiAppointment((agendaAppointments)appointments[i], dateSearchFrom, dateSearchTo);
+                                FilterMultiAppointment(appointments[i], dateSearchFrom, dateSearchTo);
 
                             } break;
 
@@ -331,18 +326,18 @@ namespace LanvoRix
                             case "unique":
                                 {
 
-                                    DateTime dateAppointment = DateTime.Parse(((agendaAppointments)appointments[i]).agDateStart + " " + ((agendaAppointments)appointments[i]).agTime);
+                                    DateTime dateAppointment = DateTime.Parse(appointments[i].agDateStart + " " + appointments[i].agTime);
 
                                     if (DateTime.Compare(dateAppointment, dateFrom) > 0)
                                     {
-                                        AddSingleAppointment((agendaAppointments)appointments[i]);
+                                        AddSingleAppointment(appointments[i]);
                                     }
 
                                 }
                                 break;
                             default:
                                 {
-                                    FilterMultiAppointment((agendaAppointments)appointments[i], dateFrom, dateTo);
+                                    FilterMultiAppointment(appointments[i], dateFrom, dateTo);
 
                                 } break;
 
@@ -361,14 +356,14 @@ namespace LanvoRix
                             case "unique":
                                 {
 
-                                    AddSingleAppointment((agendaAppointments)appointments[i]);
+                                    AddSingleAppointment(appointments[i]);
 
                                 } break;
                             default:
                                 {
 
 
-                                    AddMultiAppointment((agendaAppointments)appointments[i]);
+                                    AddMultiAppointment(appointments[i]);
 
                                 } break;
 
@@ -379,11 +374,11 @@ namespace LanvoRix
 
         public void AddSingleAppointment(agendaAppointments appointmentPbx)
         {
-            Microsoft.Office.Interop.Outlook.MAPIFolder mApp = (Microsoft.Office.Interop.Outlook.MAPIFolder)outlookObj.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderCalendar);
+            Microsoft.Office.Interop.Outlook.MAPIFolder calendarFolder = outlookObj.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderCalendar);
             string token = ThisAddIn.mainClassref.GetToken();
             Internals internals = new Internals(Settings.Instance.IP);
 
-            Microsoft.Office.Interop.Outlook.AppointmentItem appOutlook = (Microsoft.Office.Interop.Outlook.AppointmentItem)mApp.Items.Add(Microsoft.Office.Interop.Outlook.OlItemType.olAppointmentItem);
+            Microsoft.Office.Interop.Outlook.AppointmentItem appOutlook = (Microsoft.Office.Interop.Outlook.AppointmentItem)calendarFolder.Items.Add(Microsoft.Office.Interop.Outlook.OlItemType.olAppointmentItem);
 
             Microsoft.Office.Interop.Outlook.AppointmentItem appOutlookFind;
             while ((appOutlookFind = FindAppointment(appointmentPbx)) != null)
@@ -447,13 +442,13 @@ namespace LanvoRix
             DateTime dateFirst = DateTime.Parse(appointmentPbx.agDateStart);
             DateTime dateFirstConst = dateFirst;
             int months = 0;
-            bool exit = true;
+            bool appLooping = true;
 
 
             DateTime dateLimit = DateTime.Parse(appointmentPbx.agDateStop);
 
             AddSingleAppointment(appointmentPbx);
-            while (exit)
+            while (appLooping)
             {
 
                 switch (appointmentPbx.agFreq)
@@ -479,7 +474,7 @@ namespace LanvoRix
                     AddSingleAppointment(appointmentPbx);
                 }
                 else
-                    exit = false;
+                    appLooping = false;
 
             }
 
@@ -498,8 +493,8 @@ namespace LanvoRix
                 if (!(dateFirst.CompareTo(dateSearchFrom) < 0) && !(dateFirst.CompareTo(dateSearchTo) > 0))
                     AddSingleAppointment(appointmentPbx);
 
-                bool exit = true;
-                while (exit)
+                bool appLooping = true;
+                while (appLooping)
                 {
 
 
@@ -527,7 +522,6 @@ namespace LanvoRix
                         {
                             if (!(dateFirst.CompareTo(dateSearchFrom) < 0))
                             {
-                                bool next = false;
                                 if (!(dateFirst.CompareTo(dateSearchTo) > 0))
                                 {
 
@@ -536,14 +530,14 @@ namespace LanvoRix
                                     AddSingleAppointment(appointmentPbx);
                                 }
                                 else
-                                    exit = false;
+                                    appLooping = false;
                             }
                         }
                         else
-                            exit = false;
+                            appLooping = false;
                     }
                     else
-                        exit = false;
+                        appLooping = false;
 
 
                 }
@@ -557,9 +551,9 @@ namespace LanvoRix
         {
 
 
-            Microsoft.Office.Interop.Outlook.MAPIFolder mApp = (Microsoft.Office.Interop.Outlook.MAPIFolder)outlookObj.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderCalendar);
+            Microsoft.Office.Interop.Outlook.MAPIFolder calendarFolder = outlookObj.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderCalendar);
 
-            Microsoft.Office.Interop.Outlook.Items items = mApp.Items;
+            Microsoft.Office.Interop.Outlook.Items items = calendarFolder.Items;
 
             foreach (Microsoft.Office.Interop.Outlook.AppointmentItem appOutlook in items)
             {
@@ -581,21 +575,21 @@ namespace LanvoRix
 
             Microsoft.Office.Interop.Outlook.NameSpace outlookNameSpace = outlookObj.GetNamespace("mapi");
 
-            Microsoft.Office.Interop.Outlook.MAPIFolder contactsFolder = ((Microsoft.Office.Interop.Outlook.MAPIFolder)outlookNameSpace.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderContacts));
+            Microsoft.Office.Interop.Outlook.MAPIFolder contactsFolder = outlookNameSpace.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderContacts);
             
-            Microsoft.Office.Interop.Outlook.Items oFolder  = contactsFolder.Items;
+            Microsoft.Office.Interop.Outlook.Items contactItems  = contactsFolder.Items;
             
 
 
-            Microsoft.Office.Interop.Outlook.ContactItem oContactItem = (Microsoft.Office.Interop.Outlook.ContactItem)oFolder.Find("[BusinessTelephoneNumber]='" + number + "'OR[MobileTelephoneNumber]='" + number + "'OR[HomeTelephoneNumber]='" + number + "'OR[AssistantTelephoneNumber]='" + number + "'OR[Business2TelephoneNumber]='" + number + "'OR[BusinessFaxNumber]='" + number + "'OR[HomeFaxNumber]='" + number + "'OR[CompanyMainTelephoneNumber]='" + number + "'OR[Home2TelephoneNumber]='" + number + "'OR[OtherTelephoneNumber]='" + number + "'OR[PrimaryTelephoneNumber]='" + number + "'OR[CarTelephoneNumber]='" + number + "'OR[CallbackTelephoneNumber]='" + number + "'");
+            Microsoft.Office.Interop.Outlook.ContactItem oContactItem = (Microsoft.Office.Interop.Outlook.ContactItem)contactItems.Find("[BusinessTelephoneNumber]='" + number + "'OR[MobileTelephoneNumber]='" + number + "'OR[HomeTelephoneNumber]='" + number + "'OR[AssistantTelephoneNumber]='" + number + "'OR[Business2TelephoneNumber]='" + number + "'OR[BusinessFaxNumber]='" + number + "'OR[HomeFaxNumber]='" + number + "'OR[CompanyMainTelephoneNumber]='" + number + "'OR[Home2TelephoneNumber]='" + number + "'OR[OtherTelephoneNumber]='" + number + "'OR[PrimaryTelephoneNumber]='" + number + "'OR[CarTelephoneNumber]='" + number + "'OR[CallbackTelephoneNumber]='" + number + "'");
 
             if(oContactItem==null){
                 foreach (Microsoft.Office.Interop.Outlook.MAPIFolder folder in contactsFolder.Folders)            
                 {                
 
-                    oFolder = folder.Items;
+                    contactItems = folder.Items;
 
-                    oContactItem =(Microsoft.Office.Interop.Outlook.ContactItem)oFolder.Find("[BusinessTelephoneNumber]='" + number + "'OR[MobileTelephoneNumber]='" + number + "'OR[HomeTelephoneNumber]='" + number + "'OR[AssistantTelephoneNumber]='" + number + "'OR[Business2TelephoneNumber]='" + number + "'OR[BusinessFaxNumber]='" + number + "'OR[HomeFaxNumber]='" + number + "'OR[CompanyMainTelephoneNumber]='" + number + "'OR[Home2TelephoneNumber]='" + number + "'OR[OtherTelephoneNumber]='" + number + "'OR[PrimaryTelephoneNumber]='" + number + "'OR[CarTelephoneNumber]='" + number + "'OR[CallbackTelephoneNumber]='" + number + "'");
+                    oContactItem =(Microsoft.Office.Interop.Outlook.ContactItem)contactItems.Find("[BusinessTelephoneNumber]='" + number + "'OR[MobileTelephoneNumber]='" + number + "'OR[HomeTelephoneNumber]='" + number + "'OR[AssistantTelephoneNumber]='" + number + "'OR[Business2TelephoneNumber]='" + number + "'OR[BusinessFaxNumber]='" + number + "'OR[HomeFaxNumber]='" + number + "'OR[CompanyMainTelephoneNumber]='" + number + "'OR[Home2TelephoneNumber]='" + number + "'OR[OtherTelephoneNumber]='" + number + "'OR[PrimaryTelephoneNumber]='" + number + "'OR[CarTelephoneNumber]='" + number + "'OR[CallbackTelephoneNumber]='" + number + "'");
                     if (oContactItem != null)
                         break;
                 
@@ -623,7 +617,7 @@ namespace LanvoRix
         }
 
 
-        private void label6_Click(object sender, EventArgs e)
+        private void labelFrom_Click(object sender, EventArgs e)
         {
 
         }
@@ -1016,9 +1010,7 @@ namespace LanvoRix
 
         private void removeSync(string outlookFolder)
         {
-            Microsoft.Office.Interop.Outlook.MAPIFolder folder = null;
-
-            folder = (Microsoft.Office.Interop.Outlook.MAPIFolder)outlookObj.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderContacts);
+            Microsoft.Office.Interop.Outlook.MAPIFolder folder = outlookObj.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderContacts);
 
             if (outlookFolder.Equals(folder.Name))
             {
@@ -1026,7 +1018,7 @@ namespace LanvoRix
             }
             else
             {
-                Microsoft.Office.Interop.Outlook.MAPIFolder folderSel = (Microsoft.Office.Interop.Outlook.MAPIFolder)folder.Folders[outlookFolder];
+                Microsoft.Office.Interop.Outlook.MAPIFolder folderSel = folder.Folders[outlookFolder];
 
                 if (folderSel != null)
                     oItems = folderSel.Items;
@@ -1065,7 +1057,7 @@ namespace LanvoRix
 
            
 
-            Microsoft.Office.Interop.Outlook.MAPIFolder folder = (Microsoft.Office.Interop.Outlook.MAPIFolder)outlookObj.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderContacts);
+            Microsoft.Office.Interop.Outlook.MAPIFolder folder = outlookObj.Session.GetDefaultFolder(Microsoft.Office.Interop.Outlook.OlDefaultFolders.olFolderContacts);
 
             this.FoldercomboBox.Text = folder.Name;
             if (!FoldercomboBox.Items.Contains(folder.Name))
@@ -1147,7 +1139,7 @@ namespace LanvoRix
                 this.FrequencySynccomboBox.Text = this.FrequencySynccomboBox.Items[5].ToString();
             }
 
-            if (ThisAddIn.mainClassref.PermissionValid(10))
+            if (ThisAddIn.mainClassref.PermissionValid((int)Settings.PrivilegeEnum.Admin))
             {
                 this.infoSynclabel.Text = "";
             }
