@@ -158,9 +158,7 @@ namespace RenviLor
                 SaveConfig();
             Init();
             
-            bool status;
-            
-            status = (!_user.Ip.Equals("") && !_user.Port.Equals("") && !_user.Username.Equals("")
+            bool status = (!_user.Ip.Equals("") && !_user.Port.Equals("") && !_user.Username.Equals("")
                 && !_user.Password.Equals(""));
 
             if (!status)
@@ -176,7 +174,7 @@ namespace RenviLor
             {
                 client.Connect(_user.Ip, Convert.ToInt32(_user.Port));
 
-                String _pwd = GetH(_user.Password);
+                String _pwd = GetMd5Hash(_user.Password);
 
                 String data = _user.Username + "\nmd5\n" + _pwd + "\n";
 
@@ -188,7 +186,7 @@ namespace RenviLor
 
                 Byte[] receiveBytes = new Byte[256];
 
-                int bytes = stream.Read(receiveBytes, 0, receiveBytes.Length);
+                stream.Read(receiveBytes, 0, receiveBytes.Length);
 
                 status = CheckLogin(receiveBytes);
                 if (!status)
@@ -208,10 +206,8 @@ namespace RenviLor
             }
         }
 
-        protected string GetH(string input)
+        protected string GetMd5Hash(string input)
         {
-            string hash = string.Empty;
-
             MD5 md5Hash = MD5.Create();
 
             byte[] data = md5Hash.ComputeHash(Encoding.Default.GetBytes(input));
@@ -223,16 +219,12 @@ namespace RenviLor
             {
                 sBuilder.Append(data[i].ToString("x2"));
             }
-            hash = sBuilder.ToString();
-
-            return hash;
+            return sBuilder.ToString();
         }
         public int Connect(string ip, string port, string user, string pwd)
         {
 
-            bool status;
-
-            status = (!ip.Equals("") && !port.Equals("") && !user.Equals("")
+            bool status = (!ip.Equals("") && !port.Equals("") && !user.Equals("")
                 && !pwd.Equals(""));
 
             if (!status)
@@ -257,7 +249,7 @@ namespace RenviLor
 
                 Byte[] receiveBytes = new Byte[256];
 
-                int bytes = stream.Read(receiveBytes, 0, receiveBytes.Length);
+                stream.Read(receiveBytes, 0, receiveBytes.Length);
 
                 status = CheckLogin(receiveBytes);
                 if (!status)
@@ -281,8 +273,7 @@ namespace RenviLor
         {
             
 
-            TcpClient test;
-            test = new TcpClient();
+            TcpClient test = new TcpClient();
             try
             {
                 test.Connect(ip, Convert.ToInt32(port));
@@ -296,7 +287,7 @@ namespace RenviLor
 
                 Byte[] receiveBytes = new Byte[256];
 
-                int bytes = estream.Read(receiveBytes, 0, receiveBytes.Length);
+                estream.Read(receiveBytes, 0, receiveBytes.Length);
 
                 if (!CheckLogin(receiveBytes))
                 {
@@ -336,7 +327,7 @@ namespace RenviLor
             listenerClient = new TcpClient();
             listenerClient.Connect(_user.Ip, Convert.ToInt32(_user.Port));
             NetworkStream lstream = listenerClient.GetStream();
-            Byte[] sendBytes = Encoding.ASCII.GetBytes(_user.Username + "\nmd5\n" + GetH(_user.Password) + "\n");
+            Byte[] sendBytes = Encoding.ASCII.GetBytes(_user.Username + "\nmd5\n" + GetMd5Hash(_user.Password) + "\n");
             lstream.Write(sendBytes, 0, sendBytes.Length);
 
             System.Threading.Thread listener = new System.Threading.Thread(delegate()
@@ -546,9 +537,7 @@ namespace RenviLor
 
         public void Link(string channel)
         {
-            String _dataTrasf="";
-
-            _dataTrasf = "<action><command>redirect</command><context>parkedcalls</context><exten>10000</exten><callchan>" + channel + "</callchan>" + "</action>/n";
+            String _dataTrasf = "<action><command>redirect</command><context>parkedcalls</context><exten>10000</exten><callchan>" + channel + "</callchan>" + "</action>/n";
 
             SendXmlMessage(_dataTrasf);
 
@@ -657,7 +646,7 @@ namespace RenviLor
 
             Byte[] receiveBytes = new Byte[256];
 
-            int bytes = stream.Read(receiveBytes, 0, receiveBytes.Length);
+            stream.Read(receiveBytes, 0, receiveBytes.Length);
 
             StreamReader sr = new StreamReader(stream);
             XmlDocument doc = new XmlDocument();
@@ -845,9 +834,7 @@ namespace RenviLor
                 // restituisce la stringa del vettore di
                 // Byte cosi convertito(32 bit)
 
-                string encodedData =
-                        Convert.ToBase64String(encData_byte);
-                return encodedData;
+                return Convert.ToBase64String(encData_byte);
             }
             catch (Exception ex)
             {
@@ -882,8 +869,7 @@ namespace RenviLor
 
             //Creazione della stringa decodificata
 
-            string result = new String(decoded_char);
-            return result;
+            return new String(decoded_char);
         }
         #endregion
 
@@ -913,7 +899,7 @@ namespace RenviLor
                 //faccio login con nuovo socket
                 if (Client.Connected)
                 {
-                    String pwd = GetH(_user.Password);
+                    String pwd = GetMd5Hash(_user.Password);
                     String data = _user.Username + "\nmd5\n" + pwd + "\n";
 
                     Byte[] sendBytes = Encoding.ASCII.GetBytes(data);
@@ -924,7 +910,7 @@ namespace RenviLor
 
                     Byte[] receiveBytes = new Byte[256];
 
-                    int bytes = stream.Read(receiveBytes, 0, receiveBytes.Length);
+                    stream.Read(receiveBytes, 0, receiveBytes.Length);
 
                     if (!CheckLogin(receiveBytes))
                     {

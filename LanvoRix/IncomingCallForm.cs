@@ -71,7 +71,7 @@ namespace LanvoRix
                 TypeNumbercomboBox.Items.Add(ThisAddIn.mainClassref.resMan.GetString("Home2TelephoneNumber"));
                 TypeNumbercomboBox.Text = ThisAddIn.mainClassref.resMan.GetString("BusinessTelephoneNumber");
                 groupBoxNewContact.Visible = true;
-                base.Opacity = 1;
+                this.Opacity = 1;
                 MessagelinkLabel.MouseLeave -= MessagelinkLabel_MouseLeave;
                 this.MouseLeave -= IncomingCallForm_MouseLeave;
                 this.timerClose.Stop();

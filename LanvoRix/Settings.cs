@@ -64,8 +64,7 @@ namespace LanvoRix
             get
             {
                 string passcrypted = getParameter(xmlDoc, "password");
-                string password = VSUtilityDll.Cryptography.Decode.base64Decode(passcrypted);
-                return password;
+                return VSUtilityDll.Cryptography.Decode.base64Decode(passcrypted);
             }
             set {
                 string passcrypted = VSUtilityDll.Cryptography.Encode.base64Encode(value);
