@@ -66,28 +66,22 @@ namespace LanvoRix
                 }
                pathImage = VSUtilityDll.Windows.Registry.ReadRegistryValue(Microsoft.Win32.Registry.LocalMachine, pathdir, "Dir") + @"images\";
            
-                String _customUI = String.Empty;
-
                 System.Diagnostics.Debug.WriteLine(ribbonID);
 
                 switch (ribbonID)
                 {
                     case "Microsoft.Outlook.Explorer":
-                        _customUI = GetResourceText("LanvoRix.Explorer.xml");
-                        return _customUI;
+                        return GetResourceText("LanvoRix.Explorer.xml");
 
 
                     case "Microsoft.Outlook.Mail.Read":
-                        _customUI = GetResourceText("LanvoRix.ReadMail.xml");
-                        return _customUI;
+                        return GetResourceText("LanvoRix.ReadMail.xml");
 
                     case "Microsoft.Mso.IMLayerUI":
-                        _customUI = GetResourceText("LanvoRix.ContactCard.xml");
-                        return _customUI;
+                        return GetResourceText("LanvoRix.ContactCard.xml");
 
                     case "Microsoft.Outlook.Contact":
-                        _customUI = GetResourceText("LanvoRix.ContactRibbon.xml");
-                        return _customUI;
+                        return GetResourceText("LanvoRix.ContactRibbon.xml");
                         
                 }
                 return string.Empty;
@@ -116,18 +110,15 @@ namespace LanvoRix
 
            try
            {
-               Assembly asm;
                if (Properties.Settings.Default.Language.Equals("EN"))
                {
                    Thread.CurrentThread.CurrentUICulture = new CultureInfo("en-GB");
-                   asm = Assembly.GetExecutingAssembly();
-                   resMan = new ResourceManager("LanvoRix.Vocabularyen-EN", asm);
+                   resMan = new ResourceManager("LanvoRix.Vocabularyen-EN", Assembly.GetExecutingAssembly());
                }
                else
                {
                    Thread.CurrentThread.CurrentUICulture = new CultureInfo("it-IT");
-                   asm = Assembly.GetExecutingAssembly();
-                   resMan = new ResourceManager("LanvoRix.Vocabularyit-IT", asm);
+                   resMan = new ResourceManager("LanvoRix.Vocabularyit-IT", Assembly.GetExecutingAssembly());
                }
            }
            catch (System.Exception e)
@@ -148,11 +139,11 @@ namespace LanvoRix
         {
             if (control.Context is Microsoft.Office.Interop.Outlook.Inspector)
             {
-                Microsoft.Office.Interop.Outlook.Inspector ex = control.Context as Microsoft.Office.Interop.Outlook.Inspector;
+                Microsoft.Office.Interop.Outlook.Inspector ins = control.Context as Microsoft.Office.Interop.Outlook.Inspector;
 
-                if (ex.CurrentItem is Microsoft.Office.Interop.Outlook.MailItem)
+                if (ins.CurrentItem is Microsoft.Office.Interop.Outlook.MailItem)
                 {
-                    Microsoft.Office.Interop.Outlook.MailItem mail = ex.CurrentItem as Microsoft.Office.Interop.Outlook.MailItem;
+                    Microsoft.Office.Interop.Outlook.MailItem mail = ins.CurrentItem as Microsoft.Office.Interop.Outlook.MailItem;
 
                     if (mail.Sent)
                         return true;
@@ -181,7 +172,7 @@ namespace LanvoRix
 
             if (currentUser.Type == "EX")
             {
-                if ((object)Globals.ThisAddIn.m_pictdisp != null)
+                if (Globals.ThisAddIn.m_pictdisp != null)
                 {
                     return Globals.ThisAddIn.m_pictdisp;
                 }
@@ -328,7 +319,7 @@ namespace LanvoRix
                 {
                     Outlook.AddressEntry ent = Globals.ThisAddIn.Application.Session.GetAddressEntryFromID(contactCard.Address);
 
-                    if ((object)ent != null)
+                    if (ent != null)
                     {
                         msg += ent.Name;
                     }
@@ -1231,7 +1222,7 @@ namespace LanvoRix
         }
         public string ButtonRec_getLabel(IRibbonControl control)
         {
-            OutlookInspector ins = ThisAddIn.FindOutlookInspector((object)control.Context);
+            OutlookInspector ins = ThisAddIn.FindOutlookInspector(control.Context);
 
             if (ins != null)
             {
@@ -1249,7 +1240,7 @@ namespace LanvoRix
 
         public stdole.IPictureDisp ButtonRec_getImage(IRibbonControl control)
         {
-            OutlookInspector ins = ThisAddIn.FindOutlookInspector((object)control.Context);
+            OutlookInspector ins = ThisAddIn.FindOutlookInspector(control.Context);
 
             if (ins != null)
             {
@@ -1291,7 +1282,7 @@ namespace LanvoRix
             }
 
 
-            if ((object)sel != null)
+            if (sel != null)
             {
                 if (sel.Count == 1)
                 {
@@ -1302,7 +1293,7 @@ namespace LanvoRix
                 }
             }
 
-            if ((object)contactItem != null)
+            if (contactItem != null)
             {
 
 
@@ -1341,7 +1332,7 @@ namespace LanvoRix
         {
 
 
-            OutlookInspector ins = ThisAddIn.FindOutlookInspector((object)control.Context);
+            OutlookInspector ins = ThisAddIn.FindOutlookInspector(control.Context);
             if (ins != null)
             {
                 Microsoft.Office.Interop.Outlook.ContactItem contact = ins.CurrentItem;
@@ -1372,12 +1363,11 @@ namespace LanvoRix
                 if (PermissionValid(20))
                 {
                     string token = ThisAddIn.mainClassref.GetToken();
-                    string msg = "";
 
                   if (Convert.ToInt32(ThisAddIn.mainClassref.GetPbxVersion(true)) >= 5430)
                   {
                       WSVoiSmartDll.PBX.CallRecs recObj = new WSVoiSmartDll.PBX.CallRecs(Settings.Instance.IP);
-                      msg = resMan.GetString("") + " " + contact.FullName + " " + contact.CompanyName;
+                      string msg = resMan.GetString("") + " " + contact.FullName + " " + contact.CompanyName;
                       recObj.startRecording(token, msg, 1,"","");
 
                       return true;
@@ -1413,7 +1403,6 @@ namespace LanvoRix
                 {
 
                     string token = ThisAddIn.mainClassref.GetToken();
-                    string msg = "";
 
                     if (Convert.ToInt32(ThisAddIn.mainClassref.GetPbxVersion(true)) >= 5430)
                     {
@@ -1451,7 +1440,6 @@ namespace LanvoRix
             Microsoft.Office.Interop.Outlook.ContactItem contactItem = null;
             String text = "";
             String id = "";
-            String tag = "";
             String onAction = "";
 
             if (control.Context is Microsoft.Office.Interop.Outlook.Selection)
@@ -1474,7 +1462,7 @@ namespace LanvoRix
                 onAction = "onCallButtonClick";
             }
 
-            if ((object)sel != null)
+            if (sel != null)
             {
                 if (sel.Count == 1)
                 {
@@ -1506,20 +1494,20 @@ namespace LanvoRix
                 }
             }
 
-            if ((object)contactItem != null)
+            if (contactItem != null)
             {
                 StringBuilder sb = new StringBuilder(
                         @"<menu xmlns=""http://schemas.microsoft.com/office/2006/01/customui"" >");
                 
 
-                if ((object)contactItem.BusinessTelephoneNumber != null)
+                if (contactItem.BusinessTelephoneNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("BusinessTelephoneNumber") + @": " + contactItem.BusinessTelephoneNumber;
                     id = contactItem.BusinessTelephoneNumber;
                     sb.Append(@"<button id=""button1"" label=""" + text + @""" tag=""" + id + @""" onAction=""" + onAction + @"""  />");
                 }
 
-                if ((object)contactItem.Business2TelephoneNumber != null)
+                if (contactItem.Business2TelephoneNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("Business2TelephoneNumber") + @": " + contactItem.Business2TelephoneNumber;
                     id = contactItem.Business2TelephoneNumber;
@@ -1527,7 +1515,7 @@ namespace LanvoRix
                 }
 
 
-                if ((object)contactItem.MobileTelephoneNumber != null)
+                if (contactItem.MobileTelephoneNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("MobileTelephoneNumber") + @": " + contactItem.MobileTelephoneNumber;
                     id = contactItem.MobileTelephoneNumber;
@@ -1535,7 +1523,7 @@ namespace LanvoRix
                 }
                 
 
-                if ((object)contactItem.HomeTelephoneNumber != null)
+                if (contactItem.HomeTelephoneNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("HomeTelephoneNumber") + @": " + contactItem.HomeTelephoneNumber;
                     id = contactItem.HomeTelephoneNumber;
@@ -1543,7 +1531,7 @@ namespace LanvoRix
                 }
 
 
-                if ((object)contactItem.Home2TelephoneNumber != null)
+                if (contactItem.Home2TelephoneNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("Home2TelephoneNumber") + @": " + contactItem.Home2TelephoneNumber;
                     id = contactItem.Home2TelephoneNumber;
@@ -1552,7 +1540,7 @@ namespace LanvoRix
 
                 
 
-                if ((object)contactItem.OtherTelephoneNumber != null)
+                if (contactItem.OtherTelephoneNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("OtherTelephoneNumber") + @": " + contactItem.OtherTelephoneNumber;
                     id = contactItem.OtherTelephoneNumber;
@@ -1561,14 +1549,14 @@ namespace LanvoRix
 
                 
 
-                if ((object)contactItem.PagerNumber != null)
+                if (contactItem.PagerNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("PagerNumber") + @": " + contactItem.PagerNumber;
                     id = contactItem.PagerNumber;
                     sb.Append(@"<button id=""button7"" label=""" + text + @""" tag=""" + id + @""" onAction=""" + onAction + @"""    />");
                 }
 
-                if ((object)contactItem.CompanyMainTelephoneNumber != null)
+                if (contactItem.CompanyMainTelephoneNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("CompanyMainTelephoneNumber") + @": " + contactItem.CompanyMainTelephoneNumber;
                     id = contactItem.CompanyMainTelephoneNumber;
@@ -1576,21 +1564,21 @@ namespace LanvoRix
                 }
 
 
-                if ((object)contactItem.CarTelephoneNumber != null)
+                if (contactItem.CarTelephoneNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("CarTelephoneNumber") + @": " + contactItem.CarTelephoneNumber;
                     id = contactItem.CarTelephoneNumber;
                     sb.Append(@"<button id=""button9"" label=""" + text + @""" tag=""" + id + @""" onAction=""" + onAction + @"""   />");
                 }
 
-                if ((object)contactItem.CallbackTelephoneNumber != null)
+                if (contactItem.CallbackTelephoneNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("CallbackTelephoneNumber") + @": " + contactItem.CallbackTelephoneNumber;
                     id = contactItem.CallbackTelephoneNumber;
                     sb.Append(@"<button id=""button10"" label=""" + text + @""" tag=""" + id + @""" onAction=""" + onAction + @"""  />");
                 }
 
-                if ((object)contactItem.AssistantTelephoneNumber != null)
+                if (contactItem.AssistantTelephoneNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("AssistantTelephoneNumber") + @": " + contactItem.AssistantTelephoneNumber;
                     id = contactItem.AssistantTelephoneNumber;
@@ -1598,21 +1586,21 @@ namespace LanvoRix
                 }
 
 
-                if ((object)contactItem.TTYTDDTelephoneNumber != null)
+                if (contactItem.TTYTDDTelephoneNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("TTYTDDTelephoneNumber") + @": " + contactItem.TTYTDDTelephoneNumber;
                     id = contactItem.TTYTDDTelephoneNumber;
                     sb.Append(@"<button id=""button12"" label=""" + text + @""" tag=""" + id + @""" onAction=""" + onAction + @"""  />");
                 }
 
-                if ((object)contactItem.TelexNumber != null)
+                if (contactItem.TelexNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("TelexNumber") + @": " + contactItem.TelexNumber;
                     id = contactItem.TelexNumber;
                     sb.Append(@"<button id=""button13"" label=""" + text + @""" tag=""" + id + @""" onAction=""" + onAction + @"""   />");
                 }
 
-                if ((object)contactItem.RadioTelephoneNumber != null)
+                if (contactItem.RadioTelephoneNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("RadioTelephoneNumber") + @": " + contactItem.RadioTelephoneNumber;
                     id = contactItem.RadioTelephoneNumber;
@@ -1620,14 +1608,14 @@ namespace LanvoRix
                 }
 
 
-                if ((object)contactItem.PrimaryTelephoneNumber != null)
+                if (contactItem.PrimaryTelephoneNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("PrimaryTelephoneNumber") + @": " + contactItem.PrimaryTelephoneNumber;
                     id = contactItem.PrimaryTelephoneNumber;
                     sb.Append(@"<button id=""button15"" label=""" + text + @""" tag=""" + id + @""" onAction=""" + onAction + @"""   />");
                 }
 
-                if ((object)contactItem.HomeFaxNumber != null)
+                if (contactItem.HomeFaxNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("HomeFaxNumber") + @": " + contactItem.HomeFaxNumber;
                     id = contactItem.HomeFaxNumber;
@@ -1635,14 +1623,14 @@ namespace LanvoRix
                 }
 
 
-                if ((object)contactItem.BusinessFaxNumber != null)
+                if (contactItem.BusinessFaxNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("BusinessFaxNumber") + @": " + contactItem.BusinessFaxNumber;
                     id = contactItem.BusinessFaxNumber;
                     sb.Append(@"<button id=""button17"" label=""" + text + @""" tag=""" + id + @""" onAction=""" + onAction + @"""   />");
                 }
 
-                if ((object)contactItem.OtherFaxNumber != null)
+                if (contactItem.OtherFaxNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("OtherFaxNumber") + @": " + contactItem.OtherFaxNumber;
                     id = contactItem.OtherFaxNumber;
@@ -1650,7 +1638,7 @@ namespace LanvoRix
                 }
 
 
-                if ((object)contactItem.ISDNNumber != null)
+                if (contactItem.ISDNNumber != null)
                 {
                     text = ThisAddIn.mainClassref.resMan.GetString("ISDNNumber") + @": " + contactItem.ISDNNumber;
                     id = contactItem.ISDNNumber;
@@ -1671,7 +1659,6 @@ namespace LanvoRix
             Microsoft.Office.Interop.Outlook.Selection sel = null;
             Microsoft.Office.Interop.Outlook.ContactItem contactItem = null;
             String text = ThisAddIn.mainClassref.resMan.GetString("StartChat");
-            String id = "";
             String onAction = "onIMButtonClick";
 
             if (control.Context is Microsoft.Office.Interop.Outlook.Selection)
@@ -1685,7 +1672,7 @@ namespace LanvoRix
                 sel = ex.Selection;
             }
 
-            if ((object)sel != null)
+            if (sel != null)
             {
                 if (sel.Count == 1)
                 {
@@ -1697,7 +1684,7 @@ namespace LanvoRix
             }
 
 
-            if ((object)contactItem != null)
+            if (contactItem != null)
             {
 
 
@@ -1727,7 +1714,7 @@ namespace LanvoRix
 
         public void onCallButtonClick(IRibbonControl control)
         {
-            OutlookExplorer explorer = ThisAddIn.FindOutlookExplorer((object)control.Context);
+            OutlookExplorer explorer = ThisAddIn.FindOutlookExplorer(control.Context);
 
             Microsoft.Office.Interop.Outlook.Selection sel = null;
 
@@ -1735,7 +1722,7 @@ namespace LanvoRix
             {
                 sel = control.Context as Microsoft.Office.Interop.Outlook.Selection;
 
-                if ((object)sel != null)
+                if (sel != null)
                 {
                     if (sel.Count == 1)
                     {
@@ -1750,11 +1737,11 @@ namespace LanvoRix
             }
             else if (control.Context is Microsoft.Office.Interop.Outlook.Inspector)
             {
-                OutlookInspector ins = ThisAddIn.FindOutlookInspector((object)control.Context);
+                OutlookInspector ins = ThisAddIn.FindOutlookInspector(control.Context);
                 if (ins != null)
                 {
                     Microsoft.Office.Interop.Outlook.ContactItem contactItem = ins.CurrentItem;
-                    if((object)contactItem != null)
+                    if(contactItem != null)
                      ThisAddIn.mainClassref.Call(control.Tag, contactItem.FullName);
                     else
                         ThisAddIn.mainClassref.Call(control.Tag, control.Tag);
@@ -1769,7 +1756,7 @@ namespace LanvoRix
 
         public void onVideoCallButtonClick(IRibbonControl control)
         {
-            OutlookExplorer explorer = ThisAddIn.FindOutlookExplorer((object)control.Context);
+            OutlookExplorer explorer = ThisAddIn.FindOutlookExplorer(control.Context);
 
             Microsoft.Office.Interop.Outlook.Selection sel = null;
 
@@ -1777,7 +1764,7 @@ namespace LanvoRix
             {
                 sel = control.Context as Microsoft.Office.Interop.Outlook.Selection;
 
-                if ((object)sel != null)
+                if (sel != null)
                 {
                     if (sel.Count == 1)
                     {
@@ -1792,11 +1779,11 @@ namespace LanvoRix
             }
             else if (control.Context is Microsoft.Office.Interop.Outlook.Inspector)
             {
-                OutlookInspector ins = ThisAddIn.FindOutlookInspector((object)control.Context);
+                OutlookInspector ins = ThisAddIn.FindOutlookInspector(control.Context);
                 if (ins != null)
                 {
                     Microsoft.Office.Interop.Outlook.ContactItem contactItem = ins.CurrentItem;
-                    if ((object)contactItem != null)
+                    if (contactItem != null)
                         ThisAddIn.mainClassref.VideoCall(control.Tag, contactItem.FullName);
                     else
                         ThisAddIn.mainClassref.VideoCall(control.Tag, control.Tag);
@@ -2105,8 +2092,8 @@ namespace LanvoRix
         {
             try
             {
-                InfoForm confForm = new InfoForm();
-                confForm.Show();
+                InfoForm infoForm = new InfoForm();
+                infoForm.Show();
             }
             catch (System.Exception e)
             {
@@ -2244,7 +2231,7 @@ namespace LanvoRix
                 {
                     Outlook.AddressEntry ent = Globals.ThisAddIn.Application.Session.GetAddressEntryFromID(contactCard.Address);
 
-                    if ((object)ent != null)
+                    if (ent != null)
                     {
                         msg += ent.Name;
                     }
@@ -2375,9 +2362,8 @@ namespace LanvoRix
             try
             {
 
-                Icon icon = img as Icon;
                 ImageList imgList = new ImageList();
-                imgList.Images.Add(icon);
+                imgList.Images.Add(img);
                 stdPicture = ConvertImage.Convert(imgList.Images[0]);
                 imgList.Dispose();
 
@@ -2396,9 +2382,8 @@ namespace LanvoRix
             try
             {
 
-                Image image = img as Image;
                 ImageList imgList = new ImageList();
-                imgList.Images.Add(image);
+                imgList.Images.Add(img);
                 stdPicture = ConvertImage.Convert(imgList.Images[0]);
                 imgList.Dispose();
             }
@@ -2438,7 +2423,7 @@ namespace LanvoRix
         public sealed class ConvertImage : System.Windows.Forms.AxHost
         {
             private ConvertImage()
-                : base((string)null)
+                : base(null)
             {
             }
 
