@@ -202,6 +202,7 @@ namespace RenviLor
             catch
             {
                 client.Close();
+                client = null;
                 return 1;
             }
         }
@@ -264,6 +265,7 @@ namespace RenviLor
             catch
             {
                 client.Close();
+                client = null;
                 MessageBox.Show("Non è possibile stabilire la connessione.Ip o porta errati.");
                 return 1;
             }

@@ -36,6 +36,10 @@ namespace LanvoRix.Tests
 
             Assert.Equal(2, Monitor("lbianchi", "wrong").Connect());
             Assert.Equal(-1, Monitor("", "secret2").Connect());
+            VoisMonitor unreachable = new VoisMonitor(new Configurator { IP = "127.0.0.1", Port = "5999", Username = "lbianchi", Password = "secret2" });
+            Assert.Equal(1, unreachable.Connect());
+            Assert.False(unreachable.Connected);
+            unreachable.Disconnect();
             Assert.Equal(0, new VoisMonitor().TestConnection("127.0.0.1", "5042", "gverdi", "secret3"));
             Assert.Equal(2, new VoisMonitor().TestConnection("127.0.0.1", "5042", "gverdi", "secret2"));
         }
